@@ -1,0 +1,5 @@
+/// <summary>
+/// Empty component with no fields or behaviour of its own.
+/// </summary>
+public class CrossPM : UnityEngine.MonoBehaviour {
+}

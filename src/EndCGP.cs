@@ -1,0 +1,2 @@
+public class EndCGP : UnityEngine.MonoBehaviour {
+}
