@@ -56,7 +56,7 @@ public class Block : MonoBehaviour
             } else if (_type == BlockType.blockThunder) {
                 _spriteBody.spriteName = "blockThunder" + Random.Range(0, 3);
                 _spriteBody.depth = 2;
-            } else if (_type > BlockType.eAnimalIconMin) {
+            } else if (_type > BlockType.eAnimalStart) {
                 _animalIcon = NGUITools.AddChild (gameObject, BlockManager.instance._objBlockAnimalIcon.gameObject).GetComponent<BlockAnimalIcon> ();
                 _animalIcon._transform.localPosition = new Vector3 (0, 0, -2);
                 if (_type == BlockType.eMonsterFriend) {
@@ -94,7 +94,7 @@ public class Block : MonoBehaviour
             }
 
             // アニマルブロックはあたり判定なし
-            if (_type > BlockType.eAnimalMin) {
+            if (_type > BlockType.eAnimalStart) {
                 collider.enabled = false;
             } else {
                 collider.enabled = true;
@@ -116,7 +116,7 @@ public class Block : MonoBehaviour
                 ) {
                     _spriteBody.width = 113;
                     _spriteBody.height = 113;
-            } else if (_type > BlockType.eAnimalMin && _type < BlockType.eRewardMin
+            } else if (_type > BlockType.eAnimalStart && _type < BlockType.eAnimalNum
                        || _type == BlockType.blockStone || _type == BlockType.eMonsterFriend) {
                 _spriteBody.width = (int)Global._blockAnimalSize.x;
                 _spriteBody.height = (int)Global._blockAnimalSize.y;
@@ -275,7 +275,7 @@ public class Block : MonoBehaviour
     void LateUpdate()
     {
         //forward block hidden
-        if (_type < BlockType.blockRewardMin) {
+        if (_type < BlockType.eExNum) {
             float posY = 0;
             if (_indexX % 2 == 0) {
                 posY = 551.5f - _transform.localPosition.y;

@@ -957,7 +957,7 @@ public class BlockManager : MonoBehaviour
         else if (in_block.Type == BlockType.blockStone)
         {
         }
-        else if (in_block.Type > BlockType.blockAnimalStart)
+        else if (in_block.Type > BlockType.eAnimalStart)
         {
         }
         else
@@ -2199,7 +2199,7 @@ public class BlockManager : MonoBehaviour
                 ++_pangCount;
                 ++_totalCount;
             }
-            else if (this._blockList[x][0].Type > BlockType.blockPandaZero && this._blockList[x][0].Type <= BlockType.blockPenguin3)
+            else if (this._blockList[x][0].Type > BlockType.eAnimalStart && this._blockList[x][0].Type <= BlockType.blockEventCatboni)
             {
                 this._blockList[x][0].State = BlockState.ePang;
                 this.MakeBlockAnimal(this._blockList[x][0]);
@@ -2237,7 +2237,7 @@ public class BlockManager : MonoBehaviour
                         ++_pangCount;
                         ++_totalCount;
                     }
-                    else if (this._blockList[x][y + 1].Type > BlockType.blockPandaZero && this._blockList[x][y + 1].Type <= BlockType.blockPenguin3)
+                    else if (this._blockList[x][y + 1].Type > BlockType.eAnimalStart && this._blockList[x][y + 1].Type <= BlockType.blockEventCatboni)
                     {
                         this._blockList[x][y + 1].State = BlockState.ePang;
                         this.MakeBlockAnimal(this._blockList[x][y + 1]);

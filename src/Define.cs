@@ -65,6 +65,7 @@ public enum BlockState
     eStarMode,
     eBlueberry,
     eThunder,
+    eDormancy,
 }
  
 public enum BlockType
@@ -201,6 +202,7 @@ public enum BoxType
     eImageText_Buy,
     eImageText_BuyCherry,
     eImageText_OkWithTexture,
+    eImageText_NoYes,
 }
 
 /// <summary>

@@ -296,6 +296,7 @@ public enum NetworkResult
 /// </summary>
 public enum NetworkException
 {			
+	Success = 1,
 	Maintainance = 6,		
 	Update = 8,		
 	Prohibit = 9,				
@@ -314,6 +315,7 @@ public enum NetworkException
 /// </summary>
 public enum ErrorCode{
 	UNDEFINED = -1,
+	SUCCESS = 1,
 	TIMEOUT = 9, //타임아웃
 	NETWORK_ERROR = 10, //네트워크 에러
 	BCHECK_ERROR = 11, //bcheck 에러
@@ -400,11 +402,6 @@ public enum MissionType{
 	ePLAY_COUNT = 6,
 	eSUPER_BOMB = 7
 }
-public enum EffectEnemyAttackType{
-	eLighting,
-	eThunderbolt,
-}
-
 public enum EnemyState
 {
 	eNone,
@@ -723,4 +720,25 @@ public enum EString
 	eMessageBox_BossBattleStart = 632,
 	eDescription_Event = 633,
 	eMessageBox_EventDescription = 634
+}
+
+/// <summary>
+/// Reward codes of RewardType.type as the attendance event reads them (the codes of
+/// Pokopang.MessageItemType).
+/// </summary>
+public enum rewardType
+{
+	REWARD_CASH = (int)Pokopang.MessageItemType.Gem,
+	REWARD_RUBY = (int)Pokopang.MessageItemType.Cherry,
+	REWARD_FRONT_POINT = (int)Pokopang.MessageItemType.FP,
+	REWARD_LOTUS = (int)Pokopang.MessageItemType.Clover,
+	REWARD_INGAME_ITEM = (int)Pokopang.MessageItemType.Item
+}
+
+/// <summary>
+/// Image names under Help/ for PopupMessage.
+/// </summary>
+public enum SpriteType
+{
+	Clover
 }

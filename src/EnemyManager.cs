@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using animalTown;
-using animalTown.data;
 
 /// <summary>
 /// Stats for one boss; the same type also holds credit-stage entries.

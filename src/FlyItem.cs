@@ -43,9 +43,9 @@ public class FlyItem : MonoBehaviour
 	public static void UpdateCloverTime()
 	{
 		if(PopupItemShopN._instance)
-			PopupItemShopN._instance.UpdateCloverIcons();
+			PopupItemShopN._instance.UpdateCloverIcons(true);
 		else if(PopupResult.instance)
-			PopupResult.instance.UpdateCloverIcons();
+			PopupResult.instance.UpdateCloverIcons(true);
 		else
 			--Global.cloverCount;
 		

@@ -9,13 +9,11 @@ using System.Text;
 
 using PokopangProtocols;
 
-using MarketType = NetworkManager.MarketType;
-using AccountPlatformNamespace;
 
 public class Global : MonoBehaviour 
 {
-	public const MarketType marketType = MarketType.Google; 			// 각 단말기에 알맞게 타입을 설정 해 줘야함.
-	public const AccountPlatform accountPlatformType = AccountPlatform.Xnc;	// 채널 SDK 종류.
+	public const MarketType marketType = MarketType.UC; 			// 각 단말기에 알맞게 타입을 설정 해 줘야함.
+	public const AccountPlatform accountPlatformType = AccountPlatform.UC;	// 채널 SDK 종류.
 
 	private const float TIMEOUT = 20.0f;
 	
@@ -1594,7 +1592,7 @@ public class Global : MonoBehaviour
 		};
 	}
 	
-	public static List<int> MakeExceptionList(NetworkException[] exceptionArray) {
+	public static List<int> MakeExceptionList(params NetworkException[] exceptionArray) {
 		List<int> list = new List<int>();
 		foreach(NetworkException exception in exceptionArray) {
 			list.Add((int)exception);

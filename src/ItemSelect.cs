@@ -40,7 +40,7 @@ public class ItemSelect : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		if (Global.IsBossStage()){
-			if (_type == ItemTypeN.rainbow){
+			if (_type == ItemTypeN.rainbowBlockIcon){
 				price = Global.powerUpCost_Rainbow;
 				priceOld = Global.powerUpCost_Rainbow_old;
 				// With no sale event the sale badge is destroyed. Later code uses saleEvent rather
@@ -129,7 +129,7 @@ public class ItemSelect : MonoBehaviour {
 			}
 		}
 		else {
-			if (_type == ItemTypeN.rainbow){
+			if (_type == ItemTypeN.rainbowBlockIcon){
 				// Level gates here: rainbow and feverFP open at 3, clock at 5, removeColor and
 				// allitemUse at 7. superBomb has no gate.
 				if (Global._level >= 3){
@@ -326,7 +326,7 @@ public class ItemSelect : MonoBehaviour {
 	/// Level-gated boosters get the level-lock slot. Any other type falls through to ComingSoon.
 	/// </summary>
 	void Lock () {
-		if (_type == ItemTypeN.rainbow ||
+		if (_type == ItemTypeN.rainbowBlockIcon ||
 		    _type == ItemTypeN.clock ||
 		    _type == ItemTypeN.removeColor ||
 		    _type == ItemTypeN.superBomb ||
@@ -582,7 +582,7 @@ public class ItemSelect : MonoBehaviour {
 
 		if (Global.IsBossStage())
 		{
-			if (_type == ItemTypeN.rainbow ||
+			if (_type == ItemTypeN.rainbowBlockIcon ||
 			    _type == ItemTypeN.clock ||
 			    _type == ItemTypeN.removeColor ||
 			    _type == ItemTypeN.superBomb ||
@@ -616,7 +616,7 @@ public class ItemSelect : MonoBehaviour {
 			}
 			
 			if (item._type != ItemTypeN.superBomb &&
-			    item._type != ItemTypeN.rainbow &&
+			    item._type != ItemTypeN.rainbowBlockIcon &&
 			    item._type != ItemTypeN.clock &&
 			    item._type != ItemTypeN.removeColor) {
 				continue;
@@ -722,7 +722,7 @@ public class ItemSelect : MonoBehaviour {
 			}
 		}
 
-		if (_type == ItemTypeN.rainbow ){
+		if (_type == ItemTypeN.rainbowBlockIcon ){
 			Global._itemAddRainbow = bSelect;
 		}
 		else if (_type == ItemTypeN.clock){

@@ -50,9 +50,9 @@ public class LastRankItem : MonoBehaviour {
 		
 		yield return null;
 		
-		// Only block types strictly between eNormalAnimalStart and blockMiceWhite have an icon
+		// Only block types strictly between eAnimalStart and eAnimalNum have an icon
 		// under AnimalIcon.
-		if (bestAnimal > BlockType.eNormalAnimalStart && bestAnimal < BlockType.blockMiceWhite){
+		if (bestAnimal > BlockType.eAnimalStart && bestAnimal < BlockType.eAnimalNum){
 			textureAnimal.material = null;
 
 			textureAnimal.mainTexture = Resources.Load("AnimalIcon/" + bestAnimal.ToString()) as Texture;

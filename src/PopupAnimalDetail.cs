@@ -136,7 +136,7 @@ public class PopupAnimalDetail : PopupBase
 			}
 			else
 			{
-				_animalName.text = Global.instance.GetString(EString.At455+Global.instance._monsterData[_selectIndex].index);
+				_animalName.text = Global.instance.GetString(EString.eBossName00+Global.instance._monsterData[_selectIndex].index);
 			}
 			_block.mainTexture = Resources.Load("Texture/Block/blockM") as Texture;
 			_block.SetDimensions(Mathf.RoundToInt(106.8f), Mathf.RoundToInt(105.6f));

@@ -210,7 +210,7 @@ public class PopupAnimalListMini : PopupBase
 				}
 				else
 				{
-					_itemList[ii]._animalName.text = Global.instance.GetString(EString.Monsterkind_0 + bossmonsterIndex);
+					_itemList[ii]._animalName.text = Global.instance.GetString(EString.eBossName00 + bossmonsterIndex);
 				}
 
 

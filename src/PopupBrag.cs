@@ -1,4 +1,3 @@
-using DALTETEC.Core.Platform;
 using System;
 
 using UnityEngine;

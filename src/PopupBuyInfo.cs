@@ -93,7 +93,7 @@ public class PopupBuyInfo : PopupBase
 			_imgInfo.MakePixelPerfect();
 		}
 
-		if(_type == BoxType.eNormal    ||
+		if(_type == BoxType.eAllText_OK    ||
 		   _type == BoxType.eImageText_OK)
 		{
 			
@@ -170,7 +170,7 @@ public class PopupBuyInfo : PopupBase
 		{
 			_btnClose.collider.enabled = true;
 		}
-		else if(_type == BoxType.eNormal ||
+		else if(_type == BoxType.eAllText_OK ||
 				_type == BoxType.eImageText_OK)
 		{
 			_btnYes.collider.enabled = true;
@@ -189,7 +189,7 @@ public class PopupBuyInfo : PopupBase
 		{
 			_btnClose.collider.enabled = false;
 		}
-		else if(_type == BoxType.eNormal ||
+		else if(_type == BoxType.eAllText_OK ||
 				_type == BoxType.eImageText_OK)
 		{
 			_btnYes.collider.enabled = false;

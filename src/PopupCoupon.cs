@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using PokopangProtocols;
-using SimpleJSON;
 
 /// <summary>
 /// Sends a typed coupon code to the server and applies the rewards it returns.
@@ -78,7 +77,7 @@ public class PopupCoupon : PopupBase {
                 RewardType reward = response.reward[i];
                 BalanceInfo balance = response.balance;
                 
-                if (reward.type == (int)RewardItemType.JEWEL)
+                if (reward.type == (int)Pokopang.MessageItemType.Gem)
                 {
                     // DataManager 에서 balance 값으로부터 계산 되도록 수정
                     Global._gemCount = balance.jewel;
@@ -90,24 +89,24 @@ public class PopupCoupon : PopupBase {
                     Global._allCherryCount = balance.coin;
                 }
                 
-                else if (reward.type == (int)RewardItemType.HONEY)
+                else if (reward.type == (int)Pokopang.MessageItemType.FP)
                 {
                     Global._FPoint = balance.fp;
                 }
                 
-                else if (reward.type == (int)RewardItemType.CLOVER)
+                else if (reward.type == (int)Pokopang.MessageItemType.Clover)
                 {
                     Global.instance.CloverSet(balance.clover);
                 }
-                else if (reward.type == (int)RewardItemType.HAVICHA)
+                else if (reward.type == (int)Pokopang.MessageItemType.GiftOfHavi)
                 {
                     Global._haviCount = balance.havicnt;
                 }
-                else if (reward.type == (int)RewardItemType.JEWELRY)
+                else if (reward.type == (int)Pokopang.MessageItemType.Item)
                 {
                    
                 }
-                else if (reward.type == (int)RewardItemType.ANIMAL_LEVEL_UP)
+                else if (reward.type == (int)Pokopang.MessageItemType.Animal)
                 {
                     // Upgrades only the first animal whose type equals reward.extra. If no animal
                     // matches, nothing changes.
@@ -121,19 +120,19 @@ public class PopupCoupon : PopupBase {
                         }
                     }
                 }
-                else if (reward.type == (int)RewardItemType.BADGE_ANIMAL)
+                else if (reward.type == (int)Pokopang.MessageItemType.BronzeAnimalTicket)
                 {
                     
                 }
-                else if (reward.type == (int)RewardItemType.BADGE_ITEM)
+                else if (reward.type == (int)Pokopang.MessageItemType.SilverAnimalTicket)
                 {
                     
                 }
-                else if (reward.type == (int)RewardItemType.BADGE_ROCK)
+                else if (reward.type == (int)Pokopang.MessageItemType.GoldAnimalTicket)
                 {
                     
                 }
-                else if (reward.type == (int)RewardItemType.BADGE_RANDOM_ITEM)
+                else if (reward.type == (int)Pokopang.MessageItemType.PlatinumAnimalTicket)
                 {
                     
                 }

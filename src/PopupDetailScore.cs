@@ -73,10 +73,10 @@ public class PopupDetailScore : PopupBase
 		string monsterNum;
 		if (0 < bossNum)
 		{
-			// Boss count N maps to the string N-1 places after eNickName_Skill_1 and to texture
-			// "Texture/Boss/" plus N as three digits. For example, 7 gives eNickName_Skill_1 + 6
+			// Boss count N maps to the string N-1 places after eBossName00 and to texture
+			// "Texture/Boss/" plus N as three digits. For example, 7 gives eBossName00 + 6
 			// and "Texture/Boss/007".
-			_lblMonsterName.text = Global.instance.GetString((EString)(((int)EString.eNickName_Skill_1) + bossNum - 1));
+			_lblMonsterName.text = Global.instance.GetString((EString)(((int)EString.eBossName00) + bossNum - 1));
 			monsterNum = string.Format("{0:D3}", bossNum);
 			_Monster.mainTexture = Resources.Load("Texture/Boss/" + monsterNum) as Texture;
 			_lblMonsterNumber.text = bossNum.ToString();
@@ -98,7 +98,7 @@ public class PopupDetailScore : PopupBase
 		// is never below this game's.
 		if (0 < bossNum)
 		{
-			_lblHighMonsterName.text = Global.instance.GetString((EString)(((int)EString.eNickName_Skill_1) + bossNum - 1));
+			_lblHighMonsterName.text = Global.instance.GetString((EString)(((int)EString.eBossName00) + bossNum - 1));
 			monsterNum = string.Format("{0:D3}", bossNum);
 			_HighMonster.mainTexture = Resources.Load("Texture/Boss/" + monsterNum) as Texture;
 			_lblHighMonsterNumber.text = bossNum.ToString();

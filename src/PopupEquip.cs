@@ -172,7 +172,7 @@ public class PopupEquip : PopupBase
 		if( in_dark == true )
 		{
 			data = "[CC8800]POWER[CCCCCC] " + (int)Global.GetAnimalPower( in_info, 0 );
-			if(in_info._property > AnimalProperty.NONE)
+			if(in_info._property > AnimalProperty.Normal)
 			{
 				if(in_info._property == AnimalProperty.CHERRY)
 				{
@@ -187,7 +187,7 @@ public class PopupEquip : PopupBase
 		else
 		{
 			data = "[FFBB00]POWER[FFFFFF] " + (int)Global.GetAnimalPower( in_info, 0 );
-			if(in_info._property > AnimalProperty.NONE)
+			if(in_info._property > AnimalProperty.Normal)
 			{
 				if(in_info._property == AnimalProperty.CHERRY)
 				{
@@ -284,13 +284,13 @@ public class PopupEquip : PopupBase
 						Global.instance._animalSlotData[i]._index = cnt;
 						MyDebugLogger.Log("PopupEquip::" + new System.Diagnostics.StackFrame(0,true).GetMethod().Name +" - i : " +i);
 						_powerCount[i].text = PopupUpgradeShopN.GetAnimalInfoString(info , false);
-						if(info._property > AnimalProperty.NONE)
+						if(info._property > AnimalProperty.Normal)
 						{
 							// 40 high for one property, 57 for a second. The second check runs
 							// later, so it wins.
 							_textBg[i].SetDimensions(118,40);
 						}
-						if(info._property2 > AnimalProperty.NONE)
+						if(info._property2 > AnimalProperty.Normal)
 						{
 							_textBg[i].SetDimensions(118,57);
 						}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Mp;
 
 public class PopupItemShopN : PopupBase
 {
@@ -987,9 +986,9 @@ public class PopupItemShopN : PopupBase
 					{
 						ret				= LanguagePack.GetString("Mission_BossTarget");
 						int extraValue	= Global._dailyMissionExtraValue;
-						// The monster name is picked by offset from eMission_Monster_NAME_0 using
+						// The monster name is picked by offset from eBossName00 using
 						// the extra value.
-						ret				= ret.Replace("[1]", Global.instance.GetString((EString)((int)EString.eMission_Monster_NAME_0 + extraValue)));
+						ret				= ret.Replace("[1]", Global.instance.GetString((EString)((int)EString.eBossName00 + extraValue)));
 						ret				= ret.Replace("[0]", countInfo);
 						break;
 					}

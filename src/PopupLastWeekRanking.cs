@@ -59,7 +59,7 @@ public class PopupLastWeekRanking : PopupBase
 		dic.Add("ranking", ranking);
 		dic.Add("friendCount", DataManager.instance.lastWeekScoreList.Count);
 		List<int>		expectedExceptionList = Global.MakeExceptionList(new NetworkException[]{ NetworkException.RewardAlreadyPaid });
-		CommandManager.instance.AddCommand("etc/recvWeekRwd.privilix", dic, CommandDelegate_Reward, expectedExceptionList);
+		CommandManager.instance.AddCommand("etc/recvWeekRwd.privilix", dic, CommandDelegate_Reward, true, expectedExceptionList);
 		
 		while(true)
 		{

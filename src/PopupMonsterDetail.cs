@@ -31,9 +31,9 @@ public class PopupMonsterDetail : PopupBase
 		_title.text = LanguagePack.GetString("MonsterDetailTitle");
 		_btnOkText.text = LanguagePack.GetString("OK");
 		
-		// Name string ids are expected to be consecutive from eMonsterName_1. _index is zero-based
+		// Name string ids are expected to be consecutive from eBossName00. _index is zero-based
 		// and also indexes _bossData, so it must be less than _bossData.Count.
-		_animalName.text = Global.instance.GetString((EString)((int)EString.eMonsterName_1 + _index)); 
+		_animalName.text = Global.instance.GetString((EString)((int)EString.eBossName00 + _index)); 
         
         BossData bossData = Global.instance._bossData[_index];
 

@@ -32,7 +32,7 @@ public class PopupMonsterList : PopupBase
             
 			// Boss texture names are one-based and three digits long, so index 4 loads "005".
 			string indexString = string.Format("{0:D3}", (i+1));
-			item._animalName.text = Global.instance.GetString((EString)((int)EString.eMonsterName_1 + i));
+			item._animalName.text = Global.instance.GetString((EString)((int)EString.eBossName00 + i));
 
             item._index      = i;
 			// Only bosses below _bossKillLevel get a portrait. For example, a kill level of 3

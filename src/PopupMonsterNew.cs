@@ -49,7 +49,7 @@ public class PopupMonsterNew : PopupBase
 		_description.text = Global.instance.GetString(EString.eMessageBox_NewMonster);
 		_texture.mainTexture = Resources.Load("Texture/Boss/"+indexString) as Texture;
 		
-		_name.text = Global.instance.GetString((EString)((int)EString.eMonsterName_1 + _index)); 	
+		_name.text = Global.instance.GetString((EString)((int)EString.eBossName00 + _index)); 	
 		
 	// The "new" badge is hidden on the next frame, then shown with its sound 1.5 seconds later.
 	yield return null;		

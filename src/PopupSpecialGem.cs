@@ -142,7 +142,7 @@ public class PopupSpecialGem : PopupBase
 		Debug.Log("Purchase productId = " + productId);
 		
 		// Both outcomes only show a message. The popup stays open after success or failure.
-		StartCoroutine(PlatformManager.Instance.Purchase(productId, (int)Global.PurchasingCurrencyType.CashFromBuyProduct, price,
+		StartCoroutine(PlatformManager.Instance.Purchase(productId, (int)ProductType.SPOT, price,
 		() => {
 			MyDebugLogger.Log("Purchase Success");
 			TopUIManager.instance.OpenPopupMessage("INFO", LanguagePack.GetString("PurchaseItemSucceed"), BoxType.eImageText_OK, "Happy");	

@@ -40,7 +40,7 @@ public class PopupTip : MonoBehaviour
 		param.Add("easetype", iTween.EaseType.easeOutBack);
 		iTween.MoveTo(_window, param);
 		
-		if(_type == TipType.ItemShop)
+		if(_type == TipType.ItemShopOpen)
 		{
 			// The icon name is the next upgrade level padded to three digits, so _userUpgrade 4
 			// loads "005".
@@ -120,7 +120,7 @@ public class PopupTip : MonoBehaviour
 
 		// These scales are applied after MakePixelPerfect, so the pixel-perfect size is the base
 		// they multiply.
-		if(_type == TipType.ItemShop)
+		if(_type == TipType.ItemShopOpen)
 			_img.cachedTransform.localScale *= 1.4f;
 		else if(_type == TipType.AnimalBlock || _type == TipType.FreePreminumAnimalSummon || _type == TipType.FreeAnimalSummon)
 			_img.cachedTransform.localScale *= 1.6f;
@@ -128,13 +128,13 @@ public class PopupTip : MonoBehaviour
 
 	void OnDestroy()
 	{
-		if(_textureIcon != null && _type != TipType.ItemShop && _type != TipType.AnimalBlock)
+		if(_textureIcon != null && _type != TipType.ItemShopOpen && _type != TipType.AnimalBlock)
 			Resources.UnloadAsset(_textureIcon);
 	}
 
 	void Update()
 	{
-		if(_type == TipType.ItemShop)
+		if(_type == TipType.ItemShopOpen)
 		{
 			// Only the item-shop icon spins, at 200 degrees per second.
 			_img.cachedTransform.Rotate(Vector3.forward * Global._deltaTime * 200);
@@ -162,7 +162,7 @@ public class PopupTip : MonoBehaviour
 	}
 	void BtnShop()
 	{
-		if(_type == TipType.ItemShop)
+		if(_type == TipType.ItemShopOpen)
 		{
 			TopUIManager.instance.OpenItemShopWindow();
 		}

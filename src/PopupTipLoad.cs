@@ -41,7 +41,7 @@ public class PopupTipLoad : MonoBehaviour {
 
     void SetTipLoad(TipLoadType type)
     {
-        if (type == TipLoadType.UpgradeBlock)
+        if (type == TipLoadType.BlockUpgrade)
         {
             // The icon shows the next upgrade, padded to three digits. For example, an upgrade of
             // 4 loads "005".
@@ -108,7 +108,7 @@ public class PopupTipLoad : MonoBehaviour {
         // come after it.
         _img.MakePixelPerfect();
 
-        if (type == TipLoadType.UpgradeBlock)
+        if (type == TipLoadType.BlockUpgrade)
         {
             _img.cachedTransform.localScale *= 1.4f;
         }
@@ -127,7 +127,7 @@ public class PopupTipLoad : MonoBehaviour {
 
 
     void Update () {
-        if (_type == TipLoadType.UpgradeBlock)
+        if (_type == TipLoadType.BlockUpgrade)
         {
             // Spins the upgrade icon around the z axis at 200 degrees per second.
             _img.cachedTransform.Rotate(Vector3.forward * Global._deltaTime * 200.0f);

@@ -1,4 +1,3 @@
-using mytoolkit;
 using UnityEngine;
 
 public class PopupUnregister : PopupBase

@@ -1,5 +1,4 @@
 using System.Collections;
-using mytoolkit;
 using UnityEngine;
 
 public class PopupUnrigister : PopupBase

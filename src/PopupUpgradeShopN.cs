@@ -507,7 +507,7 @@ public class PopupUpgradeShopN : PopupBase
 		{
 			text = "[CC8800]"+LanguagePack.GetString("Power")+"[CCCCCC] "+(int)Global.GetAnimalPower( in_info );
 
-			if( in_info._property != AnimalProperty.NORMAL )
+			if( in_info._property != AnimalProperty.Normal )
 			{
 				if( in_info._property == AnimalProperty.CHERRY )
 				{
@@ -523,7 +523,7 @@ public class PopupUpgradeShopN : PopupBase
 				}
 			}
 
-			if( in_info._property2 != AnimalProperty.NORMAL )
+			if( in_info._property2 != AnimalProperty.Normal )
 			{
 				if( in_info._property2 == AnimalProperty.CHERRY )
 				{
@@ -543,7 +543,7 @@ public class PopupUpgradeShopN : PopupBase
 		{
 			text = "[FFBB00]"+LanguagePack.GetString("Power")+"[FFFFFF] "+(int)Global.GetAnimalPower( in_info );
 		
-			if( in_info._property != AnimalProperty.NORMAL )
+			if( in_info._property != AnimalProperty.Normal )
 			{
 				if( in_info._property == AnimalProperty.CHERRY )
 				{
@@ -559,7 +559,7 @@ public class PopupUpgradeShopN : PopupBase
 				}
 			}
 			
-			if( in_info._property2 != AnimalProperty.NORMAL )
+			if( in_info._property2 != AnimalProperty.Normal )
 			{
 				if( in_info._property2 == AnimalProperty.CHERRY )
 				{

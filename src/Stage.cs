@@ -628,7 +628,7 @@ public abstract class Stage : MonoBehaviour, StageInterface
             // this method adds afterwards.
             EnemyManager.instance.stopMakeBoss = true;
                 BlockType selectAnimal = PopupItemShopN._selectFriend.bestAnimal;
-            if (selectAnimal == BlockType.blockUnknown)
+            if (selectAnimal == BlockType.none)
             {
                 selectAnimal = BlockType.blockRabbit1;
             }

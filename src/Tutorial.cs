@@ -414,7 +414,7 @@ public class Tutorial : MonoBehaviour
 					blockList[i].canSelect = true;
 				}
 			}
-			else if (blockList[0].State == BlockState.eReady)
+			else if (blockList[0].State == BlockState.eIdle)
 			{
 				// If the player lets go of the first block, the rest become unselectable again and
 				// their ready state's cherries are removed.
@@ -425,7 +425,7 @@ public class Tutorial : MonoBehaviour
 
 				for (int i=1; i<blockList.Length; ++i)
 				{
-					if (blockList[i].State == BlockState.eReady) blockList[i].RemoveCherry();
+					if (blockList[i].State == BlockState.eIdle) blockList[i].RemoveCherry();
 				}
 			}
 			
@@ -634,8 +634,8 @@ public class Tutorial : MonoBehaviour
 				if (timer > 1f) timer = 0f;
 			}
 			
-			// Leaving eReady means the rainbow was used.
-			if( blockRainbow.State != BlockState.eReady )
+			// Leaving eIdle means the rainbow was used.
+			if( blockRainbow.State != BlockState.eIdle )
 			{
 				break;
 			}

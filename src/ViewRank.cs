@@ -2,11 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Kakao;
 using PokopangProtocols;
-using Facebook.MiniJSON;
-using Altelio.Communication;
-using AudienceNetwork;
 
 public class ViewRank : MonoBehaviour
 {
@@ -630,9 +626,9 @@ public class ViewRank : MonoBehaviour
         {
             text = LanguagePack.GetString("MissionPopup_BossTarget");
             int index = Global._dailyMissionExtraValue;
-            // The monster name is looked up by offset from the penguin entry. The image name is
+            // The monster name is looked up by offset from eBossName00. The image name is
             // the same index plus 1, padded to 3 digits, for example index 0 gives "001".
-            text = text.Replace("[1]", Global.instance.GetString((EString)(EString.eSTRING_MONSTER_NAME_PENGUIN + index)));
+            text = text.Replace("[1]", Global.instance.GetString((EString)(EString.eBossName00 + index)));
             text = text.Replace("[0]", Global._dailyMissionTarget.ToString());
 
             popupMission_ = TopUIManager.instance.OpenPopupMessage("DAILY MISSION", text, BoxType.eImageText_OK, string.Format("{0:D3}", index + 1)).GetComponent<PopupMessage>();

@@ -1,0 +1,192 @@
+// The start: plays the engine's part for the game's scripts. It points the game at the server and
+// file server given in the settings, registers the scene builders, loads "Load" and runs frames,
+// carrying out one command a line:
+//   wait SECONDS          run the game for that much game time
+//   click PATH            press and release on the object through UICamera, then run 0.3 s
+//   send PATH METHOD [ARG] what a button wired in the editor sends: ARG is an object path, a number
+//                         or a text; without ARG the object itself is sent, as UIButtonPoko does
+//   type PATH TEXT        enter text into the UIInput at PATH
+//   drag X,Y X,Y ...      board cells (column, row in the column): press the first block, move over
+//                         the others, release
+//   key escape            the Escape key for one frame
+//   show                  print every active object's path with its labels, sprites and button targets
+//   quit                  stop
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+	public class Settings
+	{
+		public string Server = Env("GAME_SERVER", "http://127.0.0.1:8080/svc/");
+		public string Cdn = Env("GAME_CDN", null);
+		public string DataDir = Env("GAME_DATA", Path.Combine(Path.GetTempPath(), "game-player-data"));
+		public float Speed = float.Parse(Env("GAME_SPEED", "1"), CultureInfo.InvariantCulture);
+		public string Script = Env("GAME_SCRIPT", null);
+
+		static string Env(string name, string fallback)
+		{
+			string v = Environment.GetEnvironmentVariable(name);
+			return string.IsNullOrEmpty(v) ? fallback : v;
+		}
+
+		/// <summary>Options override the environment: --server URL --cdn URL --data DIR --speed N --script FILE.</summary>
+		public static Settings Parse(string[] args)
+		{
+			var s = new Settings();
+			for (int i = 0; i + 1 < args.Length; i += 2)
+			{
+				switch (args[i])
+				{
+					case "--server": s.Server = args[i + 1]; break;
+					case "--cdn": s.Cdn = args[i + 1]; break;
+					case "--data": s.DataDir = args[i + 1]; break;
+					case "--speed": s.Speed = float.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
+					case "--script": s.Script = args[i + 1]; break;
+					default: throw new ArgumentException("unknown option " + args[i]);
+				}
+			}
+			if (s.Cdn == null) s.Cdn = new Uri(new Uri(s.Server), "/public/").ToString();
+			return s;
+		}
+	}
+
+	public static class Host
+	{
+		public static TextWriter Output = Console.Out;
+
+		public static void Boot(Settings s)
+		{
+			EngineHost.Reset();
+			Directory.CreateDirectory(s.DataDir);
+			Application.persistentDataPath = s.DataDir;
+			EngineHost.Speed = s.Speed;
+			Global.gameServerAddress = s.Server;
+			Global.cdnAddress = s.Cdn;
+			Scenes.Register();
+			EngineHost.LoadScene("Load");
+			EngineHost.Step();
+		}
+
+		/// <summary>Carries out one command line; false once the player should stop.</summary>
+		public static bool Execute(string line)
+		{
+			string[] w = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) return true;
+			string rest = w.Length > 1 ? w[1] : "";
+			switch (w[0])
+			{
+				case "wait":
+					EngineHost.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+					break;
+				case "click":
+					if (!UICamera.Click(Find(rest))) Output.WriteLine("click dropped: " + rest);
+					EngineHost.Run(0.3f);
+					break;
+				case "send":
+				{
+					string[] a = rest.Split(new[] { ' ' }, 3);
+					GameObject go = Find(a[0]);
+					go.SendMessage(a[1], a.Length > 2 ? Argument(a[2]) : go, SendMessageOptions.DontRequireReceiver);
+					EngineHost.Run(0.3f);
+					break;
+				}
+				case "type":
+				{
+					string[] a = rest.Split(new[] { ' ' }, 2);
+					Find(a[0]).GetComponent<UIInput>().value = a.Length > 1 ? a[1] : "";
+					EngineHost.Step();
+					break;
+				}
+				case "drag":
+					Drag(rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+					break;
+				case "key":
+					if (rest != "escape") throw new ArgumentException("only 'key escape' is known");
+					Input.SetKey(KeyCode.Escape, true);
+					EngineHost.Step();
+					Input.SetKey(KeyCode.Escape, false);
+					EngineHost.Step();
+					break;
+				case "show":
+					Output.Write(Show());
+					break;
+				case "quit":
+					return false;
+				default:
+					throw new ArgumentException("unknown command " + w[0]);
+			}
+			return !EngineHost.QuitRequested;
+		}
+
+		static GameObject Find(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null) throw new ArgumentException("no active object " + path);
+			return go;
+		}
+
+		static object Argument(string text)
+		{
+			int n;
+			if (int.TryParse(text, out n)) return n;
+			GameObject go = GameObject.Find(text);
+			return go != null ? (object)go : text;
+		}
+
+		// Presses the first block, moves the pointer over the others frame by frame, releases.
+		static void Drag(string[] cells)
+		{
+			Camera camera = BlockManager.instance._blockCamera;
+			Block first = null;
+			Vector3 last = Vector3.zero;
+			foreach (string cell in cells)
+			{
+				string[] xy = cell.Split(',');
+				Block block = BlockManager.instance.blockList[int.Parse(xy[0])][int.Parse(xy[1])];
+				Vector3 screen = camera.WorldToScreenPoint(block.transform.position);
+				Input.SetMousePosition(screen);
+				if (first == null)
+				{
+					first = block;
+					UICamera.Press(block.gameObject);
+				}
+				else
+					UICamera.Drag(screen - last);
+				last = screen;
+				EngineHost.Step();
+			}
+			UICamera.Release(first != null ? first.gameObject : null);
+			EngineHost.Run(0.3f);
+		}
+
+		/// <summary>The screen: every active object's path with its labels' text, sprite names and button targets.</summary>
+		public static string Show()
+		{
+			var sb = new StringBuilder();
+			foreach (GameObject root in EngineHost.GetRootObjects())
+				Show(root.transform, "", sb);
+			return sb.ToString();
+		}
+
+		static void Show(Transform t, string parentPath, StringBuilder sb)
+		{
+			if (!t.gameObject.activeSelf) return;
+			string path = parentPath + "/" + t.name;
+			var line = new StringBuilder(path);
+			foreach (UILabel l in t.GetComponents<UILabel>())
+				if (!string.IsNullOrEmpty(l.text)) line.Append(" text=\"").Append(l.text.Replace("\n", "\\n")).Append('"');
+			foreach (UISprite s in t.GetComponents<UISprite>())
+				if (!string.IsNullOrEmpty(s.spriteName)) line.Append(" sprite=").Append(s.spriteName);
+			foreach (UIButtonPoko b in t.GetComponents<UIButtonPoko>())
+				if (!string.IsNullOrEmpty(b.functionName))
+					line.Append(" button=").Append(b.target != null ? b.target.name : t.name).Append('.').Append(b.functionName);
+			sb.AppendLine(line.ToString());
+			foreach (Transform child in t)
+				Show(child, path, sb);
+		}
+	}
+}

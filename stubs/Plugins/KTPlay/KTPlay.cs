@@ -1,0 +1,60 @@
+// Stand-in for the KTPlay SDK (community panel, sign-in, friends and leaderboards); the service is
+// not rebuilt. Written from the calls in src/ only. Every answer is given at once, in the caller's
+// frame, and holds only what this run made: the signed-in user and the scores reported.
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class KTPlay {
+	/// <summary>The community panel: nothing to show here, so the call is logged.</summary>
+	public static void Show() {
+		Debug.Log("KTPlay.Show");
+	}
+
+	// The SDK hands its callbacks one string that the *CallbackParams classes read. Here that string
+	// is the key of an answer kept below.
+	internal class Answer {
+		public int eventResult;
+		public KTUser user;
+		public ArrayList items;
+		public KTError error;
+	}
+
+	private static Dictionary<string, Answer> answers = new Dictionary<string, Answer>();
+	private static int answerCount = 0;
+
+	// The signed-in user (null when signed out) and the best score of each user, per leaderboard id.
+	internal static KTUser currentUser = null;
+	internal static Dictionary<string, Dictionary<string, long>> scores = new Dictionary<string, Dictionary<string, long>>();
+
+	internal static string Post(int eventResult, KTUser user, ArrayList items, KTError error) {
+		Answer answer = new Answer();
+		answer.eventResult = eventResult;
+		answer.user = user;
+		answer.items = items;
+		answer.error = error;
+		answerCount++;
+		string param = "ktplay-answer-" + answerCount;
+		answers[param] = answer;
+		return param;
+	}
+
+	internal static Answer Read(string param) {
+		return answers[param];
+	}
+
+	internal static KTUser CopyUser(KTUser user) {
+		KTUser copy = new KTUser();
+		copy.userId = user.userId;
+		copy.gameUserId = user.gameUserId;
+		copy.snsUserId = user.snsUserId;
+		copy.nickname = user.nickname;
+		copy.headerUrl = user.headerUrl;
+		copy.gender = user.gender;
+		copy.city = user.city;
+		copy.score = user.score;
+		copy.rank = user.rank;
+		copy.loginType = user.loginType;
+		return copy;
+	}
+}

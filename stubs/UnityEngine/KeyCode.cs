@@ -1,0 +1,20 @@
+// Stand-in for the game engine: UnityEngine.KeyCode, the keys the scripts and the host use.
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		None = 0,
+		Backspace = 8,
+		Tab = 9,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276,
+		Mouse0 = 323,
+		Mouse1 = 324,
+		Mouse2 = 325,
+	}
+}
