@@ -43,12 +43,13 @@ namespace Player
 			EngineHost.PlaceholderFieldCounts["PopupAniSumm10._summonAnimalItems"] = 10;
 			// An unwired button sends to itself, as UIButtonPoko does when its target is empty.
 			EngineHost.PlaceholderFieldCounts["UIButtonPoko.target"] = 0;
+			EngineHost.PlaceholderFieldCounts["UIInput.mLabel"] = 0;
 
 			EngineHost.RegisterScene("Load", BuildLoad);
 			EngineHost.RegisterScene("Menu", BuildMenu);
 			EngineHost.RegisterScene("Game", BuildGame);
 			EngineHost.RegisterScene("Empty", () => { });
-			EngineHost.RegisterScene("LevelUp", () => Root("ViewLevelUp", typeof(ViewRankUp)));
+			EngineHost.RegisterScene("LevelUp", () => Root("ViewLevelUp", typeof(ViewLevelUp)));
 			EngineHost.RegisterScene("RankUp", () => Root("ViewRankUp", typeof(ViewRankUp)));
 			EngineHost.RegisterScene("Prologue", () => Root("Prologue", typeof(Prologue), typeof(PrologueUIManager)));
 		}

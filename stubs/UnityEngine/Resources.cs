@@ -1,7 +1,7 @@
 // Stand-in for the game engine: Resources. A path names
 //   - a text asset when a file of that name (any extension) is in the resources folder
 //     (EngineHost.ResourcesFolder: env GAME_RESOURCES_DIR, else the nearest "src/Resources" above
-//     the program);
+//     the program or the current directory);
 //   - a prefab when it is a key of EngineHost.PrefabComponents, starts with "Prefab/" or "Menu/",
 //     or its last segment names a component class: a blank placeholder GameObject named after the
 //     last segment, carrying the classes of EngineHost.PrefabComponents[path] or else the class of
@@ -28,11 +28,12 @@ namespace UnityEngine
 				{
 					s_folderSearched = true;
 					s_folder = Environment.GetEnvironmentVariable("GAME_RESOURCES_DIR");
-					for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); s_folder == null && d != null; d = d.Parent)
-					{
-						string candidate = Path.Combine(d.FullName, "src", "Resources");
-						if (Directory.Exists(candidate)) s_folder = candidate;
-					}
+					foreach (string start in new[] { AppContext.BaseDirectory, Environment.CurrentDirectory })
+						for (DirectoryInfo d = new DirectoryInfo(start); s_folder == null && d != null; d = d.Parent)
+						{
+							string candidate = Path.Combine(d.FullName, "src", "Resources");
+							if (Directory.Exists(candidate)) s_folder = candidate;
+						}
 				}
 				return s_folder;
 			}

@@ -103,6 +103,12 @@ namespace UnityEngine
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			if (ReferenceEquals(parent, m_parent)) return;
+			for (Transform t = parent; !ReferenceEquals(t, null); t = t.m_parent)
+				if (ReferenceEquals(t, this))
+				{
+					Debug.LogError("Can't make '" + name + "' a child of itself or of its own child.");
+					return;
+				}
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
 			if (!ReferenceEquals(m_parent, null)) m_parent.m_children.Remove(this);

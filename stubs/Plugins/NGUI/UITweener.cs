@@ -20,19 +20,17 @@ public abstract class UITweener : MonoBehaviour
 	public float delay = 0f;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
+	/// <summary>Gets `callWhenFinished` by SendMessage (with the tween as its argument) when a run ends.</summary>
+	public GameObject eventReceiver;
+	public string callWhenFinished;
 
 	/// <summary>How far the run is, 0 at `from` to 1 at `to`, before easing.</summary>
 	public float mFactor = 0f;
 
-	[SerializeField] GameObject mEventReceiver;
-	[SerializeField] string mCallWhenFinished;
 	bool mStarted = false;
 	float mDelayLeft = 0f;
 	float mSign = 1f;
 	Transform mTrans;
-
-	public GameObject eventReceiver { get { return mEventReceiver; } set { mEventReceiver = value; } }
-	public string callWhenFinished { get { return mCallWhenFinished; } set { mCallWhenFinished = value; } }
 
 	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
 
@@ -104,8 +102,8 @@ public abstract class UITweener : MonoBehaviour
 		UITweener old = current;
 		current = this;
 		EventDelegate.Execute(onFinished);
-		if (mEventReceiver != null && !string.IsNullOrEmpty(mCallWhenFinished))
-			mEventReceiver.SendMessage(mCallWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+			eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 		current = old;
 	}
 
