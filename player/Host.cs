@@ -9,6 +9,8 @@
 //   drag X,Y X,Y ...      board cells (column, row in the column): press the first block, move over
 //                         the others, release
 //   key escape            the Escape key for one frame
+//   (a PATH may hold spaces, as in "/MenuTopUIRoot/Camera/Anchor center": the longest run of
+//   leading words that names an active object is the path)
 //   show                  print every active object's path with its labels, sprites and button targets
 //   quit                  stop
 using System;
@@ -88,16 +90,17 @@ namespace Player
 					break;
 				case "send":
 				{
-					string[] a = rest.Split(new[] { ' ' }, 3);
-					GameObject go = Find(a[0]);
-					go.SendMessage(a[1], a.Length > 2 ? Argument(a[2]) : go, SendMessageOptions.DontRequireReceiver);
+					string tail;
+					GameObject go = Find(SplitPath(rest, out tail));
+					string[] a = tail.Split(new[] { ' ' }, 2);
+					go.SendMessage(a[0], a.Length > 1 ? Argument(a[1]) : go, SendMessageOptions.DontRequireReceiver);
 					EngineHost.Run(0.3f);
 					break;
 				}
 				case "type":
 				{
-					string[] a = rest.Split(new[] { ' ' }, 2);
-					Find(a[0]).GetComponent<UIInput>().value = a.Length > 1 ? a[1] : "";
+					string text;
+					Find(SplitPath(rest, out text)).GetComponent<UIInput>().value = text;
 					EngineHost.Step();
 					break;
 				}
@@ -127,6 +130,17 @@ namespace Player
 			GameObject go = GameObject.Find(path);
 			if (go == null) throw new ArgumentException("no active object " + path);
 			return go;
+		}
+
+		// Object names may hold spaces ("Anchor center"): the path is the longest run of leading
+		// words that names an active object; the words after it are returned in tail.
+		static string SplitPath(string rest, out string tail)
+		{
+			string[] w = rest.Split(' ');
+			int k = w.Length;
+			while (k > 1 && GameObject.Find(string.Join(" ", w, 0, k)) == null) k--;
+			tail = string.Join(" ", w, k, w.Length - k);
+			return string.Join(" ", w, 0, k);
 		}
 
 		static object Argument(string text)

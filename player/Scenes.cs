@@ -2,9 +2,11 @@
 // builder per scene name creates that scene's root objects with the game's own classes, as blank
 // placeholders (their inspector fields are filled by the engine stand-in's placeholder rule), and
 // sets the few names and inspector data that the code looks up. Also the short map from prefab
-// paths to the script classes they carry where the names differ.
+// paths to the script classes they carry where the names differ, and the few references the editor
+// wired between a prefab's own objects.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Player
@@ -22,6 +24,8 @@ namespace Player
 				{ "Prefab/SceneLoading2", new[] { "Loading" } },
 				{ "Prefab/SceneLoading3", new[] { "Loading" } },
 				{ "Prefab/MenuUIRoot", new[] { "M_UIManager", "ViewRank", "AudioSource" } },
+				{ "Prefab/RankItem", new[] { "ItemRank" } },
+				{ "Prefab/RankItemCloverSprite", new[] { "UISprite" } },
 				{ "Prefab/UIRootLoading", new[] { "PopupLoading" } },
 				{ "Prefab/UIRootError", new[] { "PopupError" } },
 				{ "Prefab/PopupLastRank", new[] { "PopupLastWeekRanking" } },
@@ -30,13 +34,58 @@ namespace Player
 				{ "Prefab/PopupMagicSecondsN", new[] { "PopupMagicSeconds" } },
 				{ "Prefab/TimesUP", new[] { "TimesUp" } },
 				{ "Prefab/PopupAnSynthesis", new[] { "PopupAniSynthesis" } },
-				{ "Prefab/AnimalListItemN", new[] { "AnimalListItem" } },
+				{ "Prefab/AnimalListItemN", new string[0] },
+				{ "Prefab/AnimalListItem", new string[0] },
+				{ "Prefab/AnimalListMiniItem", new string[0] },
+				{ "Prefab/AnimalListMiniItemS", new string[0] },
 				{ "Prefab/ScoreText", new[] { "UILabel", "TweenPosition", "TweenColor" } },
 				{ "TutorialSupportFree", new[] { "TutorialSupport" } },
 				{ "BonusStage", new string[0] },
 				{ "BonusStage up", new string[0] },
 			})
 				EngineHost.PrefabComponents[p.Key] = p.Value;
+			// The times-up fade ends by sending OnEnd to the popup (TimesUp sets only the method name).
+			EngineHost.PrefabWiring["Prefab/TimesUP"] = go => go.GetComponent<TimesUp>()._tweenColor.eventReceiver = go;
+			// The block upgrade shop's five-level prices each sit in a price button inside a price
+			// group: SetUpgrade5BuyOption hides or moves the label's grandparent. Its block preview
+			// (_throw) holds an effect as its first child, which the previews switch off.
+			EngineHost.PrefabWiring["Prefab/PopupBlockUpgradeShop"] = go =>
+			{
+				PopupBlockUpgradeShop shop = go.GetComponent<PopupBlockUpgradeShop>();
+				((GameObject)Resources.Load("Prefab/ThrowShopEffect")).transform.parent = shop._throw.transform;
+				Nest(shop._cherryPrice[1].transform, "Prefab/BlockUpgradeCherry5");
+				Nest(shop._jewelPrice.transform, "Prefab/BlockUpgradeGem5");
+			};
+			// The animal list pages: each holds its first item as child "Line1"; the lists clone it.
+			foreach (var page in new[] { Tuple.Create("Prefab/AnimalListItemN", typeof(AnimalListItem)), Tuple.Create("Prefab/AnimalListItem", typeof(AnimalListItem)),
+				Tuple.Create("Prefab/AnimalListMiniItem", typeof(AnimalListMiniItem)), Tuple.Create("Prefab/AnimalListMiniItemS", typeof(AnimalListMiniItemS)) })
+				EngineHost.PrefabWiring[page.Item1] = go => Part(go.transform, page.Item1 + "/Line1", page.Item2);
+			// The animal shop: the slot view (_animal) holds its tree, animal and shadow; the slot
+			// button (_btnAnimal) holds its label and background, and again inside its first child
+			// (the copies look there).
+			EngineHost.PrefabWiring["Prefab/PopupUpgradeShopN"] = go =>
+			{
+				const string p = "Prefab/PopupUpgradeShopN";
+				PopupUpgradeShopN shop = go.GetComponent<PopupUpgradeShopN>();
+				SlotView(shop._animal.transform, p);
+				SlotButton(shop._btnAnimal, p);
+			};
+			// The one-animal summon: its box shakes (a noise tween) and tells the popup by EndNoise
+			// when it stops, which starts the reveal.
+			EngineHost.PrefabWiring["Prefab/PopupAniSumm"] = go =>
+			{
+				TweenNoise noise = go.GetComponent<PopupAniSumm>()._s.gameObject.AddComponent<TweenNoise>();
+				noise.eventReceiver = go;
+				noise.callWhenFinished = "EndNoise";
+			};
+			// The message box's Yes button holds its sprite and label, which the code finds by name
+			// on copies of the button.
+			EngineHost.PrefabWiring["Prefab/PopupMessage"] = go =>
+			{
+				Transform yes = go.GetComponent<PopupMessage>()._btnYes.transform;
+				EngineHost.CreatePlaceholder("Sprite (yes_e)", yes, typeof(UISprite));
+				EngineHost.CreatePlaceholder("Label (yes_e)", yes, typeof(UILabel));
+			};
 			EngineHost.PlaceholderFieldCounts["Prologue._cut5"] = 24;
 			EngineHost.PlaceholderFieldCounts["Prologue._cut"] = 5;
 			EngineHost.PlaceholderFieldCounts["ViewRank._lifeClover"] = 5;
@@ -84,17 +133,45 @@ namespace Player
 
 		static void BuildMenu()
 		{
+			LobbyPrefab();
 			Root("M_Script", typeof(M_Script));
 			TopUIRoot();
+		}
+
+		// The lobby prefab as the editor made it: its root carries NGUI's UIRoot scale (2 / screen
+		// height), which ItemRank's rule for rows scrolled out of view (|y| > 2) relies on, and the
+		// friend row is a prefab of its own whose clover button holds its sprite and sends to the row.
+		static void LobbyPrefab()
+		{
+			GameObject menu = (GameObject)Resources.Load("Prefab/MenuUIRoot");
+			menu.transform.localScale = Vector3.one * (2f / Screen.height);
+			GameObject row = (GameObject)Resources.Load("Prefab/RankItem");
+			ItemRank item = row.GetComponent<ItemRank>();
+			if (item._btnClover == null || item._btnClover.gameObject != item.btnClover)
+			{
+				((GameObject)Resources.Load("Prefab/RankItemCloverSprite")).transform.parent = item.btnClover.transform;
+				item.btnClover.AddComponent<BoxCollider>();
+				item._btnClover = item.btnClover.AddComponent<UIButtonPoko>();
+				item._btnClover.target = row;
+				item._btnClover.functionName = "BtnClover";
+			}
+			menu.GetComponent<ViewRank>()._rankItemPrefab = row;
 		}
 
 		static void BuildGame()
 		{
 			TopUIRoot();
-			Root("GameManager", typeof(AudioSource), typeof(GameManager));
 			Root("LevelManager", typeof(LevelManager));
 			GameObject uiRoot = Root("UI Root (3D)", typeof(UIRoot));
+			// NGUI's scale (2 / screen height) and its orthographic camera, which sees from -10 to 10:
+			// blocks are picked by a sphere cast from the pointer through that camera.
+			uiRoot.transform.localScale = Vector3.one * (2f / Screen.height);
 			GameObject camera = Child(uiRoot, "Camera", typeof(Camera), typeof(UICamera));
+			Camera uiCamera = camera.GetComponent<Camera>();
+			uiCamera.orthographic = true;
+			uiCamera.orthographicSize = 1f;
+			uiCamera.nearClipPlane = -10f;
+			uiCamera.farClipPlane = 10f;
 			GameObject anchor = Child(uiRoot, "Anchor up", typeof(UIAnchor));
 			GameObject panelUI = Child(anchor, "Panel UI", typeof(UIPanel));
 			Child(panelUI, "pbrRainbow", typeof(UISlider));
@@ -104,21 +181,122 @@ namespace Player
 			ui._panelBlock = panelBlock.GetComponent<UIPanel>();
 			BlockManager blocks = Root("BlockManager", typeof(AudioSource), typeof(BlockManager)).GetComponent<BlockManager>();
 			blocks._panelBlock = ui._panelBlock;
-			blocks._blockCamera = camera.GetComponent<Camera>();
-			Root("EnemyManager", typeof(EnemyManager));
-			Root("AnimalManager", typeof(AnimalManager));
+			blocks._blockCamera = uiCamera;
+			UnityEngine.Object.DestroyImmediate(blocks._objBlock.gameObject);
+			blocks._objBlock = BlockPrefab();
+			foreach (FieldInfo f in typeof(BlockManager).GetFields())
+				if (f.Name.StartsWith("_obj") && f.Name != "_objBlock") Prefab(blocks, f.Name);
+			Prefab(ui, "_objScore", "_objScoreF", "_objDamage", "_objCombo", "_objLucky", "_objBlueberry");
+			Prefab(Root("EnemyManager", typeof(EnemyManager)).GetComponent<EnemyManager>(), "_objEffectAttack", "_objEffectAttackB", "_objEffectDamage0");
+			Prefab(Root("AnimalManager", typeof(AnimalManager)).GetComponent<AnimalManager>(), "objAnimalBlock", "objAnimaIcon", "_objAnimal");
+			// Last: its Awake builds the stage and opens the tutorial, which looks up the panels above.
+			Prefab(Root("GameManager", typeof(AudioSource), typeof(GameManager)).GetComponent<GameManager>(), "_objText");
 		}
 
 		// The overlay root that TopUIManager keeps across scenes; a second copy destroys itself.
 		static void TopUIRoot()
 		{
 			GameObject root = Root("MenuTopUIRoot", typeof(UIRoot));
+			root.transform.localScale = Vector3.one * (2f / Screen.height);	// NGUI's UIRoot scale, as in LobbyPrefab
 			GameObject camera = Child(root, "Camera", typeof(Camera), typeof(UICamera));
 			GameObject anchor = Child(camera, "Anchor center", typeof(UIAnchor));
 			TopUIManager top = root.AddComponent<TopUIManager>();
 			top._menuUIRoot = root.GetComponent<UIRoot>();
 			top._anchor = anchor.GetComponent<UIAnchor>();
 			Child(top._panelTop.gameObject, "TopUI", typeof(TopUI));
+			UnityEngine.Object.DestroyImmediate(top._objFlyItem.gameObject);
+			top._objFlyItem = FlyItemPrefab();
+			UnityEngine.Object.DestroyImmediate(top.objPopupAniSumm);
+			UnityEngine.Object.DestroyImmediate(top.objPopupAniSumm10);
+			UnityEngine.Object.DestroyImmediate(top.objPopupGiftOfHobby);
+			top.objPopupAniSumm = (GameObject)Resources.Load("Prefab/PopupAniSumm");
+			top.objPopupAniSumm10 = (GameObject)Resources.Load("Prefab/PopupAniSumm10");
+			top.objPopupGiftOfHobby = (GameObject)Resources.Load("Prefab/PopupGiftOfHavi");
+		}
+
+		// A blank object of a prefab (an asset loaded from path, named after its last segment) under parent.
+		static GameObject Part(Transform parent, string path, params Type[] components)
+		{
+			GameObject go = (GameObject)Resources.Load(path);
+			go.transform.parent = parent;
+			foreach (Type t in components)
+				go.AddComponent(t);
+			return go;
+		}
+
+		// An animal slot view: its tree (fades in when the slot opens), the animal and its shadow.
+		static void SlotView(Transform view, string prefab)
+		{
+			Part(view, prefab + "/" + view.name + "/tree", typeof(UITexture), typeof(TweenColor));
+			Part(view, prefab + "/" + view.name + "/animal", typeof(UITexture), typeof(TweenPosition));
+			Part(view, prefab + "/" + view.name + "/shadow");
+		}
+
+		// An animal slot button: its face (first child) with label and background, and the same
+		// pair directly under it.
+		static void SlotButton(GameObject button, string prefab)
+		{
+			string p = prefab + "/" + button.name;
+			button.AddComponent<BoxCollider>();
+			button.AddComponent<UIButtonPoko>();
+			Transform face = Part(button.transform, p + "/Face").transform;
+			Part(face, p + "/Face/Label", typeof(UILabel));
+			Part(face, p + "/Face/Background", typeof(UISprite));
+			Part(button.transform, p + "/Label", typeof(UILabel));
+			Part(button.transform, p + "/Background", typeof(UISprite));
+		}
+
+		// Puts a prefab's object into a group (asset at path + "Group") inside a button (path + "Button").
+		static void Nest(Transform t, string path)
+		{
+			Transform group = ((GameObject)Resources.Load(path + "Group")).transform;
+			Transform button = ((GameObject)Resources.Load(path + "Button")).transform;
+			group.parent = t.parent;
+			button.parent = group;
+			t.parent = button;
+		}
+
+		// Fields holding prefabs that the code clones get blank prefab assets, as in the editor: a blank
+		// scene child in their place would run as a live object (an effect destroys itself at once).
+		static void Prefab(Component owner, params string[] fields)
+		{
+			foreach (string name in fields)
+			{
+				FieldInfo f = owner.GetType().GetField(name);
+				UnityEngine.Object old = (UnityEngine.Object)f.GetValue(owner);
+				if (old != null) UnityEngine.Object.DestroyImmediate(old is Component ? ((Component)old).gameObject : old);
+				GameObject asset = (GameObject)Resources.Load("Prefab/" + name);
+				f.SetValue(owner, f.FieldType == typeof(GameObject) ? (object)asset : asset.GetComponent(f.FieldType));
+			}
+		}
+
+		// The board block: it moves by the position tween on itself and is picked by its box collider
+		// (a cell is 82 wide).
+		static Block BlockPrefab()
+		{
+			GameObject go = (GameObject)Resources.Load("Prefab/Block");
+			Block block = go.GetComponent<Block>();
+			if (block._tweenPos.gameObject != go)
+			{
+				UnityEngine.Object.DestroyImmediate(block._tweenPos.gameObject);
+				block._tweenPos = go.AddComponent<TweenPosition>();
+				go.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
+			}
+			return block;
+		}
+
+		// The flying clover/cherry/exp prefab: the flight (position tween) ends in EndMove, which
+		// plays the landing scale tween, which ends in End.
+		static FlyItem FlyItemPrefab()
+		{
+			GameObject fly = (GameObject)Resources.Load("Prefab/FlyItem");
+			TweenPosition move = fly.GetComponent<TweenPosition>();
+			move.eventReceiver = fly;
+			move.callWhenFinished = "EndMove";
+			TweenScale scale = fly.GetComponent<TweenScale>();
+			scale.eventReceiver = fly;
+			scale.callWhenFinished = "End";
+			return fly.GetComponent<FlyItem>();
 		}
 
 		// The inspector data of the Global object (gaps B.5): one AnimalInfo per animal type in the

@@ -85,10 +85,10 @@ public class GameManager : MonoBehaviour
 
 		_stage = new StageFactory().Create(gameObject);
 		_stage.SetMesh(_meshAll, _meshGround, _meshPlant, _meshMountain, _meshSky, _meshTree, _meshBoss);
-		_stage.Refresh();
 
 		// The tutorial must set the LevelManager flags before BlockManager.Start lays out the board.
 		_stage.ShowTutorial();
+		_stage.Refresh();
 	}
 
 	void OnDestroy()

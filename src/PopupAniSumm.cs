@@ -411,9 +411,10 @@ public class PopupAniSumm : PopupBase {
         _btnSpriteRetry.cachedTransform.localPosition = new Vector3(xPositionSprite, spritePosition.y, spritePosition.z);
         _btnTextRetry.cachedTransform.localPosition = new Vector3(xPositionText, textPosition.y, textPosition.z);
 
-        if (_summonPremium && Global.CanFreeSummonPremiumAnimal()) {
+        // The shop is not open when a ticket from the message box opens this popup.
+        if (PopupUpgradeShopN._instance != null && _summonPremium && Global.CanFreeSummonPremiumAnimal()) {
             PopupUpgradeShopN._instance.RefreshPremiumSummonEvent();
-        } else if (!_summonPremium && Global.CanFreeSummonAnimal()) {
+        } else if (PopupUpgradeShopN._instance != null && !_summonPremium && Global.CanFreeSummonAnimal()) {
             PopupUpgradeShopN._instance.RefreshSummonEvent();
         }
     }

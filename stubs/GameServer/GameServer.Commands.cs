@@ -91,6 +91,8 @@ public partial class GameServer
 		// friends and messages
 		commands["shop/sendDiamond.privilix"] = SendDiamond;
 		commands["friends/pesterDiamond.privilix"] = p => { FriendOf(p); return new object(); };
+		// RequestItem's ask for a clover, answered as the ask for gems
+		commands["friends/pesterClover.privilix"] = p => { FriendOf(p); return new object(); };
 		commands["friends/sendClover.privilix"] = SendClover;
 		commands["friends/sendClover.nhn"] = SendClover;
 		commands["friends/acptCloverReq.privilix"] = p => { TakeMessage(p, "cloverId"); State.fp += CloverFp; return new Protocol_Clover { balance = State.Balance() }; };
@@ -659,7 +661,8 @@ public partial class GameServer
 	// The bonus-stage spin: the cherries times the multiplier, and one clover.
 	object DrawCherryLuckySpin(JObject p)
 	{
-		float multi = LuckyMultis[State.random.Next(LuckyMultis.Length)];
+		// isAddCherry 0: the player declined the spin and takes the cherries as they are.
+		float multi = Int(p, "isAddCherry") == 1 ? LuckyMultis[State.random.Next(LuckyMultis.Length)] : 1f;
 		State.coin += (int)(Int(p, "cherry") * multi);
 		State.AddClover(1);
 		return new Protocol_Spin { multi = multi, balance = State.Balance() };

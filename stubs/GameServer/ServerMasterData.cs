@@ -94,6 +94,7 @@ public static class ServerMasterData
 		int[] gemToCherry = { 10, 30, 60 };
 		for (int i = 0; i < gemToCherry.Length; i++)
 			level._gemToCherry[i] = new XML_GemToCherry { _gemCount = gemToCherry[i], _cherryCount = gemToCherry[i] * 1000, _bonus = 0 };
+		level._GemGiftRequest = 1;	// friends can be asked for gems
 		m.Level = level;
 
 		m.ShopInfo = new XML_ShopInfo();

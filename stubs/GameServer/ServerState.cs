@@ -66,7 +66,7 @@ public class ServerState
 	public int maxcombo;
 	public int freview;
 	public int bblev = 1;
-	public int bossatk;
+	public int bossatk = -1;		// the boss under attack (-1: none)
 	public int bossSlot = -1;
 	public int bossKey;
 	public int ed;

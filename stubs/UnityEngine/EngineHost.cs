@@ -5,7 +5,7 @@
 //   Step()                        runs one frame of FrameSeconds (1/30 s) game time;
 //   Run(seconds)                  runs frames for that much game time, paced to real time / Speed;
 //   Speed, QuitRequested, Exceptions, SendApplicationPause, GetRootObjects, Reset;
-//   CreatePlaceholder / MarkPlaceholder, PrefabComponents, PlaceholderArrayLength,
+//   CreatePlaceholder / MarkPlaceholder, PrefabComponents, PrefabWiring, PlaceholderArrayLength,
 //   PlaceholderFieldCounts, PlaceholderDepth, ResourcesFolder: see Placeholders.cs and Resources.cs.
 // A frame: Start of new scripts, FixedUpdate (one per 1/30 s of scaled time, with rigid bodies and
 // trigger checks), Update, coroutines, Invokes, animations, LateUpdate, end-of-frame coroutines,
@@ -37,6 +37,10 @@ namespace UnityEngine
 
 		/// <summary>Prefab path -> component class names it carries, where they are not named like the prefab.</summary>
 		public static readonly Dictionary<string, string[]> PrefabComponents = new Dictionary<string, string[]>();
+
+		/// <summary>Prefab path -> the host's wiring of references the editor set between the prefab's own
+		/// objects; run once on the blank prefab after its components are added.</summary>
+		public static readonly Dictionary<string, Action<GameObject>> PrefabWiring = new Dictionary<string, Action<GameObject>>();
 
 		static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
 		static readonly List<string> s_sceneOrder = new List<string>();
@@ -188,6 +192,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Exceptions.Clear();
 			PrefabComponents.Clear();
+			PrefabWiring.Clear();
 			Placeholders.PlaceholderFieldCountsReset();
 			Resources.ClearCache();
 			Input.Reset();
@@ -321,7 +326,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				return m.Invoke(target, args);
+				return m.Invoke(target, m.GetParameters().Length == 0 ? null : args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -597,7 +602,8 @@ namespace UnityEngine
 				{
 					if (m.Name != name || m.IsGenericMethodDefinition) continue;
 					ParameterInfo[] ps = m.GetParameters();
-					if (param == null ? ps.Length == 0 : ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(param))
+					// A message method may leave out its parameter (e.g. OnApplicationPause()).
+					if (ps.Length == 0 || (param != null && ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(param)))
 						return m;
 				}
 			return null;

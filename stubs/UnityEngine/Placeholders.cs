@@ -8,7 +8,9 @@
 //   - an array of those: EngineHost.PlaceholderArrayLength blank elements (children "field0", ...),
 //     or the count given in EngineHost.PlaceholderFieldCounts["Class.field"]; a field listed there
 //     with 0 (array or not) is left null;
-//   - an asset field (AudioClip, Texture, Material, Mesh, ...): a blank asset named after the field.
+//   - an asset field (AudioClip, Texture, Material, Mesh, ...): a blank asset named after the field;
+//   - an array or List of a plain [Serializable] game class: as many new objects as for an array,
+//     their GameObject, component and asset fields made by the rules above.
 // The blank children are placeholders too, to EngineHost.PlaceholderDepth levels below the object
 // where the filling started; deeper children are left blank. Fields declared by the stand-in
 // libraries (UnityEngine, the plugins) are not filled. GameObject.GetComponent of a component that a
@@ -67,7 +69,20 @@ namespace UnityEngine
 				bool counted = s_fieldCounts.TryGetValue(f.DeclaringType.Name + "." + f.Name, out count);
 				Type ft = f.FieldType;
 				object value = null;
-				if (ft.IsArray && ft.GetArrayRank() == 1)
+				Type pt = PlainElementType(ft);
+				if (pt != null)
+				{
+					if (!counted) count = EngineHost.PlaceholderArrayLength;
+					if (count <= 0) continue;
+					System.Collections.IList list = ft.IsArray ? (System.Collections.IList)Array.CreateInstance(pt, count) : (System.Collections.IList)Activator.CreateInstance(ft);
+					for (int i = 0; i < count; i++)
+					{
+						object item = MakePlain(pt, f.Name + i, c.gameObject, depth);
+						if (ft.IsArray) list[i] = item; else list.Add(item);
+					}
+					value = list;
+				}
+				else if (ft.IsArray && ft.GetArrayRank() == 1)
 				{
 					Type et = ft.GetElementType();
 					if (!counted) count = EngineHost.PlaceholderArrayLength;
@@ -83,6 +98,26 @@ namespace UnityEngine
 				}
 				if (value != null) f.SetValue(c, value);
 			}
+		}
+
+		// The element type of an array or List<T> of a plain [Serializable] game class, else null.
+		static Type PlainElementType(Type t)
+		{
+			Type et = t.IsArray && t.GetArrayRank() == 1 ? t.GetElementType()
+				: t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+			if (et == null || !et.IsClass || typeof(Object).IsAssignableFrom(et) || IsLibraryType(et)) return null;
+			return et.IsSerializable && et.GetConstructor(Type.EmptyTypes) != null ? et : null;
+		}
+
+		// A new plain object whose GameObject, component and asset fields are made as above, named
+		// "<field><index>.<member>".
+		static object MakePlain(Type t, string name, GameObject owner, int depth)
+		{
+			object o = Activator.CreateInstance(t);
+			foreach (FieldInfo m in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (IsSerialized(m) && m.GetValue(o) == null && CanMake(m.FieldType))
+					m.SetValue(o, Make(m.FieldType, name + "." + m.Name, owner, depth));
+			return o;
 		}
 
 		static bool CanMake(Type t)

@@ -5,7 +5,8 @@
 //   - a prefab when it is a key of EngineHost.PrefabComponents, starts with "Prefab/" or "Menu/",
 //     or its last segment names a component class: a blank placeholder GameObject named after the
 //     last segment, carrying the classes of EngineHost.PrefabComponents[path] or else the class of
-//     that name (see Placeholders.cs). It is a template outside the scene: Instantiate copies it;
+//     that name (see Placeholders.cs), then wired by EngineHost.PrefabWiring[path] if the host gives
+//     one. It is a template outside the scene: Instantiate copies it;
 //   - an AudioClip under "Audio/", otherwise a blank Texture2D (missing art).
 // A typed load makes what the type asks for. The same path gives the same object until Reset.
 using System;
@@ -121,6 +122,8 @@ namespace UnityEngine
 			if (!EngineHost.PrefabComponents.TryGetValue(path, out classes))
 				classes = EngineHost.FindType(name) != null ? new[] { name } : new string[0];
 			foreach (string c in classes) go.AddComponent(c);
+			Action<GameObject> wire;
+			if (EngineHost.PrefabWiring.TryGetValue(path, out wire)) wire(go);
 			return go;
 		}
 

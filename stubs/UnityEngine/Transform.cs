@@ -114,6 +114,12 @@ namespace UnityEngine
 			if (!ReferenceEquals(m_parent, null)) m_parent.m_children.Remove(this);
 			m_parent = parent;
 			if (!ReferenceEquals(parent, null)) parent.m_children.Add(this);
+			// A child the scripts make under a placeholder (a button's "root") is a placeholder too.
+			if (!ReferenceEquals(parent, null) && parent.m_gameObject.m_placeholder && !m_gameObject.m_placeholder)
+			{
+				m_gameObject.m_placeholder = true;
+				m_gameObject.m_placeholderDepth = parent.m_gameObject.m_placeholderDepth + 1;
+			}
 			if (worldPositionStays)
 			{
 				position = pos;

@@ -16,11 +16,34 @@ public sealed class Play : IDisposable
 		Server.Start();
 	}
 
+	/// <summary>The player's data folder (PlayerPrefs); the same for every Boot of one Play.</summary>
+	public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
 	public void Boot()
 	{
-		string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		// The KTPlay service knows the server's friends as the player's friends, with their best scores.
+		KTPlay.friends = Server.State.friends.ConvertAll(f => new KTUser { userId = f.sno, nickname = f.name, score = f.highScore });
+		PopupBase.sDepthCount = 0;	// a new program start: no popups of an earlier run in this process
 		Player.Host.Boot(Player.Settings.Parse(new[] {
-			"--server", "http://127.0.0.1:" + Server.Port + "/svc/", "--data", data, "--speed", "20" }));
+			"--server", "http://127.0.0.1:" + Server.Port + "/svc/", "--data", Data, "--speed", "20" }));
+	}
+
+	/// <summary>A returning player (exp > 0, no prologue) boots as a new guest and waits until the lobby takes input.</summary>
+	public void BootToLobby()
+	{
+		if (Server.State.exp == 0) Server.State.exp = 10;
+		Boot();
+		const string anchor = "/LoadUIRoot/Camera/Anchor";
+		Do("wait 1", "send " + anchor + "/ViewLoad BtnStart");
+		Until(() => GameObject.Find(anchor + "/PopupAgreeGuestLogin(Clone)") != null);
+		Do("send " + anchor + "/PopupAgreeGuestLogin(Clone) OnClickYes",
+			"type " + anchor + "/PopupNickname(Clone)/_nicknameText Poko-1",
+			"send " + anchor + "/PopupNickname(Clone) OnSubmit");
+		// The lobby start shows the attendance event first (the server has one); the player closes it.
+		const string attendance = "/MenuTopUIRoot/Camera/Anchor center/PopupAttendanceEvent(Clone)";
+		Until(() => Application.loadedLevelName == "Menu" && (ViewRank.startWorkEnd || GameObject.Find(attendance) != null));
+		if (!ViewRank.startWorkEnd) Do("wait 1", "send " + attendance + " BtnClose");
+		Until(() => ViewRank.startWorkEnd);
 	}
 
 	public void Do(params string[] lines)

@@ -1,5 +1,5 @@
-// Stand-in for KTFriendship of the KTPlay SDK: the friend list. The stand-in has no other players,
-// so the list is always empty (never null).
+// Stand-in for KTFriendship of the KTPlay SDK: the friend list, the friends the host put in
+// KTPlay.friends (empty at first, never null).
 using System.Collections;
 using UnityEngine;
 
@@ -26,6 +26,8 @@ public class KTFriendship {
 
 	/// <summary>Answers kTFriendshipGetInfoDone with the friends (KTUser items).</summary>
 	public static void FriendList(MonoBehaviour obj, Callback callback) {
-		callback(KTPlay.Post((int)KTFriendShipCallbackParams.KTFriendshipEvent.kTFriendshipGetInfoDone, null, new ArrayList(), null));
+		ArrayList items = new ArrayList();
+		foreach (KTUser f in KTPlay.friends) items.Add(KTPlay.CopyUser(f));
+		callback(KTPlay.Post((int)KTFriendShipCallbackParams.KTFriendshipEvent.kTFriendshipGetInfoDone, null, items, null));
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the KTPlay SDK (community panel, sign-in, friends and leaderboards); the service is
 // not rebuilt. Written from the calls in src/ only. Every answer is given at once, in the caller's
-// frame, and holds only what this run made: the signed-in user and the scores reported.
+// frame, and holds only what this run made: the signed-in user and the scores reported, plus the
+// friends the host gives it.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,6 +27,9 @@ public static class KTPlay {
 	// The signed-in user (null when signed out) and the best score of each user, per leaderboard id.
 	internal static KTUser currentUser = null;
 	internal static Dictionary<string, Dictionary<string, long>> scores = new Dictionary<string, Dictionary<string, long>>();
+
+	/// <summary>Host API: the signed-in user's friends on the service (userId, nickname, best score).</summary>
+	public static List<KTUser> friends = new List<KTUser>();
 
 	internal static string Post(int eventResult, KTUser user, ArrayList items, KTError error) {
 		Answer answer = new Answer();

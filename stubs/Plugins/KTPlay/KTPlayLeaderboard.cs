@@ -1,6 +1,7 @@
 // Stand-in for KTPlayLeaderboard of the KTPlay SDK: score reports and friend leaderboards, answered
 // from the scores reported in this run (best per user and leaderboard id; empty at first, never
-// null). Nothing was reported last week, so last week's board is empty.
+// null) and the best scores of the host's KTPlay.friends. Nothing was reported last week, so last
+// week's board is empty.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -52,11 +53,15 @@ public class KTPlayLeaderboard {
 	public static void FriendsLeaderboard(string leaderboardId, int startIndex, int count, MonoBehaviour obj, Callback callback) {
 		ArrayList items = new ArrayList();
 		Dictionary<string, long> board;
-		if (KTPlay.scores.TryGetValue(leaderboardId ?? "", out board)) {
+		if (!KTPlay.scores.TryGetValue(leaderboardId ?? "", out board)) board = new Dictionary<string, long>();
+		{
 			List<KeyValuePair<string, long>> rows = new List<KeyValuePair<string, long>>(board);
+			foreach (KTUser f in KTPlay.friends)
+				if (!board.ContainsKey(f.userId)) rows.Add(new KeyValuePair<string, long>(f.userId, f.score));
 			rows.Sort((a, b) => b.Value.CompareTo(a.Value));
 			for (int i = 0; i < rows.Count && (count <= 0 || i < count); i++) {
-				KTUser user = KTPlay.currentUser != null && KTPlay.currentUser.userId == rows[i].Key ? KTPlay.CopyUser(KTPlay.currentUser) : new KTUser();
+				KTUser friend = KTPlay.friends.Find(f => f.userId == rows[i].Key);
+				KTUser user = KTPlay.currentUser != null && KTPlay.currentUser.userId == rows[i].Key ? KTPlay.CopyUser(KTPlay.currentUser) : friend != null ? KTPlay.CopyUser(friend) : new KTUser();
 				user.userId = rows[i].Key;
 				user.score = rows[i].Value;
 				user.rank = i + 1;
