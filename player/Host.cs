@@ -7,7 +7,8 @@
 //                         or a text; without ARG the object itself is sent, as UIButtonPoko does
 //   type PATH TEXT        enter text into the UIInput at PATH
 //   drag X,Y X,Y ...      board cells (column, row in the column): press the first block, move over
-//                         the others, release
+//                         the others, release; a cell may also be a block type (as "blockBomb"):
+//                         the first such block on the board
 //   key escape            the Escape key for one frame
 //   (a PATH may hold spaces, as in "/MenuTopUIRoot/Camera/Anchor center": the longest run of
 //   leading words that names an active object is the path)
@@ -160,13 +161,14 @@ namespace Player
 			foreach (string cell in cells)
 			{
 				string[] xy = cell.Split(',');
-				Block block = BlockManager.instance.blockList[int.Parse(xy[0])][int.Parse(xy[1])];
+				Block block = xy.Length == 2 ? BlockManager.instance.blockList[int.Parse(xy[0])][int.Parse(xy[1])]
+					: Array.Find(BlockManager.instance.randomBlocks, b => b.Type.ToString() == cell);
 				Vector3 screen = camera.WorldToScreenPoint(block.transform.position);
 				Input.SetMousePosition(screen);
 				if (first == null)
 				{
 					first = block;
-					UICamera.Press(block.gameObject);
+					if (!UICamera.Press(block.gameObject)) Output.WriteLine("drag dropped: " + cell);
 				}
 				else
 					UICamera.Drag(screen - last);

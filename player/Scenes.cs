@@ -25,6 +25,7 @@ namespace Player
 				{ "Prefab/SceneLoading3", new[] { "Loading" } },
 				{ "Prefab/MenuUIRoot", new[] { "M_UIManager", "ViewRank", "AudioSource" } },
 				{ "Prefab/RankItem", new[] { "ItemRank" } },
+				{ "Prefab/RankItemMy", new[] { "ItemRank" } },
 				{ "Prefab/RankItemCloverSprite", new[] { "UISprite" } },
 				{ "Prefab/UIRootLoading", new[] { "PopupLoading" } },
 				{ "Prefab/UIRootError", new[] { "PopupError" } },
@@ -70,6 +71,25 @@ namespace Player
 				SlotView(shop._animal.transform, p);
 				SlotButton(shop._btnAnimal, p);
 			};
+			// The synthesis popup's material view (_animalMat, copied for each material) holds the animal.
+			EngineHost.PrefabWiring["Prefab/PopupAnSynthesis"] = go =>
+				Part(go.GetComponent<PopupAniSynthesis>()._animalMat.transform, "Prefab/PopupAnSynthesis/_animalMat/animal", typeof(UITexture));
+			// The item spin's capsule balls rest on the capsule's walls, which are not built here:
+			// their rigid bodies do not fall.
+			EngineHost.PrefabWiring["Prefab/PopupItemSpin"] = go =>
+				go.GetComponent<PopupItemSpin>()._ballObj.AddComponent<Rigidbody>().useGravity = false;
+			// The gem shop's rows (plain serialized classes in the editor): each row's labels sit in
+			// the row's own object, which the shop hides when it has no product for it.
+			EngineHost.PrefabWiring["Prefab/PopupJewelryShop"] = go =>
+			{
+				const string p = "Prefab/PopupJewelryShop";
+				PopupJewelryShop shop = go.GetComponent<PopupJewelryShop>();
+				shop.items = new JewelryItem[5];
+				for (int i = 0; i < shop.items.Length; i++)
+					shop.items[i] = Row<JewelryItem>(go.transform, p + "/items" + i);
+				shop.RetentionItem = Row<RetentionItem>(go.transform, p + "/RetentionItem");
+				shop.PackageItem = Row<PackageItem>(go.transform, p + "/PackageItem");
+			};
 			// The one-animal summon: its box shakes (a noise tween) and tells the popup by EndNoise
 			// when it stops, which starts the reveal.
 			EngineHost.PrefabWiring["Prefab/PopupAniSumm"] = go =>
@@ -86,10 +106,50 @@ namespace Player
 				EngineHost.CreatePlaceholder("Sprite (yes_e)", yes, typeof(UISprite));
 				EngineHost.CreatePlaceholder("Label (yes_e)", yes, typeof(UILabel));
 			};
+			// The friend helper's noise tween tells the popup by EndNoise when it stops, which shows
+			// the friend's animal.
+			EngineHost.PrefabWiring["Prefab/PopupFriendPoint"] = go =>
+			{
+				TweenNoise noise = go.GetComponent<PopupFriendPoint>()._noise;
+				noise.eventReceiver = go;
+				noise.callWhenFinished = "EndNoise";
+			};
+			// The flying clover/cherry/exp: the flight (position tween) ends in EndMove, which plays
+			// the landing scale tween, which ends in End.
+			EngineHost.PrefabWiring["Prefab/FlyItem"] = go =>
+			{
+				TweenPosition move = go.GetComponent<TweenPosition>();
+				move.eventReceiver = go;
+				move.callWhenFinished = "EndMove";
+				TweenScale scale = go.GetComponent<TweenScale>();
+				scale.eventReceiver = go;
+				scale.callWhenFinished = "End";
+			};
+			// The board block moves by the position tween on itself and is picked by its box collider
+			// (a cell is 82 wide).
+			EngineHost.PrefabWiring["Prefab/Block"] = go =>
+			{
+				Block block = go.GetComponent<Block>();
+				UnityEngine.Object.DestroyImmediate(block._tweenPos.gameObject);
+				block._tweenPos = go.AddComponent<TweenPosition>();
+				go.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
+			};
+			// The thrown attack ends when its particles have died out (the tutorials wait until no attack
+			// effect is left): an effect animation of 5 s that the game's DestroyEndAnimation waits for.
+			EngineHost.PrefabWiring["Prefab/_objEffectAttackNormal"] = go =>
+			{
+				Animation end = go.AddComponent<Animation>();
+				end.AddClip(new AnimationClip { name = "end", length = 5f }, "end");
+				end.Play("end");
+				go.AddComponent<DestroyEndAnimation>();
+			};
 			EngineHost.PlaceholderFieldCounts["Prologue._cut5"] = 24;
 			EngineHost.PlaceholderFieldCounts["Prologue._cut"] = 5;
 			EngineHost.PlaceholderFieldCounts["ViewRank._lifeClover"] = 5;
 			EngineHost.PlaceholderFieldCounts["PopupAniSumm10._summonAnimalItems"] = 10;
+			// The cherry shop's six offers.
+			foreach (string f in new[] { "_cherryCount", "_price", "_bonus", "_events" })
+				EngineHost.PlaceholderFieldCounts["PopupCherryShop." + f] = 6;
 			// An unwired button sends to itself, as UIButtonPoko does when its target is empty.
 			EngineHost.PlaceholderFieldCounts["UIButtonPoko.target"] = 0;
 			EngineHost.PlaceholderFieldCounts["UIInput.mLabel"] = 0;
@@ -140,7 +200,8 @@ namespace Player
 
 		// The lobby prefab as the editor made it: its root carries NGUI's UIRoot scale (2 / screen
 		// height), which ItemRank's rule for rows scrolled out of view (|y| > 2) relies on, and the
-		// friend row is a prefab of its own whose clover button holds its sprite and sends to the row.
+		// friend and own rows are prefabs of their own: the friend row's clover button holds its
+		// sprite and sends to the row.
 		static void LobbyPrefab()
 		{
 			GameObject menu = (GameObject)Resources.Load("Prefab/MenuUIRoot");
@@ -156,6 +217,10 @@ namespace Player
 				item._btnClover.functionName = "BtnClover";
 			}
 			menu.GetComponent<ViewRank>()._rankItemPrefab = row;
+			// The player's own row: its comment field writes to the comment label.
+			ItemRank mine = ((GameObject)Resources.Load("Prefab/RankItemMy")).GetComponent<ItemRank>();
+			mine.inputText.label = mine.textMessage;
+			menu.GetComponent<ViewRank>()._rankItemMyPrefab = mine.gameObject;
 		}
 
 		static void BuildGame()
@@ -183,11 +248,16 @@ namespace Player
 			blocks._panelBlock = ui._panelBlock;
 			blocks._blockCamera = uiCamera;
 			UnityEngine.Object.DestroyImmediate(blocks._objBlock.gameObject);
-			blocks._objBlock = BlockPrefab();
+			blocks._objBlock = ((GameObject)Resources.Load("Prefab/Block")).GetComponent<Block>();
 			foreach (FieldInfo f in typeof(BlockManager).GetFields())
 				if (f.Name.StartsWith("_obj") && f.Name != "_objBlock") Prefab(blocks, f.Name);
 			Prefab(ui, "_objScore", "_objScoreF", "_objDamage", "_objCombo", "_objLucky", "_objBlueberry");
 			Prefab(Root("EnemyManager", typeof(EnemyManager)).GetComponent<EnemyManager>(), "_objEffectAttack", "_objEffectAttackB", "_objEffectDamage0");
+			// The boss gauge's bar is its first child: a boss's change stretches it. The bosses' panel
+			// is under the UI root, whose NGUI scale their world bounds (the attacks' aim) rely on.
+			EnemyManager enemies = UnityEngine.Object.FindObjectOfType<EnemyManager>();
+			Child(enemies._enemyGauge.gameObject, "Bar", typeof(UISprite));
+			enemies._panelGame.transform.SetParent(uiRoot.transform, false);
 			Prefab(Root("AnimalManager", typeof(AnimalManager)).GetComponent<AnimalManager>(), "objAnimalBlock", "objAnimaIcon", "_objAnimal");
 			// Last: its Awake builds the stage and opens the tutorial, which looks up the panels above.
 			Prefab(Root("GameManager", typeof(AudioSource), typeof(GameManager)).GetComponent<GameManager>(), "_objText");
@@ -205,7 +275,7 @@ namespace Player
 			top._anchor = anchor.GetComponent<UIAnchor>();
 			Child(top._panelTop.gameObject, "TopUI", typeof(TopUI));
 			UnityEngine.Object.DestroyImmediate(top._objFlyItem.gameObject);
-			top._objFlyItem = FlyItemPrefab();
+			top._objFlyItem = ((GameObject)Resources.Load("Prefab/FlyItem")).GetComponent<FlyItem>();
 			UnityEngine.Object.DestroyImmediate(top.objPopupAniSumm);
 			UnityEngine.Object.DestroyImmediate(top.objPopupAniSumm10);
 			UnityEngine.Object.DestroyImmediate(top.objPopupGiftOfHobby);
@@ -222,6 +292,18 @@ namespace Player
 			foreach (Type t in components)
 				go.AddComponent(t);
 			return go;
+		}
+
+		// A plain serialized row: an object at path under parent, holding one blank object for each
+		// component field of the row, named after the field.
+		static T Row<T>(Transform parent, string path) where T : new()
+		{
+			T row = new T();
+			Transform group = Part(parent, path).transform;
+			foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+				if (typeof(Component).IsAssignableFrom(f.FieldType))
+					f.SetValue(row, Part(group, path + "/" + f.Name, f.FieldType).GetComponent(f.FieldType));
+			return row;
 		}
 
 		// An animal slot view: its tree (fades in when the slot opens), the animal and its shadow.
@@ -268,35 +350,6 @@ namespace Player
 				GameObject asset = (GameObject)Resources.Load("Prefab/" + name);
 				f.SetValue(owner, f.FieldType == typeof(GameObject) ? (object)asset : asset.GetComponent(f.FieldType));
 			}
-		}
-
-		// The board block: it moves by the position tween on itself and is picked by its box collider
-		// (a cell is 82 wide).
-		static Block BlockPrefab()
-		{
-			GameObject go = (GameObject)Resources.Load("Prefab/Block");
-			Block block = go.GetComponent<Block>();
-			if (block._tweenPos.gameObject != go)
-			{
-				UnityEngine.Object.DestroyImmediate(block._tweenPos.gameObject);
-				block._tweenPos = go.AddComponent<TweenPosition>();
-				go.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
-			}
-			return block;
-		}
-
-		// The flying clover/cherry/exp prefab: the flight (position tween) ends in EndMove, which
-		// plays the landing scale tween, which ends in End.
-		static FlyItem FlyItemPrefab()
-		{
-			GameObject fly = (GameObject)Resources.Load("Prefab/FlyItem");
-			TweenPosition move = fly.GetComponent<TweenPosition>();
-			move.eventReceiver = fly;
-			move.callWhenFinished = "EndMove";
-			TweenScale scale = fly.GetComponent<TweenScale>();
-			scale.eventReceiver = fly;
-			scale.callWhenFinished = "End";
-			return fly.GetComponent<FlyItem>();
 		}
 
 		// The inspector data of the Global object (gaps B.5): one AnimalInfo per animal type in the

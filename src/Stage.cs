@@ -711,6 +711,7 @@ public abstract class Stage : MonoBehaviour, StageInterface
             {
                 DataManager.instance.userProfile.scoreInfo.bestScore = Global.lastScore;
             }
+            DataManager.instance.SortRanking();
 
             afterRanking = DataManager.instance.userProfile.scoreInfo.grade;
 			DataManager.instance.HideLoading();

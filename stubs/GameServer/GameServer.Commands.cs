@@ -267,6 +267,7 @@ public partial class GameServer
 			new LoginResponse_VFriend_Friend { id = 2, name = "Havi", message = "Catch me!", image = "vfriend2.png", bestAno = 104 },
 			new LoginResponse_VFriend_Friend { id = 3, name = "Poko", message = "Top score!", image = "vfriend3.png", bestAno = 107 },
 		};
+		r.notice = State.notices.ToArray();
 		r.attendReward = new AttendReward();
 		r.attendReward.startdt = State.attendStart;
 		r.attendReward.enddt = State.attendStart + 30 * 86400;
@@ -638,6 +639,7 @@ public partial class GameServer
 		else
 		{
 			Pay("jewel", Level._gemToClover);
+			State.RefreshClover(Level.cloverReloadDelta);	// the clovers come back over time
 			State.AddClover(5);
 		}
 		return new object();
@@ -787,13 +789,19 @@ public partial class GameServer
 		return new RecvInviteRwdResponse { beforeCnt = before, nowCnt = now };
 	}
 
-	// type 1 ok, 0 unknown coupon, -1 already used.
+	// type 1 ok, 0 unknown coupon, -1 already used, -2 for another player, -3 expired.
 	object UseCoupon(JObject p)
 	{
 		string no = Str(p, "couponNo");
 		int[] reward;
 		if (!State.coupons.TryGetValue(no, out reward))
 			return new UseCouponResponse { type = 0 };
+		string user;
+		if (State.couponUsers.TryGetValue(no, out user) && user != State.sno)
+			return new UseCouponResponse { type = -2 };
+		int end;
+		if (State.couponEnds.TryGetValue(no, out end) && end <= ServerState.Now())
+			return new UseCouponResponse { type = -3 };
 		if (!State.usedCoupons.Add(no))
 			return new UseCouponResponse { type = -1 };
 		RewardType r = new RewardType { type = reward[0], count = reward[1], message = "Coupon", msgType = (int)Pokopang.DetailMessageType.REWARD_COUPON_DIRECT };

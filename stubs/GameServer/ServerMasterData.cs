@@ -90,8 +90,9 @@ public static class ServerMasterData
 		int[] gems = { 10, 30, 60, 120, 300 };
 		for (int i = 0; i < gems.Length; i++)
 			level._gemPrice[i] = new XML_GemPrice { _gemCount = gems[i], _bonus = 0, _priceJ = gems[i] / 10 * 6, _productID = "gem" + gems[i], _marketType = 5, _bonusText = string.Empty };
-		level._gemToCherry = new XML_GemToCherry[3];
-		int[] gemToCherry = { 10, 30, 60 };
+		// the cherry shop's six offers (PopupCherryShop.BtnBuy1..6)
+		level._gemToCherry = new XML_GemToCherry[6];
+		int[] gemToCherry = { 10, 30, 60, 120, 200, 300 };
 		for (int i = 0; i < gemToCherry.Length; i++)
 			level._gemToCherry[i] = new XML_GemToCherry { _gemCount = gemToCherry[i], _cherryCount = gemToCherry[i] * 1000, _bonus = 0 };
 		level._GemGiftRequest = 1;	// friends can be asked for gems

@@ -86,6 +86,7 @@ public class ServerState
 	public Dictionary<int, ServerAnimal> animals = new Dictionary<int, ServerAnimal>();
 	public List<ServerFriend> friends = new List<ServerFriend>();
 	public List<Protocol_Message> messages = new List<Protocol_Message>();
+	public List<LoginResponse_Notice> notices = new List<LoginResponse_Notice>();	// shown at login
 	public long nextMessageId = 1;
 	public Dictionary<string, int> cloverSentTs = new Dictionary<string, int>();	// fsno -> time a clover was sent
 	public HashSet<string> recommended = new HashSet<string>();
@@ -93,6 +94,9 @@ public class ServerState
 	public HashSet<string> usedCoupons = new HashSet<string>();
 	// coupon number -> reward {type, count}; type as in Pokopang.MessageItemType
 	public Dictionary<string, int[]> coupons = new Dictionary<string, int[]>();
+	// coupon number -> the one player (sno) it is for; coupon number -> when it stops being valid
+	public Dictionary<string, string> couponUsers = new Dictionary<string, string>();
+	public Dictionary<string, int> couponEnds = new Dictionary<string, int>();
 	public Random random = new Random();
 
 	public static int Now()

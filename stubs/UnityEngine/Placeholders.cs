@@ -9,8 +9,9 @@
 //     or the count given in EngineHost.PlaceholderFieldCounts["Class.field"]; a field listed there
 //     with 0 (array or not) is left null;
 //   - an asset field (AudioClip, Texture, Material, Mesh, ...): a blank asset named after the field;
-//   - an array or List of a plain [Serializable] game class: as many new objects as for an array,
-//     their GameObject, component and asset fields made by the rules above.
+//   - an array or List of a plain [Serializable] game class holding GameObject or component fields:
+//     as many new objects as for an array, their GameObject, component and asset fields made by the
+//     rules above.
 // The blank children are placeholders too, to EngineHost.PlaceholderDepth levels below the object
 // where the filling started; deeper children are left blank. Fields declared by the stand-in
 // libraries (UnityEngine, the plugins) are not filled. GameObject.GetComponent of a component that a
@@ -100,13 +101,17 @@ namespace UnityEngine
 			}
 		}
 
-		// The element type of an array or List<T> of a plain [Serializable] game class, else null.
+		// The element type of an array or List<T> of a plain [Serializable] game class that holds
+		// objects or components (not mere data), else null.
 		static Type PlainElementType(Type t)
 		{
 			Type et = t.IsArray && t.GetArrayRank() == 1 ? t.GetElementType()
 				: t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 			if (et == null || !et.IsClass || typeof(Object).IsAssignableFrom(et) || IsLibraryType(et)) return null;
-			return et.IsSerializable && et.GetConstructor(Type.EmptyTypes) != null ? et : null;
+			if (!et.IsSerializable || et.GetConstructor(Type.EmptyTypes) == null) return null;
+			foreach (FieldInfo m in et.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (IsSerialized(m) && (m.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(m.FieldType))) return et;
+			return null;
 		}
 
 		// A new plain object whose GameObject, component and asset fields are made as above, named

@@ -40,6 +40,12 @@ namespace UnityEngine
 		}
 
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		// A blank renderer standing in for missing scene content draws with a blank material.
+		internal override void OnPlaceholder()
+		{
+			if (ReferenceEquals(sharedMaterial, null)) sharedMaterial = new Material();
+		}
 	}
 
 	public class MeshRenderer : Renderer

@@ -13,6 +13,8 @@ public sealed class Play : IDisposable
 
 	public Play()
 	{
+		KTPlay.lastWeek = new System.Collections.Generic.List<KTUser>();	// the tests that want one fill it
+		KTPlay.scores.Clear();	// no scores reported by an earlier test's player
 		Server.Start();
 	}
 
@@ -24,26 +26,41 @@ public sealed class Play : IDisposable
 		// The KTPlay service knows the server's friends as the player's friends, with their best scores.
 		KTPlay.friends = Server.State.friends.ConvertAll(f => new KTUser { userId = f.sno, nickname = f.name, score = f.highScore });
 		PopupBase.sDepthCount = 0;	// a new program start: no popups of an earlier run in this process
+		ViewRank.firstRank = true;	// likewise the first lobby visit, which shows notices and last week's ranking
+		PopupLastWeekRanking._end = false;
+		PopupItemShopN._selectFriend = null;	// no friend helper picked for the next game
+		UICamera.ResetLockInput();	// nor input locked by an earlier run's flying clover
+		TimesUp.popupEnd = false;	// nor an earlier game's times-up ended
+		// and the item shop's first opening shows today's mission again
+		typeof(PopupItemShopN).GetField("ms_bOpenDailyMissionPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
 		Player.Host.Boot(Player.Settings.Parse(new[] {
 			"--server", "http://127.0.0.1:" + Server.Port + "/svc/", "--data", Data, "--speed", "20" }));
 	}
 
-	/// <summary>A returning player (exp > 0, no prologue) boots as a new guest and waits until the lobby takes input.</summary>
-	public void BootToLobby()
+	/// <summary>A returning player (above level 1 or exp > 0: no prologue) boots as a new guest and waits until the lobby takes input.</summary>
+	public void BootToLobby(bool boot = true)
 	{
-		if (Server.State.exp == 0) Server.State.exp = 10;
-		Boot();
+		LogIn(boot);
+		// The lobby start shows the attendance event first (the server has one); the player closes it.
+		const string attendance = "/MenuTopUIRoot/Camera/Anchor center/PopupAttendanceEvent(Clone)";
+		Until(() => Application.loadedLevelName == "Menu" && (ViewRank.startWorkEnd || GameObject.Find(attendance) != null));
+		if (!ViewRank.startWorkEnd) Do("wait 1", "send " + attendance + " BtnClose");
+		Until(() => ViewRank.startWorkEnd);
+	}
+
+	/// <summary>A returning player boots as a new guest, logs in and waits for the lobby scene
+	/// (boot false: the test booted the player already, to set something up first).</summary>
+	public void LogIn(bool boot = true)
+	{
+		if (Server.State.exp == 0 && Server.State.lev == 1) Server.State.exp = 10;
+		if (boot) Boot();
 		const string anchor = "/LoadUIRoot/Camera/Anchor";
 		Do("wait 1", "send " + anchor + "/ViewLoad BtnStart");
 		Until(() => GameObject.Find(anchor + "/PopupAgreeGuestLogin(Clone)") != null);
 		Do("send " + anchor + "/PopupAgreeGuestLogin(Clone) OnClickYes",
 			"type " + anchor + "/PopupNickname(Clone)/_nicknameText Poko-1",
 			"send " + anchor + "/PopupNickname(Clone) OnSubmit");
-		// The lobby start shows the attendance event first (the server has one); the player closes it.
-		const string attendance = "/MenuTopUIRoot/Camera/Anchor center/PopupAttendanceEvent(Clone)";
-		Until(() => Application.loadedLevelName == "Menu" && (ViewRank.startWorkEnd || GameObject.Find(attendance) != null));
-		if (!ViewRank.startWorkEnd) Do("wait 1", "send " + attendance + " BtnClose");
-		Until(() => ViewRank.startWorkEnd);
+		Until(() => Application.loadedLevelName == "Menu");
 	}
 
 	public void Do(params string[] lines)

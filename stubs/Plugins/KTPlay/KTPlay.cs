@@ -26,10 +26,14 @@ public static class KTPlay {
 
 	// The signed-in user (null when signed out) and the best score of each user, per leaderboard id.
 	internal static KTUser currentUser = null;
-	internal static Dictionary<string, Dictionary<string, long>> scores = new Dictionary<string, Dictionary<string, long>>();
+	/// <summary>Host API: the best scores reported on the service, by leaderboard id, then userId.</summary>
+	public static Dictionary<string, Dictionary<string, long>> scores = new Dictionary<string, Dictionary<string, long>>();
 
 	/// <summary>Host API: the signed-in user's friends on the service (userId, nickname, best score).</summary>
 	public static List<KTUser> friends = new List<KTUser>();
+
+	/// <summary>Host API: last week's friends' board (userId, nickname, best score; the player too).</summary>
+	public static List<KTUser> lastWeek = new List<KTUser>();
 
 	internal static string Post(int eventResult, KTUser user, ArrayList items, KTError error) {
 		Answer answer = new Answer();

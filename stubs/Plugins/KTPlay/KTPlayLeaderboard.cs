@@ -1,7 +1,7 @@
 // Stand-in for KTPlayLeaderboard of the KTPlay SDK: score reports and friend leaderboards, answered
 // from the scores reported in this run (best per user and leaderboard id; empty at first, never
-// null) and the best scores of the host's KTPlay.friends. Nothing was reported last week, so last
-// week's board is empty.
+// null) and the best scores of the host's KTPlay.friends; last week's board is the host's
+// KTPlay.lastWeek.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -72,7 +72,14 @@ public class KTPlayLeaderboard {
 	}
 
 	public static void LastFriendsLeaderboard(string leaderboardId, int startIndex, int count, MonoBehaviour obj, Callback callback) {
-		callback(KTPlay.Post((int)KTLeaderboardCallbackParams.KTLeaderboardEvent.kTLeaderboardGetLastFriendLeaderboardDone, null, new ArrayList(), null));
+		List<KTUser> rows = KTPlay.lastWeek.ConvertAll(KTPlay.CopyUser);
+		rows.Sort((a, b) => b.score.CompareTo(a.score));
+		ArrayList items = new ArrayList();
+		for (int i = 0; i < rows.Count && (count <= 0 || i < count); i++) {
+			rows[i].rank = i + 1;
+			items.Add(rows[i]);
+		}
+		callback(KTPlay.Post((int)KTLeaderboardCallbackParams.KTLeaderboardEvent.kTLeaderboardGetLastFriendLeaderboardDone, null, items, null));
 	}
 
 	/// <summary>Keeps the signed-in user's best score on the board; an error when nobody is signed in.</summary>
