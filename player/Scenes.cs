@@ -71,6 +71,17 @@ namespace Player
 				SlotView(shop._animal.transform, p);
 				SlotButton(shop._btnAnimal, p);
 			};
+			// The equip popup (from an animal's detail): the same slot views, each with its power
+			// label and its background, and the same slot buttons.
+			EngineHost.PrefabWiring["Prefab/PopupEquip"] = go =>
+			{
+				const string p = "Prefab/PopupEquip";
+				PopupEquip equip = go.GetComponent<PopupEquip>();
+				SlotView(equip._animal.transform, p);
+				Part(equip._animal.transform, p + "/_animal/textBg", typeof(UISprite));
+				Part(equip._animal.transform, p + "/_animal/Label", typeof(UILabel));
+				SlotButton(equip._btnAnimal, p);
+			};
 			// The synthesis popup's material view (_animalMat, copied for each material) holds the animal.
 			EngineHost.PrefabWiring["Prefab/PopupAnSynthesis"] = go =>
 				Part(go.GetComponent<PopupAniSynthesis>()._animalMat.transform, "Prefab/PopupAnSynthesis/_animalMat/animal", typeof(UITexture));
@@ -143,6 +154,11 @@ namespace Player
 				end.Play("end");
 				go.AddComponent<DestroyEndAnimation>();
 			};
+			// The animal pieces show a model child: on the board (AnimalBlock) and running to attack (Animal).
+			EngineHost.PrefabWiring["Prefab/objAnimalBlock"] = go => EngineHost.CreatePlaceholder("block model", go.transform, typeof(MeshFilter), typeof(MeshRenderer));
+			// The animal block's icon draws with a material of its own (the block sets its render queue).
+			EngineHost.PrefabWiring["Prefab/_objBlockAnimalIcon"] = go => go.GetComponent<BlockAnimalIcon>()._texture.material = new Material();
+			EngineHost.PrefabWiring["Prefab/_objAnimal"] = go => EngineHost.CreatePlaceholder("animal model", go.transform, typeof(MeshFilter), typeof(MeshRenderer));
 			EngineHost.PlaceholderFieldCounts["Prologue._cut5"] = 24;
 			EngineHost.PlaceholderFieldCounts["Prologue._cut"] = 5;
 			EngineHost.PlaceholderFieldCounts["ViewRank._lifeClover"] = 5;

@@ -435,6 +435,8 @@ public partial class GameServer
 
 		FinishGameResponse r = new FinishGameResponse();
 		r.balance = State.Balance();
+		r.spotItem = State.spotItem;
+		State.spotItem = null;
 		r.result = new FinishGameResultType();
 		r.result.mission = new MissionInfo[] { State.mission };
 		r.result.isMaxScore = score > previousBest ? 1 : 0;

@@ -79,6 +79,8 @@ public class ServerState
 	public string comment = string.Empty;
 	public List<int> scores = new List<int>();
 	public string playCode;
+	// a special gem offer shown after the next finished game (FinishGameResponse.spotItem), once
+	public ShopItemType spotItem;
 	public int playCount;
 	public int inviteRewardCount;
 
