@@ -155,6 +155,7 @@ namespace Player
 		// Presses the first block, moves the pointer over the others frame by frame, releases.
 		static void Drag(string[] cells)
 		{
+			if (BlockManager.instance == null) throw new ArgumentException("no board in this scene");
 			Camera camera = BlockManager.instance._blockCamera;
 			Block first = null;
 			Vector3 last = Vector3.zero;

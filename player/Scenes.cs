@@ -276,7 +276,17 @@ namespace Player
 			enemies._panelGame.transform.SetParent(uiRoot.transform, false);
 			Prefab(Root("AnimalManager", typeof(AnimalManager)).GetComponent<AnimalManager>(), "objAnimalBlock", "objAnimaIcon", "_objAnimal");
 			// Last: its Awake builds the stage and opens the tutorial, which looks up the panels above.
-			Prefab(Root("GameManager", typeof(AudioSource), typeof(GameManager)).GetComponent<GameManager>(), "_objText");
+			// Its scenery meshes carry materials (the stage sets their textures in Awake), so it wakes
+			// once they are in place.
+			GameObject gmObject = new GameObject("GameManager");
+			gmObject.SetActive(false);
+			EngineHost.MarkPlaceholder(gmObject);
+			gmObject.AddComponent<AudioSource>();
+			GameManager gm = gmObject.AddComponent<GameManager>();
+			foreach (GameObject mesh in new[] { gm._meshGround, gm._meshPlant, gm._meshMountain, gm._meshSky, gm._meshTree, gm._meshBoss })
+				mesh.renderer.sharedMaterial = new Material();
+			Prefab(gm, "_objText");
+			gmObject.SetActive(true);
 		}
 
 		// The overlay root that TopUIManager keeps across scenes; a second copy destroys itself.

@@ -15,7 +15,8 @@
 // The blank children are placeholders too, to EngineHost.PlaceholderDepth levels below the object
 // where the filling started; deeper children are left blank. Fields declared by the stand-in
 // libraries (UnityEngine, the plugins) are not filled. GameObject.GetComponent of a component that a
-// placeholder lacks adds a blank one.
+// placeholder lacks adds a blank one. An object the scripts put under a placeholder becomes one too
+// (Transform.SetParent), as a child of a prefab would be.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -31,6 +31,8 @@ public sealed class Play : IDisposable
 		PopupItemShopN._selectFriend = null;	// no friend helper picked for the next game
 		UICamera.ResetLockInput();	// nor input locked by an earlier run's flying clover
 		Global.scene_levelUp = false;	// nor a level-up of an earlier run's last game
+		Global.bossHP = -1;	// nor a boss fight of an earlier run (the program starts with no boss HP)
+		Global._bossPrevHp = 0;
 		TimesUp.popupEnd = false;	// nor an earlier game's times-up ended
 		// and the item shop's first opening shows today's mission again
 		typeof(PopupItemShopN).GetField("ms_bOpenDailyMissionPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
