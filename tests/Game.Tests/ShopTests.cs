@@ -23,8 +23,11 @@ public class ShopTests
 	// Answers a message box (yes or close) and waits until it has closed.
 	static void Answer(Play play, string method)
 	{
-		Press(play, "PopupMessage(Clone)", method);
-		play.Until(() => PopupMessage.instance == null);
+		// Once a box that is still closing under the same name has gone.
+		play.Until(() => Object.FindObjectsOfType<PopupMessage>().Length == 1);
+		PopupMessage box = Object.FindObjectOfType<PopupMessage>();
+		play.Do("wait 0.5", "send " + PathOf(box) + " " + method);
+		play.Until(() => box == null);
 	}
 
 	// The lobby's ready button opens the item shop; its first opening in a run shows the daily
