@@ -34,6 +34,10 @@ public sealed class Play : IDisposable
 		Global.bossHP = -1;	// nor a boss fight of an earlier run (the program starts with no boss HP)
 		Global._bossPrevHp = 0;
 		TimesUp.popupEnd = false;	// nor an earlier game's times-up ended
+		// nor items picked for an earlier run's game (a quick start sends the picks again)
+		Array.Clear(Global.freeItemUseTemp, 0, Global.freeItemUseTemp.Length);
+		Array.Clear(Global.ItemUseTemp, 0, Global.ItemUseTemp.Length);
+		Global.PowerUpItemReset();
 		// and the item shop's first opening shows today's mission again
 		typeof(PopupItemShopN).GetField("ms_bOpenDailyMissionPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
 		Player.Host.Boot(Player.Settings.Parse(new[] {
