@@ -41,11 +41,8 @@ public class AccountTests
 		using (var play = new Play())
 		{
 			play.Boot();
-			play.Do("wait 1", "send " + Anchor + "/ViewLoad BtnStart");
-			play.Until(() => GameObject.Find(Anchor + "/PopupAgreeGuestLogin(Clone)") != null);
-			play.Do("send " + Anchor + "/PopupAgreeGuestLogin(Clone) OnClickYes",
-				"type " + Anchor + "/PopupNickname(Clone)/_nicknameText Poko 1",
-				"send " + Anchor + "/PopupNickname(Clone) OnSubmit", "wait 1");
+			play.SignUp("Poko 1");
+			play.Do("wait 1");
 			PopupSimpleMessage message = GameObject.Find(Anchor + "/PopupSimpleMessage(Clone)").GetComponent<PopupSimpleMessage>();
 			Assert.StartsWith("无法使用特殊文字", message._text.text);
 			play.Do("send " + Anchor + "/PopupSimpleMessage(Clone) BtnYes", "wait 1",

@@ -3,8 +3,6 @@ using Xunit;
 
 public class BootTests
 {
-	const string Anchor = "/LoadUIRoot/Camera/Anchor";
-
 	// A new guest agrees to play as a guest, picks a nickname, logs in and lands in the lobby
 	// with the balances the server holds on the top bar.
 	[Fact]
@@ -15,11 +13,7 @@ public class BootTests
 			play.Server.State.exp = 10;  // has played before, so the lobby follows rather than the prologue
 			play.Server.State.coin = 1234;
 			play.Boot();
-			play.Do("wait 1", "send " + Anchor + "/ViewLoad BtnStart");
-			play.Until(() => GameObject.Find(Anchor + "/PopupAgreeGuestLogin(Clone)") != null);
-			play.Do("send " + Anchor + "/PopupAgreeGuestLogin(Clone) OnClickYes",
-				"type " + Anchor + "/PopupNickname(Clone)/_nicknameText Poko-1",
-				"send " + Anchor + "/PopupNickname(Clone) OnSubmit");
+			play.SignUp();
 			play.Until(() => Application.loadedLevelName == "Menu" && TopUI.instance != null && TopUI.instance._cherryCount.text == "1,234");
 			Assert.Equal("Poko-1", play.Server.State.nickName);
 			Assert.Equal(1234, Global._allCherryCount);

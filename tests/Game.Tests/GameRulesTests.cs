@@ -4,7 +4,6 @@ using Xunit;
 
 public class GameRulesTests
 {
-	const string Anchor = "/LoadUIRoot/Camera/Anchor";
 
 	// The score the game gives a pang (LevelManager.GetPangScore) is the one the server-side rule
 	// (NormalGameVerifier) recomputes from the game log: chains below, at and above the 6-8 (x1.5)
@@ -50,14 +49,7 @@ public class GameRulesTests
 	{
 		using (var play = new Play())
 		{
-			play.Server.State.exp = 10;
-			play.Boot();
-			play.Do("wait 1", "send " + Anchor + "/ViewLoad BtnStart");
-			play.Until(() => GameObject.Find(Anchor + "/PopupAgreeGuestLogin(Clone)") != null);
-			play.Do("send " + Anchor + "/PopupAgreeGuestLogin(Clone) OnClickYes",
-				"type " + Anchor + "/PopupNickname(Clone)/_nicknameText Poko-1",
-				"send " + Anchor + "/PopupNickname(Clone) OnSubmit");
-			play.Until(() => Application.loadedLevelName == "Menu");
+			play.LogIn();
 
 			EngineHost.LoadScene("Game");
 			play.Until(() => GameManager.instance.State == GameState.ePlay);

@@ -61,13 +61,19 @@ public sealed class Play : IDisposable
 	{
 		if (Server.State.exp == 0 && Server.State.lev == 1) Server.State.exp = 10;
 		if (boot) Boot();
+		SignUp();
+		Until(() => Application.loadedLevelName == "Menu");
+	}
+
+	/// <summary>At the title: start, agree to play as a guest, and send the nickname.</summary>
+	public void SignUp(string nickname = "Poko-1")
+	{
 		const string anchor = "/LoadUIRoot/Camera/Anchor";
 		Do("wait 1", "send " + anchor + "/ViewLoad BtnStart");
 		Until(() => GameObject.Find(anchor + "/PopupAgreeGuestLogin(Clone)") != null);
 		Do("send " + anchor + "/PopupAgreeGuestLogin(Clone) OnClickYes",
-			"type " + anchor + "/PopupNickname(Clone)/_nicknameText Poko-1",
+			"type " + anchor + "/PopupNickname(Clone)/_nicknameText " + nickname,
 			"send " + anchor + "/PopupNickname(Clone) OnSubmit");
-		Until(() => Application.loadedLevelName == "Menu");
 	}
 
 	public void Do(params string[] lines)

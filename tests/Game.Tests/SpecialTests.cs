@@ -6,7 +6,6 @@ using Xunit;
 // start in the player.
 public class SpecialTests
 {
-	const string Anchor = "/LoadUIRoot/Camera/Anchor";
 	const string Popups = "/MenuTopUIRoot/Camera/Anchor center/";
 	const string Tutorial = "/MenuTopUIRoot/_anchorBottom/Tutorial(Clone)";
 
@@ -21,11 +20,7 @@ public class SpecialTests
 		using (var play = new Play())
 		{
 			play.Boot();
-			play.Do("wait 1", "send " + Anchor + "/ViewLoad BtnStart");
-			play.Until(() => GameObject.Find(Anchor + "/PopupAgreeGuestLogin(Clone)") != null);
-			play.Do("send " + Anchor + "/PopupAgreeGuestLogin(Clone) OnClickYes",
-				"type " + Anchor + "/PopupNickname(Clone)/_nicknameText Poko-1",
-				"send " + Anchor + "/PopupNickname(Clone) OnSubmit");
+			play.SignUp();
 			play.Until(() => Application.loadedLevelName == "Prologue");
 			for (int i = 1; i <= 5; i++)
 				play.Do("send /Prologue Cut" + i + "End", "send /Prologue BtnNext");
