@@ -41,7 +41,7 @@ public sealed class Play : IDisposable
 		// and the item shop's first opening shows today's mission again
 		typeof(PopupItemShopN).GetField("ms_bOpenDailyMissionPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
 		Player.Host.Boot(Player.Settings.Parse(new[] {
-			"--server", "http://127.0.0.1:" + Server.Port + "/svc/", "--data", Data, "--speed", "20" }));
+			"--server", "http://127.0.0.1:" + Server.Port + "/svc/", "--data", Data, "--speed", "10" }));
 	}
 
 	/// <summary>A returning player (above level 1 or exp > 0: no prologue) boots as a new guest and waits until the lobby takes input.</summary>
