@@ -237,32 +237,27 @@ public class AccountTests
 	{
 		using (var play = new Play())
 		{
-			play.Server.State.failCode = 8;
-			play.Server.State.failMessage = "Please update|http://update.example/app";
+			// The server refuses from now on with that code; the start button shows the error popup.
+			System.Func<int, string, string> refuse = (code, message) =>
+			{
+				play.Server.State.failCode = code;
+				play.Server.State.failMessage = message;
+				play.Do("wait 1", "send " + Anchor + "/ViewLoad BtnStart");
+				play.Until(() => GameObject.Find("/UIRootError(Clone)") != null);
+				play.Do("wait 1");
+				return GameObject.Find("/UIRootError(Clone)").GetComponent<PopupError>()._text.text;
+			};
 			play.Boot();
-			play.Do("wait 1", "send " + Anchor + "/ViewLoad BtnStart");
-			play.Until(() => GameObject.Find("/UIRootError(Clone)") != null);
-			play.Do("wait 1");
-			Assert.Equal("Please update(Error Code: " + (int)ErrorCode.NETWORK_ERROR + ")", GameObject.Find("/UIRootError(Clone)").GetComponent<PopupError>()._text.text);
+			Assert.Equal("Please update(Error Code: " + (int)ErrorCode.NETWORK_ERROR + ")", refuse(8, "Please update|http://update.example/app"));
 			string log = Logged(play, "send /UIRootError(Clone) BtnOk");
 			Assert.Contains("OpenURL: http://update.example/app", log);
 			play.Until(Title);
 
-			play.Server.State.failCode = 6;
-			play.Server.State.failMessage = "Down for maintenance";
-			play.Do("wait 1", "send " + Anchor + "/ViewLoad BtnStart");
-			play.Until(() => GameObject.Find("/UIRootError(Clone)") != null);
-			play.Do("wait 1");
-			Assert.StartsWith("Down for maintenance(", GameObject.Find("/UIRootError(Clone)").GetComponent<PopupError>()._text.text);
+			Assert.StartsWith("Down for maintenance(", refuse(6, "Down for maintenance"));
 			play.Do("send /UIRootError(Clone) BtnOk");
 			play.Until(Title);
 
-			play.Server.State.failCode = 99;
-			play.Server.State.failMessage = "broken";
-			play.Do("wait 1", "send " + Anchor + "/ViewLoad BtnStart");
-			play.Until(() => GameObject.Find("/UIRootError(Clone)") != null);
-			play.Do("wait 1");
-			Assert.Contains("broken(99)", GameObject.Find("/UIRootError(Clone)").GetComponent<PopupError>()._text.text);
+			Assert.Contains("broken(99)", refuse(99, "broken"));
 			play.Do("send /UIRootError(Clone) BtnOk");
 			play.Until(Title);
 		}
