@@ -1,6 +1,6 @@
 // Stand-in for the game engine: coroutines and what they may yield. A coroutine runs at once up to
 // its first yield; after that EngineHost resumes it once a frame (after Update) when its yield is
-// satisfied: null or anything unknown waits one frame, WaitForSeconds waits game time,
+// satisfied, in the order of the coroutines' last yields: null or anything unknown waits one frame, WaitForSeconds waits game time,
 // WaitForEndOfFrame waits for the end of the frame, a nested IEnumerator runs inside it, a Coroutine
 // waits for that coroutine, and an object with a bool isDone (WWW, AsyncOperation) waits until it is
 // true. A coroutine stops when its behaviour is destroyed or its object is deactivated.
@@ -160,7 +160,11 @@ namespace UnityEngine
 			{
 				if (c.m_done) continue;
 				if (!c.m_owner || !c.m_owner.gameObject.activeInHierarchy) { c.m_done = true; continue; }
-				if (Ready(c, endOfFrame)) Advance(c);
+				if (!Ready(c, endOfFrame)) continue;
+				Advance(c);
+				// as in the engine, coroutines resume in the order of their last yield
+				s_running.Remove(c);
+				s_running.Add(c);
 			}
 			s_running.RemoveAll(c => c.m_done);
 		}
