@@ -10,14 +10,20 @@
 //                         the others, release; a cell may also be a block type (as "blockBomb"):
 //                         the first such block on the board
 //   key escape            the Escape key for one frame
+//   background SECONDS    the game goes to the background (OnApplicationPause(true)), that many
+//                         seconds of the system clock pass with no frames, and it comes back
 //   (a PATH may hold spaces, as in "/MenuTopUIRoot/Camera/Anchor center": the longest run of
-//   leading words that names an active object is the path)
-//   show                  print every active object's path with its labels, sprites and button targets
+//   leading words that names an active object is the path; in an absolute PATH a segment may end
+//   in #N, the N-th active child of that name, as in "/A/_item(Clone)#6")
+//   show                  print every active object's path with its labels, sprites and button
+//                         targets, and in a game the board: a line per column, its blocks by row
 //   quit                  stop
 using System;
+using System.Collections;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 namespace Player
@@ -115,6 +121,12 @@ namespace Player
 					Input.SetKey(KeyCode.Escape, false);
 					EngineHost.Step();
 					break;
+				case "background":
+					EngineHost.SendApplicationPause(true);
+					Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, CultureInfo.InvariantCulture)));
+					EngineHost.SendApplicationPause(false);
+					EngineHost.Step();
+					break;
 				case "show":
 					Output.Write(Show());
 					break;
@@ -128,9 +140,30 @@ namespace Player
 
 		static GameObject Find(string path)
 		{
-			GameObject go = GameObject.Find(path);
+			GameObject go = Resolve(path);
 			if (go == null) throw new ArgumentException("no active object " + path);
 			return go;
+		}
+
+		// GameObject.Find, but in an absolute path a segment "name#N" is the N-th active child of
+		// that name (1 = the first), so that same-named rows can be told apart.
+		static GameObject Resolve(string path)
+		{
+			if (!path.StartsWith("/") || path.IndexOf('#') < 0) return GameObject.Find(path);
+			Transform at = null;
+			foreach (string segment in path.Substring(1).Split('/'))
+			{
+				int hash = segment.LastIndexOf('#'), n;
+				string name = segment;
+				if (hash >= 0 && int.TryParse(segment.Substring(hash + 1), out n)) name = segment.Substring(0, hash);
+				else n = 1;
+				IEnumerable children = at == null ? Array.ConvertAll(EngineHost.GetRootObjects(), g => g.transform) : (IEnumerable)at;
+				at = null;
+				foreach (Transform t in children)
+					if (t.name == name && t.gameObject.activeInHierarchy && --n == 0) { at = t; break; }
+				if (at == null) return null;
+			}
+			return at.gameObject;
 		}
 
 		// Object names may hold spaces ("Anchor center"): the path is the longest run of leading
@@ -139,7 +172,7 @@ namespace Player
 		{
 			string[] w = rest.Split(' ');
 			int k = w.Length;
-			while (k > 1 && GameObject.Find(string.Join(" ", w, 0, k)) == null) k--;
+			while (k > 1 && Resolve(string.Join(" ", w, 0, k)) == null) k--;
 			tail = string.Join(" ", w, k, w.Length - k);
 			return string.Join(" ", w, 0, k);
 		}
@@ -148,7 +181,7 @@ namespace Player
 		{
 			int n;
 			if (int.TryParse(text, out n)) return n;
-			GameObject go = GameObject.Find(text);
+			GameObject go = Resolve(text);
 			return go != null ? (object)go : text;
 		}
 
@@ -186,6 +219,9 @@ namespace Player
 			var sb = new StringBuilder();
 			foreach (GameObject root in EngineHost.GetRootObjects())
 				Show(root.transform, "", sb);
+			if (BlockManager.instance != null && BlockManager.instance.blockList[0] != null)
+				for (int x = 0; x < BlockManager.instance.blockList.Length; x++)
+					sb.Append("board ").Append(x).Append(':').AppendLine(string.Concat(BlockManager.instance.blockList[x].ConvertAll(b => " " + (b != null ? b.Type.ToString() : "-"))));
 			return sb.ToString();
 		}
 

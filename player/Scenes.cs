@@ -99,6 +99,12 @@ namespace Player
 				for (int i = 0; i < shop.items.Length; i++)
 					shop.items[i] = Row<JewelryItem>(go.transform, p + "/items" + i);
 				shop.RetentionItem = Row<RetentionItem>(go.transform, p + "/RetentionItem");
+				// the 30-day offer's buy button sits in its row (hidden with it) and sends to the shop
+				shop.retentionBuyButton.transform.parent = shop.RetentionItem._DiamondCount.transform.parent;
+				shop.retentionBuyButton.AddComponent<BoxCollider>();
+				UIButtonPoko buy = shop.retentionBuyButton.AddComponent<UIButtonPoko>();
+				buy.target = go;
+				buy.functionName = "BtnBuyRetentionItem";
 				shop.PackageItem = Row<PackageItem>(go.transform, p + "/PackageItem");
 			};
 			// The one-animal summon: its box shakes (a noise tween) and tells the popup by EndNoise

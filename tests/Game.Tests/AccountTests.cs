@@ -322,19 +322,11 @@ public class AccountTests
 	{
 		using (var play = new Play())
 		{
-			GuestToLobby(play);
-			Global.focusReboot = 0;	// as if the master data said so
-			TextWriter old = Console.Out;
-			var log = new StringWriter();
-			Console.SetOut(log);
-			try
-			{
-				EngineHost.SendApplicationPause(true);
-				System.Threading.Thread.Sleep(1100);
-				EngineHost.SendApplicationPause(false);
-			}
-			finally { Console.SetOut(old); }
-			Assert.Contains("Umeng.Analytics.onPause", log.ToString());
+			int reboot = ServerMasterData.Level._focusReboot;
+			ServerMasterData.Level._focusReboot = 1;
+			try { GuestToLobby(play); }
+			finally { ServerMasterData.Level._focusReboot = reboot; }
+			Assert.Contains("Umeng.Analytics.onPause", Logged(play, "background 3"));
 			play.Until(Title);
 		}
 	}

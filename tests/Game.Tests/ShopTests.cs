@@ -524,4 +524,33 @@ public class ShopTests
 			finally { UCGameSdk.SetPaymentAnswerForTest(false); }
 		}
 	}
+
+	// The item shop reloads master data as it opens: after a while in the lobby it opens with its
+	// labels and no error, and so it does back in the lobby after a finished game.
+	[Fact]
+	public void ItemShopOpensAfterAWaitAndAfterAGame()
+	{
+		using (var play = new Play())
+		{
+			play.Server.State.highscore = 1000000;	// no new record: the result shows at once
+			play.BootToLobby();
+			play.Do("wait 25");
+			OpenItemShop(play);
+			play.Do("wait 1");
+			Assert.Null(GameObject.Find("/UIRootError(Clone)"));
+			Assert.Equal("(1/30)", PopupItemShopN._instance._blockLevel.text);
+
+			play.Do("send " + Pop + "PopupItemShopN(Clone) BtnStart");
+			// the result's buttons take input once its count-up has ended
+			System.Reflection.FieldInfo counted = typeof(PopupResult).GetField("startEnd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			play.Until(() => PopupResult.instance != null && (bool)counted.GetValue(PopupResult.instance), 150);
+			play.Do("send " + Pop + "PopupResult(Clone) BtnClose");
+			play.Until(() => Application.loadedLevelName == "Menu" && ViewRank.startWorkEnd);
+			play.Do("wait 25");
+			OpenItemShop(play);
+			play.Do("wait 1");
+			Assert.Null(GameObject.Find("/UIRootError(Clone)"));
+			Assert.Equal("(1/30)", PopupItemShopN._instance._blockLevel.text);
+		}
+	}
 }

@@ -3,8 +3,8 @@
 // Press / Drag / Release / Click below. Events go to every component of the object by SendMessage:
 // OnPress(true) on press, OnDrag(delta) while moving (always to the pressed object), OnPress(false)
 // to the pressed object on release, and OnClick() when released over it with little movement.
-// Input is dropped while it is locked (LockInput / UnlockInput count) and for objects on layers
-// that no active UICamera's eventReceiverMask takes.
+// Input is dropped while it is locked (LockInput / UnlockInput count), for objects on layers that no
+// active UICamera's eventReceiverMask takes, and for objects whose colliders are all disabled.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -55,10 +55,17 @@ public class UICamera : MonoBehaviour
 		return !anyCamera;
 	}
 
+	// The raycast finds only enabled colliders: an object whose colliders are all disabled is not hit.
+	static bool Hittable(GameObject go)
+	{
+		Collider[] colliders = go.GetComponents<Collider>();
+		return colliders.Length == 0 || System.Array.Exists(colliders, c => c.enabled);
+	}
+
 	/// <summary>Puts the pointer down on the object. False (and nothing sent) if it can't get events.</summary>
 	public static bool Press(GameObject go)
 	{
-		if (!CanReceive(go)) return false;
+		if (!CanReceive(go) || !Hittable(go)) return false;
 		mPressed = go;
 		mTotalDrag = Vector2.zero;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
