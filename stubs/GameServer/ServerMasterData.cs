@@ -73,6 +73,7 @@ public static class ServerMasterData
 			f._name = "Monster" + (i + 1);
 			f._nameJ = f._name;
 			f._index = i;
+			f._key = 0;	// no key asked: the login gives the client no key count (BossMonsterItem.BtnStart)
 			m.FMonster.monster[i] = f;
 		}
 		m.FMonster._block = new XML_BlockCostPower_[11];

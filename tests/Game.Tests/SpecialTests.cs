@@ -67,7 +67,7 @@ public class SpecialTests
 	}
 
 	// A level-20 player opens the boss battle (item shop in boss mode, then the boss list), starts
-	// the first boss (it costs no key in this master data: the present login gives no key count),
+	// the first boss (the stand-in's master data asks no key: the present login gives no key count),
 	// draws three forest helpers for cherries (play/setforestsupport), reads the first-fight boss
 	// tutorial, plays the 60 s without harming the boss, declines the magic seconds, reads the
 	// failure tutorial and sees the boss result: setresult_boss stores the cherries (500 for the
@@ -77,14 +77,8 @@ public class SpecialTests
 	{
 		using (var play = new Play())
 		{
-			int key = ServerMasterData.Data.FMonster.monster[0]._key;
-			ServerMasterData.Data.FMonster.monster[0]._key = 0;
-			try
-			{
-				play.Server.State.lev = 20;
-				play.BootToLobby();
-			}
-			finally { ServerMasterData.Data.FMonster.monster[0]._key = key; }
+			play.Server.State.lev = 20;
+			play.BootToLobby();
 			play.Do("send /M_Script/MenuUIRoot(Clone) BtnBossBattle", "wait 1");
 			CloseMissionPopup(play);
 			play.Do("send " + Popups + "PopupItemShopN(Clone) BtnStart", "wait 1");
@@ -501,15 +495,14 @@ public class SpecialTests
 		using (var play = new Play())
 		{
 			XML_FMonster_ boss = ServerMasterData.Data.FMonster.monster[0];
-			int key = boss._key, energy = boss._energy;
-			boss._key = 0;
+			int energy = boss._energy;
 			boss._energy = 60;
 			try
 			{
 				play.Server.State.lev = 20;
 				play.BootToLobby();
 			}
-			finally { boss._key = key; boss._energy = energy; }
+			finally { boss._energy = energy; }
 			play.Do("send /M_Script/MenuUIRoot(Clone) BtnBossBattle", "wait 1");
 			CloseMissionPopup(play);
 			play.Do("send " + Popups + "PopupItemShopN(Clone) BtnStart", "wait 1",
