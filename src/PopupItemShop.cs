@@ -431,6 +431,7 @@ public class PopupItemShopN : PopupBase
 
 	void BtnSpinItem()
 	{
+		TopUIManager.instance.OpenItemSpinWindow();
 	}
 
 	void BtnUpgrade()

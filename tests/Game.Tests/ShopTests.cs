@@ -273,8 +273,32 @@ public class ShopTests
 		finally { level._fpEventBear = old; }
 	}
 
-	// The item capsule spin from the item shop: the free spin earned by games, then a spin for gems; the
-	// next gem spin finds no gems left.
+	// From level 4, with twenty games played and the spin's help seen, opening the item shop spins
+	// directly: the free spin sends shop/drawItem and the drawn capsule's free count rises (an
+	// animal capsule is a ticket in the message box).
+	[Fact]
+	public void ItemShopOpensTheFreeSpin()
+	{
+		using (var play = new Play())
+		{
+			var s = play.Server.State;
+			s.lev = 4;
+			s.spoint = 20;
+			play.BootToLobby();
+			PlayerPrefs.SetInt("HelpItemSpinnn", 1);
+			int drawn = System.Linq.Enumerable.Sum(s.freeItem) + s.messages.Count;
+			int shown = System.Linq.Enumerable.Sum(Global.freeItem) + Global._messagCount;
+			OpenItemShop(play);
+			Press(play, "PopupItemSpin(Clone)", "BtnSpin");
+			play.Until(() => System.Linq.Enumerable.Sum(Global.freeItem) + Global._messagCount == shown + 1);
+			Assert.Equal(drawn + 1, System.Linq.Enumerable.Sum(s.freeItem) + s.messages.Count);
+			Assert.Equal(s.freeItem, Global.freeItem);
+			Assert.Equal(100, s.jewel);
+		}
+	}
+
+	// The item capsule spin for gems, from the item shop's spin button; the next gem spin finds no
+	// gems left.
 	[Fact]
 	public void SpinItemCapsules()
 	{
@@ -282,22 +306,12 @@ public class ShopTests
 		{
 			var s = play.Server.State;
 			s.jewel = 5;
-			s.spoint = 20;	// twenty games played: the next spin is free
 			play.BootToLobby();
-			int messages = s.messages.Count;
 			OpenItemShop(play);
-			// The spin's opener is wired in the editor to TopUIManager.OpenItemSpinWindow.
-			play.Do("send /MenuTopUIRoot OpenItemSpinWindow");
-			Press(play, "PopupItemSpin(Clone)", "BtnSpin");
-			// The drawn capsule is shown with the spin button turned into OK.
-			play.Until(() => PopupItemSpin.instance.btnSpin.functionName == "BtnOk");
-			int drawn = System.Linq.Enumerable.Sum(s.freeItem) + s.messages.Count - messages;
-			Assert.True(drawn == 1 || drawn == 2, "drawn " + drawn);
-			Assert.Equal(5, s.jewel);
-			play.Do("wait 1");
-			if (PopupMessage.instance != null) Answer(play, "BtnYes");	// the first-time help of the drawn item
-			play.Do("send " + Pop + "PopupItemSpin(Clone) BtnOk", "wait 1");
-
+			play.Do("send " + Pop + "PopupItemShopN(Clone) BtnSpinItem");
+			// Its first opening without a free spin tells how games earn one.
+			play.Until(() => PopupItemSpin.instance != null && PopupMessage.instance != null);
+			Answer(play, "BtnYes");
 			Press(play, "PopupItemSpin(Clone)", "BtnSpinDai");
 			Answer(play, "BtnYes");
 			play.Until(() => s.jewel == 0);
