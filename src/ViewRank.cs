@@ -199,9 +199,9 @@ public class ViewRank : MonoBehaviour
         _fpPoint.text = Global._FPoint.ToString();
         _btnStart.nextClickDelay = 1.0f;
         RefleshEventState();
-        // serverTime is in seconds. Multiplying by 10,000,000 turns it into ticks (100 ns each)
-        // added to the base date. The 9 hours are added after that.
-        DateTime now = new DateTime(Global.dtDateTime.Ticks + Global.serverTime * 10000000);
+        // serverTime is in seconds. Multiplying by 10,000,000 in long turns it into ticks (100 ns
+        // each) added to the base date. The 9 hours are added after that.
+        DateTime now = new DateTime(Global.dtDateTime.Ticks + Global.serverTime * 10000000L);
 
         now = now.AddHours(9);
 

@@ -256,7 +256,7 @@ public class SocialTests
 
 	// The lobby's start shows the server's notice (hidden for a few days once ticked), last week's
 	// ranking with its reward (second place: 2 gems into the message box) and the attendance
-	// event, one after the other, before the lobby takes input.
+	// event, one after the other, before the lobby takes input; the ranking's reset is within a week.
 	[Fact]
 	public void LobbyStartShowsNoticeWeeklyRankingAndAttendance()
 	{
@@ -284,6 +284,8 @@ public class SocialTests
 			Assert.False(ViewRank.startWorkEnd);
 			play.Do("send " + Top + "/PopupAttendanceEvent(Clone) BtnClose");
 			play.Until(() => ViewRank.startWorkEnd);
+			string left = ViewRank._instance._titleDay.text, days = LanguagePack.GetString("ViewRank_Day");
+			Assert.True(!left.EndsWith(days) || int.Parse(left.Replace(days, "")) < 8, left);
 		}
 	}
 
