@@ -29,6 +29,7 @@ namespace Player
 		public string DataDir = Env("GAME_DATA", Path.Combine(Path.GetTempPath(), "game-player-data"));
 		public float Speed = float.Parse(Env("GAME_SPEED", "1"), CultureInfo.InvariantCulture);
 		public string Script = Env("GAME_SCRIPT", null);
+		public string Friends = Env("GAME_FRIENDS", Path.Combine(AppContext.BaseDirectory, "friends.txt"));
 
 		static string Env(string name, string fallback)
 		{
@@ -36,7 +37,7 @@ namespace Player
 			return string.IsNullOrEmpty(v) ? fallback : v;
 		}
 
-		/// <summary>Options override the environment: --server URL --cdn URL --data DIR --speed N --script FILE.</summary>
+		/// <summary>Options override the environment: --server URL --cdn URL --data DIR --speed N --script FILE --friends FILE.</summary>
 		public static Settings Parse(string[] args)
 		{
 			var s = new Settings();
@@ -49,6 +50,7 @@ namespace Player
 					case "--data": s.DataDir = args[i + 1]; break;
 					case "--speed": s.Speed = float.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
 					case "--script": s.Script = args[i + 1]; break;
+					case "--friends": s.Friends = args[i + 1]; break;
 					default: throw new ArgumentException("unknown option " + args[i]);
 				}
 			}
@@ -69,6 +71,7 @@ namespace Player
 			EngineHost.Speed = s.Speed;
 			Global.gameServerAddress = s.Server;
 			Global.cdnAddress = s.Cdn;
+			KTPlay.Load(s.Friends);
 			Scenes.Register();
 			EngineHost.LoadScene("Load");
 			EngineHost.Step();

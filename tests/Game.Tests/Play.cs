@@ -13,7 +13,6 @@ public sealed class Play : IDisposable
 
 	public Play()
 	{
-		KTPlay.lastWeek = new System.Collections.Generic.List<KTUser>();	// the tests that want one fill it
 		KTPlay.scores.Clear();	// no scores reported by an earlier test's player
 		Server.Start();
 	}
@@ -23,8 +22,6 @@ public sealed class Play : IDisposable
 
 	public void Boot()
 	{
-		// The KTPlay service knows the server's friends as the player's friends, with their best scores.
-		KTPlay.friends = Server.State.friends.ConvertAll(f => new KTUser { userId = f.sno, nickname = f.name, score = f.highScore });
 		PopupBase.sDepthCount = 0;	// a new program start: no popups of an earlier run in this process
 		ViewRank.firstRank = true;	// likewise the first lobby visit, which shows notices and last week's ranking
 		PopupLastWeekRanking._end = false;

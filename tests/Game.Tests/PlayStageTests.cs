@@ -439,10 +439,11 @@ public class PlayStageTests
 		using (var play = new Play())
 		{
 			play.Server.State.highscore = 1000000;
-			foreach (ServerFriend f in play.Server.State.friends)
-				f.highScore = f.sno == "friend3" ? 50 : 1000000;  // Lulu has 50
+			play.Boot();
+			foreach (KTUser f in KTPlay.friends)
+				f.score = f.userId == "friend3" ? 50 : 1000000;  // Lulu has 50
 			KTPlay.scores["leaderboard"] = new Dictionary<string, long> { { SystemInfo.deviceUniqueIdentifier, 10 } };
-			play.BootToLobby();
+			play.BootToLobby(false);
 			int before = DataManager.instance.userProfile.scoreInfo.grade;
 
 			play.Do("send " + Lobby + " BtnStart");

@@ -263,10 +263,9 @@ public class SocialTests
 		using (var play = new Play())
 		{
 			play.Server.State.notices.Add(new PokopangProtocols.LoginResponse_Notice { contentType = 2, topImageName = "00", contentImage = "", contentText = "Closed on Monday" });
-			KTPlay.lastWeek.Add(new KTUser { userId = SystemInfo.deviceUniqueIdentifier, nickname = "Poko-1", score = 90000 });
-			KTPlay.lastWeek.Add(new KTUser { userId = "friend1", nickname = "Momo", score = 100000 });
-			KTPlay.lastWeek.Add(new KTUser { userId = "friend2", nickname = "Toto", score = 50000 });
-			play.LogIn();
+			play.Boot();
+			KTPlay.lastWeek.Add(new KTUser { userId = "me", nickname = "Poko-1", score = 90000 });	// after Momo's 100000
+			play.LogIn(false);
 			play.Until(() => PopupNotice.instance != null && Item<NoticeItem>("Closed on Monday", n => n._text.text) != null);
 			play.Do("wait 1", "send " + Top + "/PopupNotice(Clone) BtnCheck", "send " + Top + "/PopupNotice(Clone) BtnClose");
 			Assert.True(SaveManager.GetInt("notice_", 0) > Global.GetTime9());
@@ -342,8 +341,9 @@ public class SocialTests
 		using (var play = new Play())
 		{
 			play.Server.State.wrewardts = ServerState.Now() - 86400;
-			KTPlay.lastWeek.Add(new KTUser { userId = SystemInfo.deviceUniqueIdentifier, nickname = "Poko-1", score = 90000 });
-			play.LogIn();
+			play.Boot();
+			KTPlay.lastWeek.Add(new KTUser { userId = "me", nickname = "Poko-1", score = 90000 });
+			play.LogIn(false);
 			play.Until(() => GameObject.Find(Top + "/PopupAttendanceEvent(Clone)") != null);
 			Assert.True(PopupLastWeekRanking._end);
 			Assert.True(PopupLastWeekRanking.instance == null);

@@ -245,8 +245,8 @@ public class SpecialTests
 			XML_Level l = ServerMasterData.Level;
 			play.Server.State.exp = (int)((1 + l._userEx1) * (1 / l._userEx2Low) * l._userEx3Low) - 1;
 			play.Server.State.highscore = 100;
-			foreach (ServerFriend f in play.Server.State.friends) f.highScore = 1000;
 			play.Boot();
+			foreach (KTUser f in KTPlay.friends) f.score = 1000;
 			// An earlier session's best score (100) is still waiting to be reported to the leaderboard.
 			PlayerPrefs.SetInt(PlatformManager.REPORT_SCORE_KEY, 100);
 			play.BootToLobby(false);

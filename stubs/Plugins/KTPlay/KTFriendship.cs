@@ -1,5 +1,5 @@
 // Stand-in for KTFriendship of the KTPlay SDK: the friend list, the friends the host put in
-// KTPlay.friends (empty at first, never null).
+// KTPlay.friends (empty at first, never null) but the signed-in user's own line ("me").
 using System.Collections;
 using UnityEngine;
 
@@ -27,7 +27,8 @@ public class KTFriendship {
 	/// <summary>Answers kTFriendshipGetInfoDone with the friends (KTUser items).</summary>
 	public static void FriendList(MonoBehaviour obj, Callback callback) {
 		ArrayList items = new ArrayList();
-		foreach (KTUser f in KTPlay.friends) items.Add(KTPlay.CopyUser(f));
+		foreach (KTUser f in KTPlay.friends)
+			if (f.userId != "me") items.Add(KTPlay.CopyUser(f));
 		callback(KTPlay.Post((int)KTFriendShipCallbackParams.KTFriendshipEvent.kTFriendshipGetInfoDone, null, items, null));
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the KTPlay SDK (community panel, sign-in, friends and leaderboards); the service is
 // not rebuilt. Written from the calls in src/ only. Every answer is given at once, in the caller's
 // frame, and holds only what this run made: the signed-in user and the scores reported, plus the
-// friends the host gives it.
+// friends and last week's board the host gives it.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -29,11 +29,36 @@ public static class KTPlay {
 	/// <summary>Host API: the best scores reported on the service, by leaderboard id, then userId.</summary>
 	public static Dictionary<string, Dictionary<string, long>> scores = new Dictionary<string, Dictionary<string, long>>();
 
-	/// <summary>Host API: the signed-in user's friends on the service (userId, nickname, best score).</summary>
+	/// <summary>Host API: the signed-in user's friends on the service (userId, nickname, best score this week; userId "me" is the signed-in user's own best).</summary>
 	public static List<KTUser> friends = new List<KTUser>();
 
-	/// <summary>Host API: last week's friends' board (userId, nickname, best score; the player too).</summary>
+	/// <summary>Host API: last week's friends' board (userId, nickname, best score; userId "me" is the signed-in user).</summary>
 	public static List<KTUser> lastWeek = new List<KTUser>();
+
+	/// <summary>
+	/// Host API: sets friends and lastWeek from a text file, one user a line: "friend USERID NICKNAME
+	/// SCORE" or "lastweek USERID NICKNAME SCORE" (the nickname may hold spaces); blank lines and
+	/// lines starting with # are skipped.
+	/// </summary>
+	public static void Load(string path) {
+		friends = new List<KTUser>();
+		lastWeek = new List<KTUser>();
+		foreach (string line in System.IO.File.ReadAllLines(path)) {
+			string[] w = line.Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			if (w.Length < 4 || (w[0] != "friend" && w[0] != "lastweek")) throw new System.FormatException(path + ": " + line);
+			KTUser user = new KTUser();
+			user.userId = w[1];
+			user.nickname = string.Join(" ", w, 2, w.Length - 3);
+			user.score = long.Parse(w[w.Length - 1]);
+			(w[0] == "friend" ? friends : lastWeek).Add(user);
+		}
+	}
+
+	// The user id that a host's "me" stands for: the signed-in user's.
+	internal static string IdOf(string userId) {
+		return userId == "me" && currentUser != null ? currentUser.userId : userId;
+	}
 
 	internal static string Post(int eventResult, KTUser user, ArrayList items, KTError error) {
 		Answer answer = new Answer();

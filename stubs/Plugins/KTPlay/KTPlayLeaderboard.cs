@@ -1,7 +1,7 @@
 // Stand-in for KTPlayLeaderboard of the KTPlay SDK: score reports and friend leaderboards, answered
 // from the scores reported in this run (best per user and leaderboard id; empty at first, never
-// null) and the best scores of the host's KTPlay.friends; last week's board is the host's
-// KTPlay.lastWeek.
+// null) or the best scores of the host's KTPlay.friends, the higher; last week's board is the host's
+// KTPlay.lastWeek. In both the user id "me" is the signed-in user.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -55,9 +55,12 @@ public class KTPlayLeaderboard {
 		Dictionary<string, long> board;
 		if (!KTPlay.scores.TryGetValue(leaderboardId ?? "", out board)) board = new Dictionary<string, long>();
 		{
-			List<KeyValuePair<string, long>> rows = new List<KeyValuePair<string, long>>(board);
-			foreach (KTUser f in KTPlay.friends)
-				if (!board.ContainsKey(f.userId)) rows.Add(new KeyValuePair<string, long>(f.userId, f.score));
+			Dictionary<string, long> best = new Dictionary<string, long>(board);
+			foreach (KTUser f in KTPlay.friends) {
+				string id = KTPlay.IdOf(f.userId);
+				if (!best.ContainsKey(id) || best[id] < f.score) best[id] = f.score;
+			}
+			List<KeyValuePair<string, long>> rows = new List<KeyValuePair<string, long>>(best);
 			rows.Sort((a, b) => b.Value.CompareTo(a.Value));
 			for (int i = 0; i < rows.Count && (count <= 0 || i < count); i++) {
 				KTUser friend = KTPlay.friends.Find(f => f.userId == rows[i].Key);
@@ -73,6 +76,11 @@ public class KTPlayLeaderboard {
 
 	public static void LastFriendsLeaderboard(string leaderboardId, int startIndex, int count, MonoBehaviour obj, Callback callback) {
 		List<KTUser> rows = KTPlay.lastWeek.ConvertAll(KTPlay.CopyUser);
+		foreach (KTUser row in rows) {
+			// "me" is whoever is signed in now, with the nickname the service knows.
+			if (row.userId == "me" && KTPlay.currentUser != null) row.nickname = KTPlay.currentUser.nickname;
+			row.userId = KTPlay.IdOf(row.userId);
+		}
 		rows.Sort((a, b) => b.score.CompareTo(a.score));
 		ArrayList items = new ArrayList();
 		for (int i = 0; i < rows.Count && (count <= 0 || i < count); i++) {
