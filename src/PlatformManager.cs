@@ -569,8 +569,9 @@ public class PlatformManager : MonoBehaviour {
 		UserProfile userProfile = new UserProfile(ktUser.userId, ktUser.nickname, ktUser.headerUrl);
 		// The userId built by the constructor is replaced with the game user id.
 		userProfile.userId = ktUser.gameUserId;
-		// Every new profile starts with this fixed score and BlockType.none.
-		userProfile.scoreInfo = new GameScoreInfo(811111, BlockType.none);
+		// Every new profile starts with a weekly best of 0 and BlockType.none; the friends
+		// leaderboard gives the player's own best when there is one.
+		userProfile.scoreInfo = new GameScoreInfo(0, BlockType.none);
 		DataManager.instance.userProfile = userProfile;
 
 		// Sets the flag that allows other code to read ktUser and the profile.

@@ -442,7 +442,6 @@ public class PlayStageTests
 			play.Boot();
 			foreach (KTUser f in KTPlay.friends)
 				f.score = f.userId == "friend3" ? 50 : 1000000;  // Lulu has 50
-			KTPlay.scores["leaderboard"] = new Dictionary<string, long> { { SystemInfo.deviceUniqueIdentifier, 10 } };
 			play.BootToLobby(false);
 			int before = DataManager.instance.userProfile.scoreInfo.grade;
 

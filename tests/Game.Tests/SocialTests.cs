@@ -50,7 +50,9 @@ public class SocialTests
 	{
 		using (var play = new Play())
 		{
-			play.BootToLobby();
+			play.Boot();
+			KTPlay.friends.Add(new KTUser { userId = "me", score = 200000 });	// on top: every friend's row is on the first screen
+			play.BootToLobby(false);
 			play.Until(() => Row("Momo") != null && Row("Momo").textMessage.text == "Hello!");
 			ItemRank momo = Row("Momo");
 			Assert.Equal("120,000", momo.textScore.text);
@@ -321,7 +323,9 @@ public class SocialTests
 		using (var play = new Play())
 		{
 			play.Server.State.cloverSentTs["friend1"] = ServerState.Now();
-			play.BootToLobby();
+			play.Boot();
+			KTPlay.friends.Add(new KTUser { userId = "me", score = 200000 });	// on top, as above
+			play.BootToLobby(false);
 			play.Until(() => Row("Lulu") != null && Row("Momo") != null && Row("Momo").textMessage.text == "Hello!");
 			Assert.Equal("btnCloverOff", Row("Lulu").btnClover.GetComponentInChildren<UISprite>().spriteName);
 			Assert.False(Row("Lulu")._btnClover.collider.enabled);
