@@ -12,8 +12,8 @@ public class SpecialTests
 	// A first-time player (level 1, no experience) logs in, watches the prologue (its cut ends are
 	// animation events, sent here), plays the basic tutorial on the fixed board (a chain of 3, a
 	// chain of 7 that makes a bomb, the bomb, the rainbow), the 60 s game that follows it, and
-	// goes from the result to the lobby; the tutorial's 200 cherries are in the result and on the
-	// server.
+	// goes from the result to the lobby (through the rank-up scene when the score passes a virtual
+	// friend's); the tutorial's 200 cherries are in the result and on the server.
 	[Fact]
 	public void FirstTimePlayerPlaysThePrologueAndTheTutorialGame()
 	{
@@ -36,6 +36,11 @@ public class SpecialTests
 			play.Until(() => PopupResult.instance != null && PopupResult.instance._readynstartText.text == LanguagePack.GetString("Close"));
 			Assert.Equal(Global._cherryCount.ToString(), PopupResult.instance._newCherry.text);
 			play.Do("wait 3", "send " + Popups + "PopupResult(Clone) BtnClose");
+			if (Global._rankingUp)	// a score past the lowest virtual friend's (10,000) goes through the rank-up scene
+			{
+				play.Until(() => Application.loadedLevelName == "RankUp" && GameObject.Find("/ViewRankUp") != null);
+				play.Do("wait 1", "send /ViewRankUp BtnClose");
+			}
 			play.Until(() => Application.loadedLevelName == "Menu" && TopUI.instance != null);
 			Assert.Equal(10000 + Global._cherryCount, play.Server.State.coin);
 			Assert.Equal(play.Server.State.coin, Global._allCherryCount);
