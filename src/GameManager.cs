@@ -283,6 +283,11 @@ public class GameManager : MonoBehaviour
 					PopupResult.IsMaxScore = res.result.isMaxScore != 0;
 				}
 				Global.instance.spotItem = res.spotItem;
+				// The score sent goes to the friends leaderboard too.
+				if (_stage is NormalStage)
+				{
+					PlatformManager.Instance.ReportScore(Global.lastScore);
+				}
 			}
 		}
 		finally

@@ -87,6 +87,28 @@ public class PlayStageTests
 		}
 	}
 
+	// A finished game's score is reported to the friends leaderboard: a new player's own row in
+	// the lobby starts with no score, and at the next start it shows that game's score.
+	[Fact]
+	public void AGamesScoreShowsInTheLobbyAtTheNextStart()
+	{
+		using (var play = new Play())
+		{
+			play.Server.State.highscore = 1000000;  // no new record: the result shows at once
+			play.BootToLobby();
+			Assert.Equal(0, DataManager.instance.userProfile.scoreInfo.bestScore);
+			play.Do("send " + Lobby + " BtnStart");
+			play.Until(() => GameManager.instance != null && GameManager.instance.State == GameState.ePlay);
+			play.Do("drag " + string.Join(" ", FindChain(3)));
+			play.Until(() => PopupResult.instance != null, 120);
+			string score = Global.lastScore.ToString("#,#");
+
+			play.Boot();
+			play.Do("wait 1", "send /LoadUIRoot/Camera/Anchor/ViewLoad BtnStart");
+			play.Until(() => Application.loadedLevelName == "Menu" && ViewRank._instance != null && ViewRank._instance._myUpRankItem != null && ViewRank._instance._myUpRankItem.textScore.text == score);
+		}
+	}
+
 	// What a button wired in the editor sends (the player's `send`), for objects whose paths are
 	// not unique (the item shop's tiles are clones of one template).
 	static void Send(Play play, Component target, string method)
