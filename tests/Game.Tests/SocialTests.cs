@@ -50,7 +50,9 @@ public class SocialTests
 	{
 		using (var play = new Play())
 		{
-			play.BootToLobby();
+			play.Boot();
+			KTPlay.friends.Add(new KTUser { userId = "me", score = 200000 });	// on top: every friend's row is on the first screen
+			play.BootToLobby(false);
 			play.Until(() => Row("Momo") != null && Row("Momo").textMessage.text == "Hello!");
 			ItemRank momo = Row("Momo");
 			Assert.Equal("120,000", momo.textScore.text);
@@ -263,10 +265,9 @@ public class SocialTests
 		using (var play = new Play())
 		{
 			play.Server.State.notices.Add(new PokopangProtocols.LoginResponse_Notice { contentType = 2, topImageName = "00", contentImage = "", contentText = "Closed on Monday" });
-			KTPlay.lastWeek.Add(new KTUser { userId = SystemInfo.deviceUniqueIdentifier, nickname = "Poko-1", score = 90000 });
-			KTPlay.lastWeek.Add(new KTUser { userId = "friend1", nickname = "Momo", score = 100000 });
-			KTPlay.lastWeek.Add(new KTUser { userId = "friend2", nickname = "Toto", score = 50000 });
-			play.LogIn();
+			play.Boot();
+			KTPlay.lastWeek.Add(new KTUser { userId = "me", nickname = "Poko-1", score = 90000 });	// after Momo's 100000
+			play.LogIn(false);
 			play.Until(() => PopupNotice.instance != null && Item<NoticeItem>("Closed on Monday", n => n._text.text) != null);
 			play.Do("wait 1", "send " + Top + "/PopupNotice(Clone) BtnCheck", "send " + Top + "/PopupNotice(Clone) BtnClose");
 			Assert.True(SaveManager.GetInt("notice_", 0) > Global.GetTime9());
@@ -324,7 +325,9 @@ public class SocialTests
 		using (var play = new Play())
 		{
 			play.Server.State.cloverSentTs["friend1"] = ServerState.Now();
-			play.BootToLobby();
+			play.Boot();
+			KTPlay.friends.Add(new KTUser { userId = "me", score = 200000 });	// on top, as above
+			play.BootToLobby(false);
 			play.Until(() => Row("Lulu") != null && Row("Momo") != null && Row("Momo").textMessage.text == "Hello!");
 			Assert.Equal("btnCloverOff", Row("Lulu").btnClover.GetComponentInChildren<UISprite>().spriteName);
 			Assert.False(Row("Lulu")._btnClover.collider.enabled);
@@ -344,8 +347,9 @@ public class SocialTests
 		using (var play = new Play())
 		{
 			play.Server.State.wrewardts = ServerState.Now() - 86400;
-			KTPlay.lastWeek.Add(new KTUser { userId = SystemInfo.deviceUniqueIdentifier, nickname = "Poko-1", score = 90000 });
-			play.LogIn();
+			play.Boot();
+			KTPlay.lastWeek.Add(new KTUser { userId = "me", nickname = "Poko-1", score = 90000 });
+			play.LogIn(false);
 			play.Until(() => GameObject.Find(Top + "/PopupAttendanceEvent(Clone)") != null);
 			Assert.True(PopupLastWeekRanking._end);
 			Assert.True(PopupLastWeekRanking.instance == null);
