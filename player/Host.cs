@@ -9,6 +9,8 @@
 //   drag X,Y X,Y ...      board cells (column, row in the column): press the first block, move over
 //                         the others, release; a cell may also be a block type (as "blockBomb"):
 //                         the first such block on the board
+//   drag PATH DX,DY       press on the object, move the pointer by DX,DY screen pixels, release
+//                         (a scroll list moves with it: a negative DY shows what is above)
 //   key escape            the Escape key for one frame
 //   background SECONDS    the game goes to the background (OnApplicationPause(true)), that many
 //                         seconds of the system clock pass with no frames, and it comes back
@@ -115,7 +117,13 @@ namespace Player
 					break;
 				}
 				case "drag":
-					Drag(rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+					if (rest.StartsWith("/"))
+					{
+						string delta;
+						DragBy(Find(SplitPath(rest, out delta)), delta.Split(','));
+					}
+					else
+						Drag(rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
 					break;
 				case "key":
 					if (rest != "escape") throw new ArgumentException("only 'key escape' is known");
@@ -213,6 +221,20 @@ namespace Player
 				EngineHost.Step();
 			}
 			UICamera.Release(first != null ? first.gameObject : null);
+			EngineHost.Run(0.3f);
+		}
+
+		// Presses the object, moves the pointer by the delta over five frames, releases.
+		static void DragBy(GameObject go, string[] delta)
+		{
+			Vector2 step = new Vector2(float.Parse(delta[0], CultureInfo.InvariantCulture), float.Parse(delta[1], CultureInfo.InvariantCulture)) / 5f;
+			if (!UICamera.Press(go)) Output.WriteLine("drag dropped: " + go.name);
+			for (int i = 0; i < 5; i++)
+			{
+				UICamera.Drag(step);
+				EngineHost.Step();
+			}
+			UICamera.Release(go);
 			EngineHost.Run(0.3f);
 		}
 

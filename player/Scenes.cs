@@ -243,6 +243,16 @@ namespace Player
 			ItemRank mine = ((GameObject)Resources.Load("Prefab/RankItemMy")).GetComponent<ItemRank>();
 			mine.inputText.label = mine.textMessage;
 			menu.GetComponent<ViewRank>()._rankItemMyPrefab = mine.gameObject;
+			// The ranking list scrolls: the grid is the scroll view's content, whose offset ViewRank
+			// reads from _gridTransform, and a drag on a row moves it.
+			ViewRank view = menu.GetComponent<ViewRank>();
+			if (view._gridTransform != view._grid.transform)
+			{
+				view._gridTransform = view._grid.transform;
+				view._grid.gameObject.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+				row.AddComponent<UIDragScrollView>();
+				mine.gameObject.AddComponent<UIDragScrollView>();
+			}
 		}
 
 		static void BuildGame()

@@ -50,9 +50,9 @@ public class SocialTests
 	{
 		using (var play = new Play())
 		{
-			play.Boot();
-			KTPlay.friends.Add(new KTUser { userId = "me", score = 200000 });	// on top: every friend's row is on the first screen
-			play.BootToLobby(false);
+			play.BootToLobby();
+			// a new player is last on the list: scrolled down, the rows above come into view
+			play.Do("drag " + Lobby + "/_grid/RankItemMy(Clone) 0,-500");
 			play.Until(() => Row("Momo") != null && Row("Momo").textMessage.text == "Hello!");
 			ItemRank momo = Row("Momo");
 			Assert.Equal("120,000", momo.textScore.text);
@@ -316,21 +316,20 @@ public class SocialTests
 		}
 	}
 
-	// Clover rules on the ranking: a friend who takes no clovers has the button off; a clover the
-	// server's log shows as sent (from elsewhere, a moment ago) puts the row's button into the
-	// hour's cool-down, whose time the button shows.
+	// Clover rules on the ranking: a friend who takes no clovers has the button off (a click on it
+	// is dropped); a clover the server's log shows as sent (from elsewhere, a moment ago) puts the
+	// row's button into the hour's cool-down, whose time the button shows.
 	[Fact]
 	public void CloverButtonOffOrCoolingDown()
 	{
 		using (var play = new Play())
 		{
 			play.Server.State.cloverSentTs["friend1"] = ServerState.Now();
-			play.Boot();
-			KTPlay.friends.Add(new KTUser { userId = "me", score = 200000 });	// on top, as above
-			play.BootToLobby(false);
+			play.BootToLobby();
+			play.Do("drag " + Lobby + "/_grid/RankItemMy(Clone) 0,-500");
 			play.Until(() => Row("Lulu") != null && Row("Momo") != null && Row("Momo").textMessage.text == "Hello!");
 			Assert.Equal("btnCloverOff", Row("Lulu").btnClover.GetComponentInChildren<UISprite>().spriteName);
-			Assert.False(Row("Lulu")._btnClover.collider.enabled);
+			Assert.False(UICamera.Click(Row("Lulu").btnClover));	// its collider is off: the press is dropped
 
 			ItemRank momo = Row("Momo");
 			Assert.Equal("btnSended", momo.btnClover.GetComponentInChildren<UISprite>().spriteName);
