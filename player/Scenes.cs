@@ -238,14 +238,14 @@ namespace Player
 				item._btnClover.target = row;
 				item._btnClover.functionName = "BtnClover";
 			}
-			menu.GetComponent<ViewRank>()._rankItemPrefab = row;
+			ViewRank view = menu.GetComponent<ViewRank>();
+			view._rankItemPrefab = row;
 			// The player's own row: its comment field writes to the comment label.
 			ItemRank mine = ((GameObject)Resources.Load("Prefab/RankItemMy")).GetComponent<ItemRank>();
 			mine.inputText.label = mine.textMessage;
-			menu.GetComponent<ViewRank>()._rankItemMyPrefab = mine.gameObject;
+			view._rankItemMyPrefab = mine.gameObject;
 			// The ranking list scrolls: the grid is the scroll view's content, whose offset ViewRank
 			// reads from _gridTransform, and a drag on a row moves it.
-			ViewRank view = menu.GetComponent<ViewRank>();
 			if (view._gridTransform != view._grid.transform)
 			{
 				view._gridTransform = view._grid.transform;

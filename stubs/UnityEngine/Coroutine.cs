@@ -1,9 +1,9 @@
 // Stand-in for the game engine: coroutines and what they may yield. A coroutine runs at once up to
 // its first yield; after that EngineHost resumes it once a frame (after Update) when its yield is
-// satisfied, in the order of the coroutines' last yields: null or anything unknown waits one frame, WaitForSeconds waits game time,
-// WaitForEndOfFrame waits for the end of the frame, a nested IEnumerator runs inside it, a Coroutine
-// waits for that coroutine, and an object with a bool isDone (WWW, AsyncOperation) waits until it is
-// true. A coroutine stops when its behaviour is destroyed or its object is deactivated.
+// satisfied, in the order of the coroutines' last yields: null or anything unknown waits one frame,
+// WaitForSeconds waits game time, WaitForEndOfFrame waits for the end of the frame, a nested
+// IEnumerator runs inside it, a Coroutine waits for that coroutine, and an object with a bool isDone
+// (WWW, AsyncOperation) waits until it is true. A coroutine stops when its behaviour is destroyed or its object is deactivated.
 using System;
 using System.Collections;
 using System.Collections.Generic;

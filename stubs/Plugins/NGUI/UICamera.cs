@@ -39,12 +39,15 @@ public class UICamera : MonoBehaviour
 	public static GameObject pressedObject { get { return mPressed; } }
 
 	/// <summary>
-	/// Whether an active object on its layer can get events now: input is not locked and some active
-	/// UICamera takes its layer (when there is no UICamera at all, every layer is taken).
+	/// Whether an active object on its layer can get events now: input is not locked, the raycast can
+	/// hit it (it has no collider or an enabled one) and some active UICamera takes its layer (when
+	/// there is no UICamera at all, every layer is taken).
 	/// </summary>
 	public static bool CanReceive(GameObject go)
 	{
 		if (mLockCount > 0 || go == null || !go.activeInHierarchy) return false;
+		Collider[] colliders = go.GetComponents<Collider>();
+		if (colliders.Length > 0 && !System.Array.Exists(colliders, c => c.enabled)) return false;
 		bool anyCamera = false;
 		foreach (UICamera cam in mList)
 		{
@@ -55,17 +58,10 @@ public class UICamera : MonoBehaviour
 		return !anyCamera;
 	}
 
-	// The raycast finds only enabled colliders: an object whose colliders are all disabled is not hit.
-	static bool Hittable(GameObject go)
-	{
-		Collider[] colliders = go.GetComponents<Collider>();
-		return colliders.Length == 0 || System.Array.Exists(colliders, c => c.enabled);
-	}
-
 	/// <summary>Puts the pointer down on the object. False (and nothing sent) if it can't get events.</summary>
 	public static bool Press(GameObject go)
 	{
-		if (!CanReceive(go) || !Hittable(go)) return false;
+		if (!CanReceive(go)) return false;
 		mPressed = go;
 		mTotalDrag = Vector2.zero;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
