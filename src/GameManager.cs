@@ -145,6 +145,7 @@ public class GameManager : MonoBehaviour
 
 		endFriendAnimalAttack = false;
 		yield return StartCoroutine(_stage.FriendPower());
+		Global.lastScore = PopupResult.TotalGetScore();
 		_stage.CalculateExperience();
 		yield return StartCoroutine(_stage.RankUp());
 

@@ -421,35 +421,57 @@ public class PlayStageTests
 		}
 	}
 
-	// A chain as long as LevelManager.bombMake (7) pops all but its last block, which becomes a
-	// bomb; touching the bomb sets it off.
+	// Quick start, then a chain as long as LevelManager.bombMake (7) pops all but its last block,
+	// which becomes a bomb.
+	static Block StartAndMakeABomb(Play play)
+	{
+		play.Server.State.highscore = 1000000;
+		play.BootToLobby();
+		play.Do("send " + Lobby + " BtnStart");
+		play.Until(() => GameManager.instance != null && GameManager.instance.State == GameState.ePlay);
+		play.Do("wait 0.5");
+
+		// The player's board: the first column and the top of the second in one colour.
+		string[] chain = { "0,0", "0,1", "0,2", "0,3", "0,4", "0,5", "1,5" };
+		Assert.Equal(7, LevelManager.instance.bombMake);
+		foreach (string cell in chain)
+			At(cell).Type = BlockType.blockA;
+		Block last = At("1,5");
+		play.Do("drag " + string.Join(" ", chain));
+		Assert.Equal(BlockType.blockBomb, last.Type);
+		Assert.True(Global._score > 0);
+		return last;
+	}
+
+	// Touching the bomb sets it off.
 	[Fact]
 	public void ALongChainMakesABomb()
 	{
 		using (var play = new Play())
 		{
-			play.Server.State.highscore = 1000000;
-			play.BootToLobby();
-			play.Do("send " + Lobby + " BtnStart");
-			play.Until(() => GameManager.instance != null && GameManager.instance.State == GameState.ePlay);
-			play.Do("wait 0.5");
-
-			// The player's board: the first column and the top of the second in one colour.
-			string[] chain = { "0,0", "0,1", "0,2", "0,3", "0,4", "0,5", "1,5" };
-			Assert.Equal(7, LevelManager.instance.bombMake);
-			foreach (string cell in chain)
-				At(cell).Type = BlockType.blockA;
-			Block last = At("1,5");
-			play.Do("drag " + string.Join(" ", chain));
-			Assert.Equal(BlockType.blockBomb, last.Type);
-			Assert.True(Global._score > 0);
-
+			Block last = StartAndMakeABomb(play);
 			play.Do("wait 1");
 			int score = Global._score;
 			List<Block>[] board = BlockManager.instance.blockList;
 			int x = System.Array.FindIndex(board, column => column.Contains(last));
 			play.Do("drag " + x + "," + board[x].IndexOf(last));
 			play.Until(() => Global._score > score, 3);
+		}
+	}
+
+	// A bomb left on the board goes off in the bonus time after time-out: the score sent in
+	// play/finishGame and shown on the result counts it.
+	[Fact]
+	public void TheBonusTimeCountsInTheScoreSent()
+	{
+		using (var play = new Play())
+		{
+			StartAndMakeABomb(play);
+			play.Until(() => GameManager.instance.State == GameState.eEnd, 120);
+			int atTimeOut = PopupResult.TotalGetScore();
+			play.Until(() => PopupResult.instance != null && PopupResult.instance._totalScore.text == string.Format("{0:N0}", Global.lastScore), 120);
+			Assert.True(Global.lastScore > atTimeOut);
+			Assert.Equal(Global.lastScore, play.Server.State.scores[0]);
 		}
 	}
 
