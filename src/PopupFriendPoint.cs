@@ -168,12 +168,13 @@ public class PopupFriendPoint : PopupBase {
 
 	/// <summary>
 	/// Picks at random among friends whose best animal equals the player's strongest open animal.
-	/// With no real friend, a virtual POKO carries that animal.
+	/// With no such friend (as with no real friend), a virtual POKO carries that animal.
 	/// </summary>
 	private GameScoreInfo SelectBestAnimalFriend() {
 	    Debug.Log("SelectBestAnimalFriend");
 	    BlockType bestAnimalType = FindStrongestAnimal();
-		if (!HasRealFriend()) {
+		List<UserProfile> bestAnimalFriends = DataManager.instance.gameFriendList.FindAll( delegate( UserProfile user ) { return user.scoreInfo.bestAnimal.Equals( bestAnimalType ); } );
+		if (bestAnimalFriends.Count == 0) {
 			var tsi = new GameScoreInfo(-1, BlockType.none);
 			UserProfile user = new UserProfile("0", "POKO", string.Empty);
 			user.isVirtualFriend = true;
@@ -181,7 +182,6 @@ public class PopupFriendPoint : PopupBase {
 			tsi.bestAnimal = bestAnimalType;
 			return tsi;
 		}
-		List<UserProfile> bestAnimalFriends = DataManager.instance.gameFriendList.FindAll( delegate( UserProfile user ) { return user.scoreInfo.bestAnimal.Equals( bestAnimalType ); } );
 		int ri = UnityEngine.Random.Range(0, bestAnimalFriends.Count );
 		return bestAnimalFriends[ri].scoreInfo;
     }

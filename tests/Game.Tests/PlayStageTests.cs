@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -193,6 +194,41 @@ public class PlayStageTests
 		}
 	}
 
+	const string helper = Top + "PopupFriendPoint(Clone)";
+
+	// At level 3 (friend power opens) the friend-power item is picked in the shop, its FP taken,
+	// and the start opens the friend helper; returns the FP before.
+	static int OpenFriendHelper(Play play)
+	{
+		play.Server.State.lev = 3;
+		play.Server.State.highscore = 1000000;
+		play.BootToLobby();
+		OpenShop(play);
+		int fp = Global._FPoint;
+		Send(play, ShopItem(ItemTypeN.feverFP), "BtnSelect");
+		Assert.Equal(fp - Global.powerUpCost_FP, Global._FPoint);
+		play.Do("send " + Shop + " BtnStart");
+		play.Until(() => PopupFriendPoint._instance != null && PopupFriendPoint._instance._btnText.color == Color.white);
+		return fp;
+	}
+
+	// With friends of whom none holds the strongest open animal, the paid re-roll calls POKO, a
+	// virtual friend carrying it.
+	[Fact]
+	public void TheRerollFallsBackToPokoWhenNoFriendHasTheStrongestAnimal()
+	{
+		using (var play = new Play())
+		{
+			OpenFriendHelper(play);
+			play.Do("send " + helper + " BtnRetry", "send " + Message + " BtnYes");
+			play.Until(() => !PopupFriendPoint._instance._btnRetry.collider.enabled);
+			AnimalInfo strongest = Global.instance._animalLevelData.Where(a => a.open).OrderByDescending(a => a.power).First();
+			Assert.Equal("POKO", PopupItemShopN._selectFriend.userProfile.nickName);
+			Assert.Equal(strongest._type, PopupItemShopN._selectFriend.bestAnimal);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
+
 	// The friend-power item: bought with FP in the shop, it opens the friend helper at the start,
 	// which loads the friends' best animals; a gem re-roll (play/callStrongestAni) calls the friend
 	// with the strongest animal, then play starts. After the game the player thanks that friend
@@ -202,21 +238,11 @@ public class PlayStageTests
 	{
 		using (var play = new Play())
 		{
-			play.Server.State.lev = 3;  // friend power opens at level 3
 			play.Server.State.friends[0].bestAno = (int)BlockType.blockTiger3;  // Momo has the strongest animal
-			play.Server.State.highscore = 1000000;
-			play.BootToLobby();
-			OpenShop(play);
-			int fp = Global._FPoint;
-			Send(play, ShopItem(ItemTypeN.feverFP), "BtnSelect");
-			Assert.Equal(fp - Global.powerUpCost_FP, Global._FPoint);
-			play.Do("send " + Shop + " BtnStart");
-
-			const string helper = Top + "PopupFriendPoint(Clone)";
+			int fp = OpenFriendHelper(play);
+			Assert.Equal(fp - Global.powerUpCost_FP, play.Server.State.fp);
 			// The helper shows a random friend's animal; the re-roll is open unless it is already the
 			// strongest (a one-in-four chance: Momo among the player and three friends).
-			play.Until(() => PopupFriendPoint._instance != null && PopupFriendPoint._instance._btnText.color == Color.white);
-			Assert.Equal(fp - Global.powerUpCost_FP, play.Server.State.fp);
 			if (PopupFriendPoint._instance._btnRetry.collider.enabled)
 			{
 				play.Do("send " + helper + " BtnRetry", "send " + Message + " BtnYes");
