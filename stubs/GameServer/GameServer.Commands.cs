@@ -477,13 +477,16 @@ public partial class GameServer
 		return new Protocol_BossBattleStart { coin = State.coin, jewel = State.jewel, bosskey = State.bossKey };
 	}
 
-	// The client credits the boss rewards itself and sends them; the server mirrors them.
+	// The client credits the boss rewards it sends, and the server adds them. The key of each battle
+	// and the two gems of a boss's first clear (bossHp -1) it shows without sending: the server
+	// grants those.
 	object SetResultBoss(JObject p)
 	{
-		State.coin += Int(p, "coin");
-		State.jewel += Int(p, "jewel");
-		State.bossKey = Math.Max(0, State.bossKey + Int(p, "bossKey"));
 		State.bossatk = Int(p, "bossAtk");
+		bool firstClear = Int(p, "bossHp") == -1 && State.bossesBeaten.Add(State.bossatk);
+		State.coin += Int(p, "coin");
+		State.jewel += Int(p, "jewel") + (firstClear ? 2 : 0);
+		State.bossKey = Math.Max(0, State.bossKey + Int(p, "bossKey") + 1);
 		return new FinishGameResponse { balance = State.Balance() };
 	}
 

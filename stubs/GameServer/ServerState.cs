@@ -93,6 +93,7 @@ public class ServerState
 	public Dictionary<string, int> cloverSentTs = new Dictionary<string, int>();	// fsno -> time a clover was sent
 	public HashSet<string> recommended = new HashSet<string>();
 	public HashSet<int> vfWinPaid = new HashSet<int>();
+	public HashSet<int> bossesBeaten = new HashSet<int>();	// bosses cleared at least once
 	public HashSet<string> usedCoupons = new HashSet<string>();
 	// coupon number -> reward {type, count}; type as in Pokopang.MessageItemType
 	public Dictionary<string, int[]> coupons = new Dictionary<string, int[]>();

@@ -76,7 +76,7 @@ public class SpecialTests
 	// draws three forest helpers for cherries (play/setforestsupport), reads the first-fight boss
 	// tutorial, plays the 60 s without harming the boss, declines the magic seconds, reads the
 	// failure tutorial and sees the boss result: setresult_boss stores the cherries (500 for the
-	// battle) and the boss under attack, and the lobby follows.
+	// battle), the boss under attack and the battle's key, and the lobby follows.
 	[Fact]
 	public void BossBattleFromTheLobbyToTheBossResult()
 	{
@@ -109,6 +109,7 @@ public class SpecialTests
 			Assert.True(Global.bossHP > 0);
 			Assert.Equal(0, play.Server.State.bossatk);
 			Assert.Equal(10000 + Global._cherryCount, play.Server.State.coin);
+			Assert.Equal(PopupBossMonster.instance._key.text, play.Server.State.bossKey.ToString());
 
 			play.Do("wait 2", "send " + Popups + "PopupBossMonster(Clone) BtnClose");
 			play.Until(() => Application.loadedLevelName == "Menu" && ViewRank.startWorkEnd);
@@ -493,7 +494,7 @@ public class SpecialTests
 
 	// A boss that falls in the battle: the clear tutorial, then the boss result in its clear form:
 	// the beaten monster is upgraded and the first clear gives two gems more; setresult_boss
-	// stores the boss fought.
+	// stores the boss fought, and the server's gems match the game's.
 	[Fact]
 	public void BossBeatenInTheBattleIsUpgraded()
 	{
@@ -535,6 +536,7 @@ public class SpecialTests
 			Assert.Equal(1, Global.instance._monsterData[0].upgrade);
 			Assert.Equal((Global._rewardItemGemCount + 2).ToString(), PopupBossMonster.instance._jewel.text);
 			Assert.Equal(0, play.Server.State.bossatk);
+			Assert.Equal(Global._gemCount, play.Server.State.jewel);
 		}
 	}
 
