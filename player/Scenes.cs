@@ -165,6 +165,12 @@ namespace Player
 			// The animal block's icon draws with a material of its own (the block sets its render queue).
 			EngineHost.PrefabWiring["Prefab/_objBlockAnimalIcon"] = go => go.GetComponent<BlockAnimalIcon>()._texture.material = new Material();
 			EngineHost.PrefabWiring["Prefab/_objAnimal"] = go => EngineHost.CreatePlaceholder("animal model", go.transform, typeof(MeshFilter), typeof(MeshRenderer));
+			// The game's animal icon: the animal's picture over its class background.
+			EngineHost.PrefabWiring["Prefab/objAnimaIcon"] = go =>
+			{
+				EngineHost.CreatePlaceholder("icon", go.transform, typeof(UITexture));
+				EngineHost.CreatePlaceholder("imgBg", go.transform, typeof(UISprite));
+			};
 			EngineHost.PlaceholderFieldCounts["Prologue._cut5"] = 24;
 			EngineHost.PlaceholderFieldCounts["Prologue._cut"] = 5;
 			EngineHost.PlaceholderFieldCounts["ViewRank._lifeClover"] = 5;
