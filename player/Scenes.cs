@@ -162,8 +162,6 @@ namespace Player
 			};
 			// The animal pieces show a model child: on the board (AnimalBlock) and running to attack (Animal).
 			EngineHost.PrefabWiring["Prefab/objAnimalBlock"] = go => EngineHost.CreatePlaceholder("block model", go.transform, typeof(MeshFilter), typeof(MeshRenderer));
-			// The animal block's icon draws with a material of its own (the block sets its render queue).
-			EngineHost.PrefabWiring["Prefab/_objBlockAnimalIcon"] = go => go.GetComponent<BlockAnimalIcon>()._texture.material = new Material();
 			EngineHost.PrefabWiring["Prefab/_objAnimal"] = go => EngineHost.CreatePlaceholder("animal model", go.transform, typeof(MeshFilter), typeof(MeshRenderer));
 			// The game's animal icon: the animal's picture over its class background.
 			EngineHost.PrefabWiring["Prefab/objAnimaIcon"] = go =>
