@@ -87,6 +87,25 @@ public class PlayStageTests
 		}
 	}
 
+	// A player with an animal in a slot plays a normal stage: the animal's icon, on its class
+	// background, is on the game screen and the animal is called at the start.
+	[Fact]
+	public void AnEquippedAnimalIsCalledInANormalStage()
+	{
+		using (var play = new Play())
+		{
+			play.Server.State.highscore = 1000000;
+			play.Server.State.Animal((int)BlockType.blockTiger3).upg = 1;
+			play.Server.State.Animal((int)BlockType.blockTiger3).slot = 0;
+			play.BootToLobby();
+			play.Do("send " + Lobby + " BtnStart");
+			play.Until(() => GameManager.instance != null && GameManager.instance.State == GameState.ePlay && Animal._currentAnimal != null);
+			Assert.Equal("blockL3", GameObject.Find("/UI Root (3D)/Anchor up/Panel UI/UIManager/_uiPanel/objAnimaIcon(Clone)/imgBg").GetComponent<UISprite>().spriteName);
+			Assert.Equal(BlockType.blockTiger3, Animal._currentAnimal._info._type);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
+
 	// A finished game's score is reported to the friends leaderboard: a new player's own row in
 	// the lobby starts with no score, and at the next start it shows that game's score.
 	[Fact]
