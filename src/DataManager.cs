@@ -1064,7 +1064,7 @@ public class DataManager : MonoBehaviour {
 		if (in_user == null)
 			return false;
 		if (in_user.scoreInfo != null)
-			return in_user.scoreInfo.receiveClover && !SaveManager.HasKey("Clover_" + in_user.sno);
+			return in_user.scoreInfo.receiveClover && !PlayerPrefs.HasKey("Clover_" + in_user.sno);
 		return true;
 	}
 

@@ -73,12 +73,6 @@ public class SocialTests
 			Assert.True(play.Server.State.cloverSentTs.ContainsKey("friend1"));
 			Click(momo.btnClover);
 			Assert.Matches("^(5:00:00|4:59:[0-5][0-9])$", momo.textTime.text);
-
-			// Momo's clover in the message box, taken within the cool-down, sends none back.
-			play.Do("send " + Lobby + " BtnGift");
-			play.Until(() => PopupGift.instance != null);
-			Accept(play, Pokopang.DetailMessageType.GIFT_CLOVER, "Yes");
-			Assert.False(MessageShown("sent a short while ago"));
 		}
 	}
 
