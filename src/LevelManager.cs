@@ -107,6 +107,9 @@ public class LevelManager : MonoBehaviour
 				BlockManager._blockType[y, x] = Global._specialDoubleRainbow ? BlockType.blockRainbowDouble : BlockType.blockRainbow;
 			}
 		}
+		// The first animal's block drops in once play has begun (the exit tutorial lays its own);
+		// each attack then asks for the next one (AnimalManager.RemoveIcon).
+		if (!exit) BlockManager.instance.requestAnimalBlock = true;
 	}
 
 	void SetPreset(int[,] cells, BlockType type)

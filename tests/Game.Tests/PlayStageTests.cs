@@ -89,9 +89,10 @@ public class PlayStageTests
 	}
 
 	// A player with an animal in a slot plays a normal stage: the animal's icon, on its class
-	// background, is on the game screen and the animal is called at the start.
+	// background, is on the game screen and the animal is called at the start. Its block drops in
+	// after a pop; once the blocks below it are popped it leaves at the bottom and the animal attacks.
 	[Fact]
-	public void AnEquippedAnimalIsCalledInANormalStage()
+	public void AnEquippedAnimalIsCalledAndAttacksInANormalStage()
 	{
 		using (var play = new Play())
 		{
@@ -103,6 +104,28 @@ public class PlayStageTests
 			play.Until(() => GameManager.instance != null && GameManager.instance.State == GameState.ePlay && Animal._currentAnimal != null);
 			Assert.Equal("blockL3", GameObject.Find("/UI Root (3D)/Anchor up/Panel UI/UIManager/_uiPanel/objAnimaIcon(Clone)/imgBg").GetComponent<UISprite>().spriteName);
 			Assert.Equal(BlockType.blockTiger3, Animal._currentAnimal._info._type);
+
+			for (int i = 0; i < 20 && Animal._currentAnimal != null; i++)
+			{
+				List<Block>[] board = BlockManager.instance.blockList;
+				int x = System.Array.FindIndex(board, column => column.Exists(b => b.Type == BlockType.blockTiger3));
+				if (x < 0)
+				{
+					play.Do("drag " + string.Join(" ", FindChain(3)));
+				}
+				else
+				{
+					// the cells below the animal block, then up the next column
+					var chain = new List<string>();
+					for (int y = board[x].FindIndex(b => b.Type == BlockType.blockTiger3) - 1; y >= 0; y--) chain.Add(x + "," + y);
+					int next = x == 0 ? 1 : x - 1;
+					chain.AddRange(new[] { next + ",0", next + ",1", next + ",2" });
+					foreach (string cell in chain) At(cell).Type = BlockType.blockA;
+					play.Do("drag " + string.Join(" ", chain));
+				}
+				play.Do("wait 2");
+			}
+			Assert.True(Animal._currentAnimal == null, "the animal did not attack");
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
