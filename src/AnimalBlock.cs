@@ -69,9 +69,9 @@ public class AnimalBlock : MonoBehaviour {
 			_blockModel.renderer.material.SetTexture("_DecalTex",Resources.Load ("AnimalIcon/" + _info._type.ToString()) as Texture);
 		}
 
-		// Each block already in flight takes 0.1 off the speed; e.g. the third block moves at 0.2
-		// then 0.3 per second.
-		float addDelta = (_animalBlockList.Count-1) * 0.1f;
+		// Each block already in flight, up to three, takes 0.1 off the speed; e.g. the third block
+		// moves at 0.2 then 0.3 per second.
+		float addDelta = Mathf.Min(_animalBlockList.Count-1, 3) * 0.1f;
         
 		while (true) {
 
