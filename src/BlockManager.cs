@@ -2887,14 +2887,14 @@ public class BlockManager : MonoBehaviour
                 _isBomb0 = true;
                 foreach (Block bl in _list1)
                 {
-                    // Beyond 15 popped blocks, the score count only rises on odd values, so about
-                    // every second block counts. This dampens the score of huge blasts.
-                    // _pangCountAttack is not capped.
+                    // Beyond 15 popped blocks, the score count only rises when _pangCountAttack is
+                    // odd, so about every second block counts. This dampens the score of huge
+                    // blasts. _pangCountAttack is not capped.
                     if (_pangCount < 15)
                     {
                         ++_pangCount;
                     }
-                    else if (_pangCount >= 15 && (_pangCount % 2) == 1)
+                    else if (_pangCount >= 15 && (_pangCountAttack % 2) == 1)
                     {
                         ++_pangCount;
                     }
@@ -2925,7 +2925,7 @@ public class BlockManager : MonoBehaviour
                     {
                         ++_pangCount;
                     }
-                    else if (_pangCount >= 15 && (_pangCount % 2) == 1)
+                    else if (_pangCount >= 15 && (_pangCountAttack % 2) == 1)
                     {
                         ++_pangCount;
                     }
@@ -2955,7 +2955,7 @@ public class BlockManager : MonoBehaviour
                     {
                         ++_pangCount;
                     }
-                    else if (_pangCount >= 15 && (_pangCount % 2) == 1)
+                    else if (_pangCount >= 15 && (_pangCountAttack % 2) == 1)
                     {
                         ++_pangCount;
                     }
