@@ -39,9 +39,9 @@ public class BlockStone : MonoBehaviour
 		Vector3[] outPath = iTween.PathControlPointGenerator( path );
 
 		float pos = 0.0f;
-		// Each stone already in flight slows the next one by 0.15 per second of progress, so
+		// Each stone already in flight, up to three, slows the next one by 0.15 per second of progress, so
 		// stones thrown together spread out; with three live stones the rate is 0.5 - 0.3 = 0.2.
-		float addDelta = ( _stoneList.Count - 1 ) * 0.15f;
+		float addDelta = Mathf.Min( _stoneList.Count - 1, 3 ) * 0.15f;
 		yield return new WaitForSeconds( 0.1f );
 		while ( true )
 		{
