@@ -11,6 +11,20 @@ public class Blueberry : MonoBehaviour
   private Vector3 size;
   private float slideW = 0.2f;
 
+  // Number of blueberry effects currently running, and the flag as it was before the first of them.
+  private static int activeCount = 0;
+  private static bool blueMode = false;
+  private bool counted = false;
+
+  void OnDestroy()
+  {
+    if(counted)
+    {
+      counted = false;
+      activeCount--;
+    }
+  }
+
   /// <summary>
   /// Timed bonus effect lasting 20 s, or 10 s in a bonus stage. The timer pauses while the game
   /// state is eStop.
@@ -18,10 +32,13 @@ public class Blueberry : MonoBehaviour
   IEnumerator Start()
   {
     float timer = 0f;
-    // Keeps the previous flag so a blueberry effect that was already active stays on after this
-    // one ends.
-    bool blueMode = Global._gameEventBlueberry;
+    // Counts running effects so the flag stays on until the last active blueberry effect ends, then
+    // goes back to what it was before the first one.
+    if(activeCount == 0)
+      blueMode = Global._gameEventBlueberry;
     Global._gameEventBlueberry = true;
+    activeCount++;
+    counted = true;
 
     bool uiAct = false;
 
@@ -66,12 +83,13 @@ public class Blueberry : MonoBehaviour
     // object.
     yield return new WaitForSeconds(0.6f);
 
-    Global._gameEventBlueberry = false;
-    Global._checkItemBlueBerry = false;
-    Global._isBonusBlueBerrySnd = false;
-
-    if(blueMode)
+    counted = false;
+    if(--activeCount == 0)
+    {
       Global._gameEventBlueberry = blueMode;
+      Global._checkItemBlueBerry = false;
+      Global._isBonusBlueBerrySnd = false;
+    }
 
     Destroy(gameObject);
   }
