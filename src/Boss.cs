@@ -711,21 +711,21 @@ public class Boss : MonoBehaviour
 		{
 			if ( Animal._currentAnimal._info._property == AnimalProperty.CHERRYPERCENT ) 
 			{
-				// Adds the original amount times (1 + power/100); for 10 cherries and power 20 the
-				// result is 10 + 12 = 22.
-				makeCherry = makeCherry + (int)( makeCherry*( 1.0f + Animal._currentAnimal._info.propertyPower / 100.0f ) );
+				// Adds the original amount times power/100; for 10 cherries and power 20 the
+				// result is 10 + 2 = 12.
+				makeCherry = makeCherry + (int)( makeCherry*( Animal._currentAnimal._info.propertyPower / 100.0f ) );
 			}
 			if ( Animal._currentAnimal._info._property2 == AnimalProperty.CHERRYPERCENT ) 
 			{
-				makeCherry = makeCherry + (int)( makeCherry*( 1.0f + Animal._currentAnimal._info.propertyPower2 / 100.0f ) );
+				makeCherry = makeCherry + (int)( makeCherry*( Animal._currentAnimal._info.propertyPower2 / 100.0f ) );
 			}
 		}
 
 		// チェリー生成
 		float timer = 1.0f;
 
-		// Ensures removal after 4 s even if the body never falls below y = -3.
-		Destroy( gameObject, 4.0f );
+		// Ensures removal after 4 s, once all cherries are out, even if the body never falls below y = -3.
+		float destroyTime = Time.time + 4.0f;
 
 		while ( true )
 		{
@@ -744,7 +744,7 @@ public class Boss : MonoBehaviour
 				yield return null;
 				item.OnPang();
 			}
-			if ( _rigidbody.transform.position.y < -3.0f && makeCherry <= 0 )
+			if ( ( _rigidbody.transform.position.y < -3.0f || Time.time >= destroyTime ) && makeCherry <= 0 )
 			{
 				Destroy( gameObject, 1.0f );
 				break;
