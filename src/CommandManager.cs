@@ -75,6 +75,7 @@ public class CommandManager : MonoBehaviour
                    && DataManager.instance.userProfile.sno == null)
 				{
 					OpenPopupError(ErrorCode.PLATFORM_ID_NULL);
+					yield return null;
 					continue;
 				}
 
@@ -151,10 +152,9 @@ public class CommandManager : MonoBehaviour
 		}
 		else
 		{
-			string responseBody = RetrieveMessage(responseData);
-
 			try
 			{
+				string responseBody = RetrieveMessage(responseData);
 				if (string.IsNullOrEmpty(responseBody))
 				{
 					throw new Exception("responseBody is null or empty");
