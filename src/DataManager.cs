@@ -689,7 +689,7 @@ public class DataManager : MonoBehaviour {
 		Global.instance.productList.Sort(new ProductComparer());
 
 		if (level._gemToCherry != null) {
-			if (Global.instance._GemToCherryDataNew == null)
+			if (Global.instance._GemToCherryDataNew == null || Global.instance._GemToCherryDataNew.Length != level._gemToCherry.Length)
 				Global.instance._GemToCherryDataNew = new GemToCherryNew[level._gemToCherry.Length];
 			int count3 = 0;
 			foreach (var gemData in level._gemToCherry) {
