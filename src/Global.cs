@@ -1545,8 +1545,8 @@ public class Global : MonoBehaviour
 		long time = time2 - (time2 % 604800) + _rankResetHour * 3600 ;
 		if(time2 > time) time += 604800;
 		DateTime tmpDate1 = new DateTime(time * TimeSpan.TicksPerSecond);
-		// Packs year, month and day as Year*10000 + Month*1000 + Day.
-		int cur = (tmpDate1.Year * 10000) + (tmpDate1.Month * 1000) + (tmpDate1.Day);
+		// Packs year, month and day as Year*10000 + Month*100 + Day.
+		int cur = (tmpDate1.Year * 10000) + (tmpDate1.Month * 100) + (tmpDate1.Day);
 		return cur;
 	}
 	
