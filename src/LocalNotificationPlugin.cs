@@ -13,7 +13,14 @@ public abstract class LocalNotificationPlugin
 		{
 			if (me == null)
 			{
-				me = new LocalNotificationPluginAndroid();
+				// Where the Java class can't be made (off Android), the debug plugin stands in.
+				try
+				{
+					me = new LocalNotificationPluginAndroid();
+				}
+				catch (Exception)
+				{
+				}
 
 				if (me == null)
 				{
