@@ -1475,8 +1475,10 @@ public class DataManager : MonoBehaviour {
 		_userMap[userProfile.sno] = userProfile;
 
 		string sno = SaveManager.GetString("sno");
-		if(sno != userProfile.sno && sno.Length > 0 && userProfile.sno != null) {
-			SaveManager.DeleteAll();
+		if(sno != userProfile.sno && userProfile.sno != null) {
+			if(sno.Length > 0) {
+				SaveManager.DeleteAll();
+			}
 			SaveManager.SetString("sno", userProfile.sno.ToString());
 		}
 		yield return null;

@@ -17,7 +17,9 @@ public class PlatformManager : MonoBehaviour {
 
 
 	private KTUser[] friendList = null;
+	private bool friendListFailed = false;
 	private KTUser[] leaderboard = null;
+	private bool leaderboardFailed = false;
 
 	private static PlatformManager instance = null;
 
@@ -58,8 +60,10 @@ public class PlatformManager : MonoBehaviour {
 		// Saved data is wiped only when a non-empty stored sno differs from the current one, which
 		// means another account is on this device. The first run with an empty stored value keeps
 		// the data.
-		if(savedSno != DataManager.instance.userProfile.sno && savedSno.Length > 0 && DataManager.instance.userProfile.sno != null) {
-			SaveManager.DeleteAll();
+		if(savedSno != DataManager.instance.userProfile.sno && DataManager.instance.userProfile.sno != null) {
+			if(savedSno.Length > 0) {
+				SaveManager.DeleteAll();
+			}
 			SaveManager.SetString("sno", DataManager.instance.userProfile.sno.ToString());
 		}
 	}
@@ -112,10 +116,15 @@ public class PlatformManager : MonoBehaviour {
 	/// </summary>
 	public void Update() {
 		// execute actions related to UI
-		if(ExecuteOnMainThread.Count > 0) {
-			// SDK callbacks can arrive off the Unity main thread, so UI work is queued here and
-			// run one action per frame.
-			Action action = ExecuteOnMainThread.Dequeue();
+		Action action = null;
+		lock(ExecuteOnMainThread) {
+			if(ExecuteOnMainThread.Count > 0) {
+				// SDK callbacks can arrive off the Unity main thread, so UI work is queued here and
+				// run one action per frame.
+				action = ExecuteOnMainThread.Dequeue();
+			}
+		}
+		if(action != null) {
 			action();
 		}
 		// check sharesns timeout
@@ -206,8 +215,9 @@ public class PlatformManager : MonoBehaviour {
 
 	public IEnumerator GetFriendList() {
 		friendList = null;
+		friendListFailed = false;
 		KTFriendship.FriendList(this, this.OnKTPlayFriendShip);
-		while(friendList == null) {
+		while(friendList == null && !friendListFailed) {
 			yield return null;
 		}
 		yield return friendList;
@@ -217,8 +227,8 @@ public class PlatformManager : MonoBehaviour {
 		// GetLeaderboard already waits for the result, so this loop only guards against a null
 		// still being left there.
 		yield return StartCoroutine(GetLeaderboard(KTPlayLeaderboard.FriendsLeaderboard));
-		// If the callback reports an error, leaderboard stays null and this loop never ends.
-		while(leaderboard == null) {
+		// If the callback reports an error, leaderboard stays null and this loop ends with it.
+		while(leaderboard == null && !leaderboardFailed) {
 			yield return null;
 		}
 		yield return leaderboard;
@@ -226,7 +236,7 @@ public class PlatformManager : MonoBehaviour {
 
 	public IEnumerator GetFriendLeaderboardLastWeek() {
 		yield return StartCoroutine(GetLeaderboard(KTPlayLeaderboard.LastFriendsLeaderboard));
-		while(leaderboard == null) {
+		while(leaderboard == null && !leaderboardFailed) {
 			yield return null;
 		}
 		yield return leaderboard;
@@ -235,17 +245,22 @@ public class PlatformManager : MonoBehaviour {
 	private delegate void KTLeaderboardDelegate(String leaderboardId, int startIndex, int count, UnityEngine.MonoBehaviour obj, KTPlayLeaderboard.Callback callbackMethod);
 	private IEnumerator GetLeaderboard(KTLeaderboardDelegate dele) {
 		leaderboard = null;
+		leaderboardFailed = false;
 		// The friend list is fetched only once and then reused; it is reset only by GetFriendList
 		// itself.
 		if(friendList == null) {
 			// Need to get friend list for count(~rank)
 			yield return StartCoroutine(GetFriendList());
+			if(friendList == null) {
+				leaderboardFailed = true;
+				yield break;
+			}
 		}
 
 		// Asks for friends plus one entries, one for each friend and one for the player, so the
 		// player's rank always fits on the page. With 4 friends this requests 5 rows.
 		dele(leaderboardId, -1, friendList.Length + 1, this, this.OnKTPlayLeaderboard);
-		while(leaderboard == null) {
+		while(leaderboard == null && !leaderboardFailed) {
 			yield return null;
 		}
 		yield return leaderboard;
@@ -345,7 +360,7 @@ public class PlatformManager : MonoBehaviour {
 			if(stCode == 200) {
 				MyDebugLogger.Log("Social.SUCCESS: " + platform);
 				if(platform == Platform.SINA) {
-					ExecuteOnMainThread.Enqueue(() => {
+					lock(ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
 						DataManager.instance.HideLoading();
 						TopUIManager.instance.OpenPopupMessage(LanguagePack.GetString("NOTICE"), LanguagePack.GetString("PopupMessageShareSNS_Result_Success"), BoxType.eAllText_OK, string.Empty, false, "Prefab/PopupMessage", true);
 						// Set inside the queued action, so the time marks when the success was
@@ -354,7 +369,7 @@ public class PlatformManager : MonoBehaviour {
 					});
 				} else {
 					if(platform == Platform.WEIXIN) {
-						ExecuteOnMainThread.Enqueue(() => {
+						lock(ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
 							TopUIManager.instance.OpenPopupMessage("title", LanguagePack.GetString("PopupMessageShareSNS_Result_Success"), BoxType.eAllText_OK, string.Empty, false, "Prefab/PopupMessage", true);
 						});
 					}
@@ -363,13 +378,13 @@ public class PlatformManager : MonoBehaviour {
 			} else {
 				MyDebugLogger.Log("Social" + errorMsg);
 				if(platform == Platform.SINA) {
-					ExecuteOnMainThread.Enqueue(() => {
+					lock(ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
 						DataManager.instance.HideLoading();
 						TopUIManager.instance.OpenPopupMessage("title", LanguagePack.GetString("PopupMessageShareSNS_Result_Failure"), BoxType.eAllText_OK, string.Empty, false, "Prefab/PopupMessage", true);
 					});
 				} else {
 					if(platform == Platform.WEIXIN) {
-						ExecuteOnMainThread.Enqueue(() => {
+						lock(ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
 							TopUIManager.instance.OpenPopupMessage("title", LanguagePack.GetString("PopupMessageShareSNS_Result_Failure"), BoxType.eAllText_OK, string.Empty, false, "Prefab/PopupMessage", true);
 						});
 					}
@@ -464,6 +479,7 @@ public class PlatformManager : MonoBehaviour {
 		} else if (friendshipParam.friendshipEventResult == KTFriendship.KTFriendShipCallbackParams.KTFriendshipEvent.kTFriendshipError) {
 			KTError error = friendshipParam.playError;
 			MyDebugLogger.LogError ("OnKTPlayFriendShip error " + error.ToString ());
+			friendListFailed = true;
 			MyDebugLogger.LogError ("KTPlayParams.OnKTPlayError::::   code:" + error.code + "    description:" + error.description);
 		}
 	}
@@ -517,6 +533,7 @@ public class PlatformManager : MonoBehaviour {
 		} else if (lbParam.leaderboardEventResult == KTPlayLeaderboard.KTLeaderboardCallbackParams.KTLeaderboardEvent.kTLeaderboardError) {
 			KTError error = lbParam.playError;
 			MyDebugLogger.LogError ("OnKTLeaderboard error " + error.ToString ());
+			leaderboardFailed = true;
 			MyDebugLogger.LogError ("KTPlayParams.OnKTPlayError::::   code:" + error.code + "    description:" + error.description);
 		}
 		

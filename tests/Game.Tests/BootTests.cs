@@ -17,6 +17,8 @@ public class BootTests
 			play.Until(() => Application.loadedLevelName == "Menu" && TopUI.instance != null && TopUI.instance._cherryCount.text == "1,234");
 			Assert.Equal("Poko-1", play.Server.State.nickName);
 			Assert.Equal(1234, Global._allCherryCount);
+			// the account's sno is kept, so that another account on this device is told apart
+			Assert.Equal(DataManager.instance.userProfile.sno, SaveManager.GetString("sno"));
 		}
 	}
 }
