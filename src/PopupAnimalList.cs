@@ -229,6 +229,7 @@ public class PopupAnimalList : PopupBase
 		{
 			if (info.open || info.upgrade  > 0)
 			{
+				if (ii >= _itemList_.Count) break;
 				_itemList_[ii]._index = info._orderHelpIndex;
 				if(info.classInfo == 4)	_itemList_[ii]._bg.spriteName = "animalListBg" + info.classInfo;
 				else _itemList_[ii]._bg.spriteName = "animalListBg" + info.classInfo;
