@@ -127,9 +127,9 @@ public class PopupBlockUpgradeShop : PopupBase
             _cherryPrice[0].text = Global.instance.GetBlockCost().ToString();
 
             // The five-level panel reads entries up to _userUpgrade + 4, so with maxBlockLevel 30
-            // it opens only up to level 25. It also reads _userUpgrade - 1, so the level must be
-            // at least 1 here.
-            if (Global._userUpgrade <= Global.maxBlockLevel - 5)
+            // it opens only up to level 25. It also reads _userUpgrade - 1, so it opens only from
+            // level 1.
+            if (Global._userUpgrade >= 1 && Global._userUpgrade <= Global.maxBlockLevel - 5)
             {
                 // If both five-level prices are zero on that entry, the bundle is not sold at this
                 // level.
