@@ -68,6 +68,7 @@ public class PopupBrag : PopupBase
 
     private void SetButtonPokoEnable(UIButtonPoko btn, bool enabled = true)
     {
+        if (btn == null) return;
         // Disabling also greys every child sprite so the state is visible; enabling sets them back
         // to white.
         btn.enabled = enabled;
