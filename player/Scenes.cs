@@ -62,8 +62,7 @@ namespace Player
 				Tuple.Create("Prefab/AnimalListMiniItem", typeof(AnimalListMiniItem)), Tuple.Create("Prefab/AnimalListMiniItemS", typeof(AnimalListMiniItemS)) })
 				EngineHost.PrefabWiring[page.Item1] = go => Part(go.transform, page.Item1 + "/Line1", page.Item2);
 			// The animal shop: the slot view (_animal) holds its tree, animal and shadow; the slot
-			// button (_btnAnimal) holds its label and background, and again inside its first child
-			// (the copies look there).
+			// button (_btnAnimal) holds its label and background inside its first child.
 			EngineHost.PrefabWiring["Prefab/PopupUpgradeShopN"] = go =>
 			{
 				const string p = "Prefab/PopupUpgradeShopN";
@@ -360,8 +359,7 @@ namespace Player
 			Part(view, prefab + "/" + view.name + "/shadow");
 		}
 
-		// An animal slot button: its face (first child) with label and background, and the same
-		// pair directly under it.
+		// An animal slot button: its face (first child) with label and background.
 		static void SlotButton(GameObject button, string prefab)
 		{
 			string p = prefab + "/" + button.name;
@@ -370,8 +368,6 @@ namespace Player
 			Transform face = Part(button.transform, p + "/Face").transform;
 			Part(face, p + "/Face/Label", typeof(UILabel));
 			Part(face, p + "/Face/Background", typeof(UISprite));
-			Part(button.transform, p + "/Label", typeof(UILabel));
-			Part(button.transform, p + "/Background", typeof(UISprite));
 		}
 
 		// Puts a prefab's object into a group (asset at path + "Group") inside a button (path + "Button").

@@ -71,9 +71,8 @@ public class PopupEquip : PopupBase
 		_powerCount[2] = tmp.transform.FindChild("Label").GetComponent<UILabel>();
 		
 		_animalBtnText = new UILabel[_animals.Length];
-		// The scene button's label sits directly under it, but the clones' label is read one level
-		// lower, under their first child.
-		_animalBtnText[1] = _btnAnimal.transform.FindChild("Label").GetComponent<UILabel>();
+		// The scene button and its clones share one hierarchy, with the label under the first child.
+		_animalBtnText[1] = _btnAnimal.transform.GetChild(0).FindChild("Label").GetComponent<UILabel>();
 		
 		
 		// Set before cloning, so the clones copy "Btn2" and must be reassigned. Names must match
@@ -440,13 +439,15 @@ public class PopupEquip : PopupBase
 		yield return null;
 	}
 	/// <summary>
-	/// Reads PopupAnimalDetail._instance without a null check, so the detail popup must be open
-	/// here.
+	/// Also closes the detail popup when it is open.
 	/// </summary>
 	void AllClose()
 	{
 		PopupBaseDestroy(false);
-		PopupAnimalDetail._instance.PopupBaseDestroy(false);
+		if(PopupAnimalDetail._instance != null)
+		{
+			PopupAnimalDetail._instance.PopupBaseDestroy(false);
+		}
 		if(PopupAnimalList._instance != null)
 		{
 			PopupAnimalList._instance.SetClose();

@@ -142,7 +142,7 @@ public class PopupUpgradeShopN : PopupBase
 		Vector3 btnPos = _btnAnimal.transform.localPosition;
 		btnPos.x = 0;
 		_animalBtnText = new UILabel[_animals.Length];
-		_animalBtnText[1] = _btnAnimal.transform.FindChild("Label").GetComponent<UILabel>();
+		_animalBtnText[1] = _btnAnimal.transform.GetChild(0).FindChild("Label").GetComponent<UILabel>();
 		_btnAnimal.transform.localPosition = btnPos;
 		// Each clone's UIButtonPoko calls Btn1–Btn3 by name, so the function name must match the
 		// view's index plus one.
@@ -151,8 +151,7 @@ public class PopupUpgradeShopN : PopupBase
 		GameObject btn2 = Instantiate(_btnAnimal) as GameObject;
 		btn2.transform.parent = _btnAnimal.transform.parent;
 		btn2.transform.localPosition = btnPos + Vector3.left * animalInterval * 1.25f;
-		// On the clones the label is looked up under the first child, but on the template
-		// directly, so the button prefab layout has to stay as it is.
+		// The label sits under the button's first child, on the template and its clones alike.
 		_animalBtnText[0] = btn2.transform.GetChild(0).FindChild("Label").GetComponent<UILabel>();
 		btn2.GetComponent<UIButtonPoko>().functionName = "Btn1";
 		
