@@ -99,7 +99,7 @@ public class PopupGift : PopupBase
 
 	void RefreshUI()
 	{
-		if( sCloverList == null || sCloverList.data.Count == 0 )
+		if( sCloverList == null || sCloverList.data == null || sCloverList.data.Count == 0 )
 		{
 			_description.gameObject.SetActive(true);
 			_description.text = Global.instance.GetString(EString.eGift_No);
@@ -189,12 +189,9 @@ public class PopupGift : PopupBase
 			item.SetActive(true);
 		}
 
-		// Only life gifts are removed from sCloverList here; other types stay in it, so the empty
-		// check below relies on _cloverListAll.
-		if (((Pokopang.MessageItemType)in_item._data.reward.type).Equals(Pokopang.MessageItemType.Clover))
-		{
-			sCloverList.data.Remove(in_item._data);
-		}
+		// The message is removed from sCloverList as well; the empty check below relies on
+		// _cloverListAll.
+		sCloverList.data.Remove(in_item._data);
 
 		_cloverListAll.Remove(in_item._data);
 		DestroyImmediate(in_item.gameObject);
@@ -467,6 +464,7 @@ public class PopupGift : PopupBase
 
 		AllreceiverMidList.Clear();
 		_pushMessages.Clear();
+		finishGet = false;
 
 
 
@@ -475,8 +473,8 @@ public class PopupGift : PopupBase
 
 		CommandManager.instance.AddCommand("message/recvAllClover.privilix", dic, this.RecvAllCloverResponseResult);
 
-		// Waits for the server callback to set finishGet. That flag is never reset, so on later
-		// runs this loop ends straight away.
+		// Waits for the server callback to set finishGet. That flag is cleared before the request
+		// is sent.
 		while(true)
 		{
 			if( finishGet ) break;

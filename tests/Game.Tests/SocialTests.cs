@@ -149,6 +149,10 @@ public class SocialTests
 			play.Until(() => MessageShown(Global.instance.GetString(EString.eMessageBox_GiftAcceptAll)));
 			Assert.Equal("REWARD_ATTEND_EVENT", string.Join(",", state.messages.Select(m => (Pokopang.DetailMessageType)m.reward.msgType)));
 			Assert.Equal(state.clover, Global.cloverCount);
+			// the box is built again from what is left: no gift taken on its own comes back
+			CloseMessages(play);
+			play.Until(() => PopupGift.instance._grid.GetComponentsInChildren<MessageItem>().Length > 0);
+			Assert.Equal("REWARD_ATTEND_EVENT", string.Join(",", PopupGift.instance._grid.GetComponentsInChildren<MessageItem>().Select(m => (Pokopang.DetailMessageType)m._data.reward.msgType)));
 		}
 	}
 
