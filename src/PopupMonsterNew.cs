@@ -64,8 +64,15 @@ public class PopupMonsterNew : PopupBase
         string bragMessage = LanguagePack.GetString("PopupMonsterNew_BragMessage");
 
         string name = "screenShot.png";
-        Application.CaptureScreenshot(name);
-        PlatformManager.Instance.ShareSNS(Platform.SINA, bragMessage, name);
+        StartCoroutine(ShareScreenshot(bragMessage, name));
+	}
+	
+	// The screenshot is written at the end of the frame, so sharing waits one frame.
+	private IEnumerator ShareScreenshot(string msg, string file)
+	{
+        Application.CaptureScreenshot(file);
+        yield return null;
+        PlatformManager.Instance.ShareSNS(Platform.SINA, msg, file);
 	}
 	
 	/// <summary>
