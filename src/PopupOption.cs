@@ -305,7 +305,7 @@ public class PopupOption : PopupBase
 		}
 		else
 		{	
-			DataManager.instance.userProfile.scoreInfo.receiveClover = !DataManager.instance.userProfile.scoreInfo.receiveClover;
+			OnClickReceiveCloverButton();
 			DataManager.instance.ShowLoading(1.0f);
 		}
 		SetLineMsg();
@@ -321,7 +321,7 @@ public class PopupOption : PopupBase
 	{
 		_popupBtnLineMessage.PopupBaseDestroy(false);
 		
-		DataManager.instance.userProfile.scoreInfo.receiveClover = !DataManager.instance.userProfile.scoreInfo.receiveClover;
+		OnClickReceiveCloverButton();
 		DataManager.instance.ShowLoading(1.0f);
 		SetLineMsg();
 	}

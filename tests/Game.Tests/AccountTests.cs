@@ -167,6 +167,7 @@ public class AccountTests
 			play.Until(() => GameObject.Find(Top + "/PopupMessage(Clone)") != null);
 			play.Do("wait 1", "send " + Top + "/PopupMessage(Clone) BtnYes", "wait 1");
 			Assert.False(DataManager.instance.userProfile.scoreInfo.receiveClover);
+			Assert.False(play.Server.State.receiveClover);
 			Assert.True(option._btnLineMessage2.gameObject.activeSelf);
 
 			string log = Logged(play, "send " + Option + " BtnEvent");
