@@ -149,9 +149,16 @@ public class PopupProfile : PopupBase
 
 	private void BtnBrag()
 	{
+		base.StartCoroutine(this.CoBrag());
+	}
+
+	private IEnumerator CoBrag()
+	{
 		string msg = LanguagePack.GetString("PopupProfile_BragMessage");
 		string imgPath = "screenShot.png";
 		Application.CaptureScreenshot(imgPath);
+		// The screenshot is written at the end of the frame, so sharing waits one frame.
+		yield return null;
 		PlatformManager.Instance.ShareSNS(Platform.SINA, msg, imgPath);
 	}
 
