@@ -45,6 +45,10 @@ namespace Player
 				{ "BonusStage up", new string[0] },
 			})
 				EngineHost.PrefabComponents[p.Key] = p.Value;
+			// The result's Ready & Start label sits in its own button, whose collider the popup turns
+			// off until the result is in.
+			EngineHost.PrefabWiring["Prefab/PopupResult"] = go =>
+				go.GetComponent<PopupResult>()._readynstartText.transform.parent = Part(go.transform, "Prefab/PopupResult/BtnReady", typeof(BoxCollider)).transform;
 			// The times-up fade ends by sending OnEnd to the popup (TimesUp sets only the method name).
 			EngineHost.PrefabWiring["Prefab/TimesUP"] = go => go.GetComponent<TimesUp>()._tweenColor.eventReceiver = go;
 			// The block upgrade shop's five-level prices each sit in a price button inside a price

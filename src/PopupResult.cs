@@ -592,7 +592,7 @@ public class PopupResult : PopupBase {
 		_readynstartBackground.color = Color.white;
 		_readynstartText.color = Color.white;
 		
-		((Component)((Component)_readynstartText).transform.parent.parent).collider.enabled = true;
+		((Component)((Component)_readynstartText).transform.parent).collider.enabled = true;
 		_bragSprite.color = Color.white;
 		_bragBgSprite.color = Color.white;
 		NGUITools.FindInParents<Collider>(_bragLabel.cachedTransform).enabled = true;

@@ -85,6 +85,10 @@ public class PlayStageTests
 			Assert.Equal(Global._cherryCount.ToString(), PopupResult.instance._newCherry.text);
 			Assert.Equal(Global._exp.ToString(), PopupResult.instance._newExp.text);
 			Assert.Equal(play.Server.State.coin, Global._allCherryCount);
+
+			// once the result is in, its Ready & Start button takes a click
+			play.Until(() => PopupResult.instance._readynstartText.color == Color.white);
+			Assert.True(UICamera.Click(PopupResult.instance._readynstartText.transform.parent.gameObject), "click dropped");
 		}
 	}
 
