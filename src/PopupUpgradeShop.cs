@@ -151,7 +151,7 @@ public class PopupUpgradeShop : PopupBase
 		_trees[2].mainTexture = Resources.Load("Texture/UpgradeShop/tree3") as Texture;
 
 		_animalBtnText = new UISprite[_animals.Length];
-		_animalBtnText[1] = _btnAnimal.transform.FindChild("Sprite").GetComponent<UISprite>();
+		_animalBtnText[1] = _btnAnimal.transform.GetChild(0).FindChild("Sprite").GetComponent<UISprite>();
 		// UIButtonPoko calls its handler by name, so each clone must be given its own Btn1 to Btn3
 		// name; the clones copy the original's name.
 		_btnAnimal.GetComponent<UIButtonPoko>().functionName = "Btn2";
@@ -159,8 +159,7 @@ public class PopupUpgradeShop : PopupBase
 		GameObject go3 = Instantiate(_btnAnimal) as GameObject;
 		go3.transform.parent = _btnAnimal.transform.parent;
 		go3.transform.localPosition = _btnAnimal.transform.localPosition + (Vector3.left * addPosition);
-		// The clones' label is reached one level deeper (GetChild(0)) than the original's, which
-		// is read from the button root.
+		// The clones' label is reached through GetChild(0), the same path as the original's.
 		_animalBtnText[0] = go3.transform.GetChild(0).FindChild("Sprite").GetComponent<UISprite>();
 		go3.GetComponent<UIButtonPoko>().functionName = "Btn1";
 		go3 = Instantiate(_btnAnimal) as GameObject;
@@ -454,6 +453,7 @@ public class PopupUpgradeShop : PopupBase
 					if (info.upgrade > 0 && info.slot == i)
 					{
 						shadow.SetActive( true );
+						tex.gameObject.SetActive(true);
 						tex.material		= null;
 						tex.mainTexture		= Resources.Load("Texture/Animal/" + info._type.ToString()) as Texture;
 						tex.MakePixelPerfect();
@@ -776,7 +776,7 @@ public class PopupUpgradeShop : PopupBase
 			Global._gemCount		= _result.balance.jewel;
 			Global._slotCount++;
 
-			PopupUpgradeShopN._instance.RefreshAnimal();
+			RefleshAnimal();
 		}
 		else
 		{
