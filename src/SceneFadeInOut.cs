@@ -46,7 +46,7 @@ public class SceneFadeInOut : MonoBehaviour
 
     time = Mathf.Clamp(time, 0, 1f / 30f);
     this.timer -= time * this.speed;
-    if(this.timer <= 0)
+    if(this.timer <= 0 && !_invert)
     {
       // Scale zero hides the overlay without disabling it, and it keeps being recomputed every
       // frame.
