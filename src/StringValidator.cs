@@ -20,7 +20,7 @@ public class StringValidator
         char[] charArray = str.ToCharArray();
         foreach(char c in charArray)
         {
-            if(c > '\uFFFD')
+            if(c > '\uFFFD' || char.IsSurrogate(c))
             {
                 _errorMsg = "unexpected character(emoji?) detected";
                 return false;
