@@ -25,6 +25,7 @@ public class TutorialBoss : MonoBehaviour
     /// </summary>
     private bool callDestroy = false;                                   // 삭제콜인지?
     private bool btnClick = false;
+    private bool blocksHidden = false;
     /// <summary>
     /// Static, so it keeps whatever key was last assigned across instances; only eTutorialKey1 adds
     /// the second message.
@@ -49,6 +50,8 @@ public class TutorialBoss : MonoBehaviour
         if (!callDestroy)
         {
             TopUIManager.instance.DestoryWindow(gameObject, true);
+            if (blocksHidden)
+                AllBlockShow();
         }
         LevelManager._tutorial = false;   // Tutorial
         LevelManager._tutorialBlock = false;
@@ -94,6 +97,7 @@ public class TutorialBoss : MonoBehaviour
         yield return new WaitForSeconds(2.0f);
 
         AllBlockHide();
+        blocksHidden = true;
         _twWindowPosition.gameObject.SetActive(true);
         _twWindowPosition.ResetToBeginning();
         _twWindowPosition.Play(true);
