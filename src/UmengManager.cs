@@ -5,27 +5,27 @@ public class UmengManager : MonoBehaviour {
     bool isPause;
     void Awake()
     {
-        isPause = true;
+        isPause = false;
         DontDestroyOnLoad(transform.gameObject);
 
         Analytics.onResume(Analytics.AppKey, Analytics.ChannelId);
     }
 
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
 
-        if (isPause)
+        if (pauseStatus && !isPause)
         {
             Analytics.onPause();
         }
-        else
+        else if (!pauseStatus && isPause)
         {
             Analytics.onResume(Analytics.AppKey, Analytics.ChannelId);
         }
 
-        // Pause calls are taken to alternate: the first one pauses the session resumed in Awake,
-        // and the next resumes it.
-        isPause = !isPause;
+        // The session follows the pause state the platform reports; repeated calls with the
+        // same state leave it as it is.
+        isPause = pauseStatus;
     }
 
     void OnApplicationQuit() {
