@@ -201,6 +201,13 @@ public class PopupLuckySpin : PopupBase
         string imageName = "screenShot.png";
         Application.CaptureScreenshot(imageName);
 
+        StartCoroutine(CoShareSNS(message, imageName));
+	}
+
+	// Gives the screenshot at least one frame before sharing reads the file.
+	private IEnumerator CoShareSNS(string message, string imageName)
+	{
+		yield return null;
         PlatformManager.Instance.ShareSNS(Platform.SINA, message, imageName);
 	}
 

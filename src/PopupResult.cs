@@ -917,6 +917,13 @@ public class PopupResult : PopupBase {
 		string file = "screenShot.png";
 		Application.CaptureScreenshot( file );
 		
+		StartCoroutine( CoShareSNS( msg, file ) );
+	}
+	
+	// Gives the screenshot at least one frame before sharing reads the file.
+	IEnumerator CoShareSNS( string msg, string file )
+	{
+		yield return null;
 		PlatformManager.Instance.ShareSNS(Platform.SINA, msg, file);
 	}
 	

@@ -57,6 +57,13 @@ public class ViewRankUp : MonoBehaviour
 
 		Application.CaptureScreenshot(screenCaptureName);
 
+		StartCoroutine(CoShareSNS(message, screenCaptureName));
+	}
+
+	// Gives the screenshot at least one frame before sharing reads the file.
+	private IEnumerator CoShareSNS(string message, string screenCaptureName)
+	{
+		yield return null;
 		PlatformManager.Instance.ShareSNS(Platform.SINA, message, screenCaptureName);
 	}
 
