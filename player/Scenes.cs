@@ -398,7 +398,7 @@ namespace Player
 			}
 		}
 
-		// The inspector data of the Global object (gaps B.5): one AnimalInfo per animal type in the
+		// The inspector data of the Global object: one AnimalInfo per animal type in the
 		// order of the BlockType enum (the master data's Animal list follows the same rule), the boss,
 		// credit and block-level lists.
 		static void SetGlobalData(Global global)

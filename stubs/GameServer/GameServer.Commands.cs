@@ -599,7 +599,7 @@ public partial class GameServer
 	// ---- upgrades and shops ----
 
 	// "0": one level for cherries. "1": five levels, for the five-level cherry price when the cherries
-	// cover it, else for the gem price (the client sends "1" for both, see gaps D.7).
+	// cover it, else for the gem price (the client sends "1" for both).
 	object UpAttackLvl(JObject p)
 	{
 		XML_BlockCostPower_ block = Level._block[Math.Max(State.blev - 1, 0)];

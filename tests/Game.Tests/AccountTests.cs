@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Boot variants, options and account, background services (gaps D.1, D.5, D.6).
+// Boot variants, options and account, background services.
 public class AccountTests
 {
 	const string Anchor = "/LoadUIRoot/Camera/Anchor";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Shops, animals, spins and the economy (gaps D.4): each job from the lobby through the game's own
+// Shops, animals, spins and the economy: each job from the lobby through the game's own
 // popups, against the server stand-in.
 public class ShopTests
 {

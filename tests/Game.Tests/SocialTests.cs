@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Lobby, friends, messages and events (issue 13), each from the program's start.
+// Lobby, friends, messages and events, each from the program's start.
 public class SocialTests
 {
 	const string Top = "/MenuTopUIRoot/Camera/Anchor center";
