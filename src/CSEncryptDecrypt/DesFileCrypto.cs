@@ -4,9 +4,9 @@ using System.Security.Cryptography;
 
 namespace CSEncryptDecrypt
 {
-    class Class
+    class DesFileCrypto
     {
-        public Class()
+        public DesFileCrypto()
         {
            
         } 
