@@ -1103,8 +1103,7 @@ public class BlockManager : MonoBehaviour
     /// </summary>
     private int ScoreNow(int in_pangNum)
     {
-        int _score = (int)(float)LevelManager.instance.GetPangScore(in_pangNum);
-        return _score;
+        return LevelManager.instance.GetPangScore(in_pangNum);
     }
     /// <summary>
     /// Advances the combo state and returns the score for a pang of in_pangNum blocks. Outside

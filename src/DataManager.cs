@@ -1039,11 +1039,11 @@ public class DataManager : MonoBehaviour {
 					if ((int)animalInfo._type == animal.ano) {
 						animalInfo.upgrade = animal.upg;
 						animalInfo.slot = animal.slot;
-						if (animalInfo.slot >= (int)Global._maxSlotCount)
+						if (animalInfo.slot >= Global._maxSlotCount)
 							animalInfo.slot = -1;	// 저장되어있던 슬롯번호를 기본 슬롯으로 설정
 						if (animalInfo.slot >= 0) {
-							if (Global.instance._animalSlotData[(int)animalInfo.slot]._index == -1) {	// 슬롯비어있는경우
-								Global.instance._animalSlotData[(int)animalInfo.slot]._index = animalCount;
+							if (Global.instance._animalSlotData[animalInfo.slot]._index == -1) {	// 슬롯비어있는경우
+								Global.instance._animalSlotData[animalInfo.slot]._index = animalCount;
 							}
 						}
 						break;

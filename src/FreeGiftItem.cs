@@ -38,7 +38,7 @@ public class FreeGiftItem : MonoBehaviour
 		{
 			_photoTexture = enumer.Current as Texture;
 			_photo.material = null;
-			_photo.mainTexture = _photoTexture as Texture;
+			_photo.mainTexture = _photoTexture;
 			_photo.color = Color.white;
 		}
 	}

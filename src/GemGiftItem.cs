@@ -36,7 +36,7 @@ public class GemGiftItem : MonoBehaviour
 			
 			
 			_photo.material = null;
-			_photo.mainTexture = _photoTexture as Texture;
+			_photo.mainTexture = _photoTexture;
 			_photo.color = Color.white;
 		}
 	}

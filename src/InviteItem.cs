@@ -48,7 +48,7 @@ public class InviteItem : MonoBehaviour
 		{
 			_photoTexture = enumer.Current as Texture;
 			_photo.material = null;
-			_photo.mainTexture = _photoTexture as Texture;
+			_photo.mainTexture = _photoTexture;
 			_photo.color = Color.white;
 		}
 	}

@@ -123,7 +123,7 @@ public class PopupGift : PopupBase
 	{
 		// Each message is added to both lists, so _cloverListAll and _cloverList start out in the
 		// same order and AddItem can pair _cloverListAll[_itemCount] with _cloverList[0].
-		sCloverList = PokopangJsonWrapper.Deserialize<Protocol_MessageList>((string)in_data);
+		sCloverList = PokopangJsonWrapper.Deserialize<Protocol_MessageList>(in_data);
 
 		// If the list is empty or null, nothing is added and Global._messagCount keeps its
 		// previous value.
@@ -584,7 +584,7 @@ public class PopupGift : PopupBase
 		{
 			// The server's balance replaces the local life and FP values rather than being added
 			// to them.
-			var output = PokopangJsonWrapper.Deserialize<PokopangProtocols.RecvAllCloverResponse>((string)response);
+			var output = PokopangJsonWrapper.Deserialize<PokopangProtocols.RecvAllCloverResponse>(response);
 			Global.instance.CloverSet(output.balance.clover);
 			Global._FPoint = output.balance.fp;
 

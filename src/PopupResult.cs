@@ -82,7 +82,7 @@ public class PopupResult : PopupBase {
 		gamePlayCountTipB --;
 		gamePlayCountTipA --;
 		
-		((Component)((Component)_readynstartText).transform.parent).collider.enabled = false;
+		_readynstartText.transform.parent.collider.enabled = false;
 		_readynstartText.color = new Color( 0.8f, 0.8f, 0.8f );
 		
 		_CloseBackground.color = new Color( 0.8f, 0.8f, 0.8f );
@@ -592,7 +592,7 @@ public class PopupResult : PopupBase {
 		_readynstartBackground.color = Color.white;
 		_readynstartText.color = Color.white;
 		
-		((Component)((Component)_readynstartText).transform.parent).collider.enabled = true;
+		_readynstartText.transform.parent.collider.enabled = true;
 		_bragSprite.color = Color.white;
 		_bragBgSprite.color = Color.white;
 		NGUITools.FindInParents<Collider>(_bragLabel.cachedTransform).enabled = true;
@@ -610,7 +610,7 @@ public class PopupResult : PopupBase {
 		Protocol_ResultEvent data = PokopangJsonWrapper.Deserialize<Protocol_ResultEvent>(in_data);
 		// Result 1 means success. chk above 0 marks the first time, and the description popup is
 		// shown once before the flag is reset.
-		if(in_result == (int)1)
+		if(in_result == 1)
 		{
 			Global._edBall = data.giftcnt;
 			if(data.chk > 0){ Global._isEdFirst = true; }
@@ -638,7 +638,7 @@ public class PopupResult : PopupBase {
 	
 	IEnumerator CommandDelegate_BestScoreReword(int in_result, string in_data)
 	{
-		if(in_result == (int)1)
+		if(in_result == 1)
 		{
 			Global._maxRecordCnt = 1;
 			_waitNewBestScoreRewordPopup = false;

@@ -30,11 +30,11 @@ public class PopupSimpleMessage : MonoBehaviour
 			_text.alignment = NGUIText.Alignment.Left;
 		}
 		
-		((Component)_btnYes).gameObject.SetActive(true);
-		Vector3 p = ((Component)_buttonYes).transform.parent.localPosition;
+		_btnYes.gameObject.SetActive(true);
+		Vector3 p = _buttonYes.transform.parent.localPosition;
 		// Centres the single yes button.
 		p.x = 0.0f;
-		((Component)_buttonYes).transform.parent.localPosition = p;
+		_buttonYes.transform.parent.localPosition = p;
 		
 		// A default sprite is applied only when no name was given. A given name is not applied
 		// here.

@@ -81,7 +81,7 @@ public class PopupSynthesis : PopupBase
 		//1,2,3
 		for (int i = 0; i < 3; i++)
 		{
-			SynItem item =  NGUITools.AddChild(_lvGrid.gameObject, _lvItem).GetComponent<SynItem>() as SynItem;
+			SynItem item =  NGUITools.AddChild(_lvGrid.gameObject, _lvItem).GetComponent<SynItem>();
 			_lvItemList.Add(item);
 
 			int rand = i+1;
@@ -316,7 +316,7 @@ public class PopupSynthesis : PopupBase
 	{
 		for (int i = 0; i < 5; i++)
 		{
-			SynthesisItem item =  NGUITools.AddChild(_grid.gameObject, _item).GetComponent<SynthesisItem>() as SynthesisItem;
+			SynthesisItem item =  NGUITools.AddChild(_grid.gameObject, _item).GetComponent<SynthesisItem>();
 			_itemList.Add(item);
 			item._animalCount.text = string.Empty;
 

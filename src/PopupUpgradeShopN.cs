@@ -1227,7 +1227,7 @@ public class PopupUpgradeShopN : PopupBase
 		
 		if( in_result == 1 )
 		{
-			PokopangProtocols.AddSlotBossResponse _result = PokopangJsonWrapper.Deserialize<PokopangProtocols.AddSlotBossResponse>( in_data as string );
+			PokopangProtocols.AddSlotBossResponse _result = PokopangJsonWrapper.Deserialize<PokopangProtocols.AddSlotBossResponse>( in_data );
 			Global._gemCount = _result.balance.jewel; 
 			// 0 marks the boss slot as open but empty, which RefreshAnimal treats as usable.
 			Global.bossSlot = 0;
@@ -1256,7 +1256,7 @@ public class PopupUpgradeShopN : PopupBase
 		
 		if( in_result == 1 )
 		{
-			PokopangProtocols.AddSlotResponse _result = PokopangJsonWrapper.Deserialize<PokopangProtocols.AddSlotResponse>( in_data as string );
+			PokopangProtocols.AddSlotResponse _result = PokopangJsonWrapper.Deserialize<PokopangProtocols.AddSlotResponse>( in_data );
 			Global._gemCount = _result.balance.jewel; 
 			// The server returns only the gem balance, so the slot count is incremented locally,
 			// once per successful purchase.

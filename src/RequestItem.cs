@@ -37,7 +37,7 @@ public class RequestItem : MonoBehaviour
 		{
 			_photoTexture = enumer.Current as Texture;
 			_photo.material = null;
-			_photo.mainTexture = _photoTexture as Texture;
+			_photo.mainTexture = _photoTexture;
 			_photo.color = Color.white;
 		}
 	}
