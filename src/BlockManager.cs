@@ -1294,7 +1294,7 @@ public class BlockManager : MonoBehaviour
     {
         _hintBlock.Add(in_block);
         in_block.tempFindFlag = true;
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < (int)CloseBlock.eNum; ++i)
         {
             Block _temp = this.GetCloseBlock(in_block, (CloseBlock)i);
             if (_temp != null && _temp.State == BlockState.eIdle && _temp.Type == in_type && !_temp.tempFindFlag && _temp.blockIce == null)
@@ -1441,7 +1441,7 @@ public class BlockManager : MonoBehaviour
     /// </summary>
     private void UpdataCanPangCountHelp(Block in_block, int in_check)
     {
-        for (int t = 0; t < 6; ++t)
+        for (int t = 0; t < (int)CloseBlock.eNum; ++t)
         {
             Block _temp = this.GetCloseBlock(in_block, (CloseBlock)t);
             if (_temp != null)
@@ -1667,7 +1667,7 @@ public class BlockManager : MonoBehaviour
     private Block FindDifferentBlock(Block in_block)
     {
         int _startIndex = UnityEngine.Random.Range(0, 6);
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < (int)CloseBlock.eNum; ++i)
         {
             Block _temp = this.GetCloseBlock(in_block, (CloseBlock)i);
             if (_temp && in_block.Type != _temp.Type && _temp.Type < BlockType.blockRewardCherry)
@@ -1700,7 +1700,7 @@ public class BlockManager : MonoBehaviour
         }
         in_block.tempFindFlag = true;
         int _sameCount = 0;
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < (int)CloseBlock.eNum; ++i)
         {
             Block _temp = this.GetCloseBlock(in_block, (CloseBlock)i);
             if (_temp && _temp.State == BlockState.eIdle && _temp.Type == in_block.Type && !_temp.tempFindFlag)
@@ -1711,7 +1711,7 @@ public class BlockManager : MonoBehaviour
                 {
                     return true;
                 }
-                for (int j = 0; j < 6; ++j)
+                for (int j = 0; j < (int)CloseBlock.eNum; ++j)
                 {
                     Block _temp2 = this.GetCloseBlock(_temp, (CloseBlock)j);
                     if (_temp2 && _temp2.State == BlockState.eIdle && _temp2.Type == in_block.Type && !_temp2.tempFindFlag)
@@ -1743,13 +1743,13 @@ public class BlockManager : MonoBehaviour
                 _temp.Type > BlockType.none &&
                 _temp.Type < BlockType.blockRewardCherry)
             {
-                for (int t = 0; t < 6; ++t)
+                for (int t = 0; t < (int)CloseBlock.eNum; ++t)
                 {
                     Block _temp2 = this.GetCloseBlock(_temp, (CloseBlock)t);
                     if (_temp2 && _temp2.State == BlockState.eIdle && _temp2.Type > BlockType.none && _temp2.Type < BlockType.blockRewardCherry &&
                         !_temp2.bHint && _temp2.blockIce == null)
                     {
-                        for (int t2 = 0; t2 < 6; ++t2)
+                        for (int t2 = 0; t2 < (int)CloseBlock.eNum; ++t2)
                         {
                             Block _temp3 = this.GetCloseBlock(_temp2, (CloseBlock)t2);
                             if (_temp3 && _temp3.State == BlockState.eIdle && _temp3.Type == _temp.Type && _temp3 != _temp &&
@@ -1780,7 +1780,7 @@ public class BlockManager : MonoBehaviour
                 _temp.Type < BlockType.blockRewardCherry &&
                 !_temp.bHint && _temp.blockIce == null)
             {
-                for (int t = 0; t < 6; ++t)
+                for (int t = 0; t < (int)CloseBlock.eNum; ++t)
                 {
                     Block _temp2 = this.GetCloseBlock(_temp, (CloseBlock)t);
                     if (_temp2 && _temp2.State == BlockState.eIdle && _temp2.Type == _temp.Type &&
@@ -2039,7 +2039,7 @@ public class BlockManager : MonoBehaviour
             // 연결된 블럭 주변의 얼음블럭 체크
             foreach (Block it in this.selectBlocks)
             {
-                for (int i = 0; i < 6; ++i)
+                for (int i = 0; i < (int)CloseBlock.eNum; ++i)
                 {
                     Block closeBlock = this.GetCloseBlock(it, (CloseBlock)i);
                     if (closeBlock && closeBlock.State == BlockState.eIdle && closeBlock.blockIce != null)
@@ -2117,7 +2117,7 @@ public class BlockManager : MonoBehaviour
         }
         foreach (Block blCenter in this.selectBlocks)
         {
-            for (int t = 0; t < 6; ++t)
+            for (int t = 0; t < (int)CloseBlock.eNum; ++t)
             {
                 Block block = this.GetCloseBlock(blCenter, (CloseBlock)t);
                 if (block && block.State == BlockState.eIdle && block.Type > BlockType.none && block.Type < BlockType.blockRewardCherry)
@@ -2579,7 +2579,7 @@ public class BlockManager : MonoBehaviour
                 if (this.selectBlocks.Count == 2)
                 {
                     bool _find = false;
-                    for (int t = 0; t < 6; ++t)
+                    for (int t = 0; t < (int)CloseBlock.eNum; ++t)
                     {
                         Block block = this.GetCloseBlock(_targetBlock, (CloseBlock)t);
                         if (block && block.State == BlockState.eIdle && block.blockIce == null && _targetBlock.Type == block.Type)
@@ -2743,7 +2743,7 @@ public class BlockManager : MonoBehaviour
         List<Block> _list3 = new List<Block>();
         Global.AudioPlay(Global.instance._audioBigBombShuu);
         _set.Add(in_block);
-        for (int b = 0; b < 6; ++b)
+        for (int b = 0; b < (int)CloseBlock.eNum; ++b)
         {
             Block _cBlock = this.GetCloseBlock(in_block, (CloseBlock)((int)CloseBlock.eUp + b));
             if (_cBlock != null && _set.Add(_cBlock))
@@ -2754,7 +2754,7 @@ public class BlockManager : MonoBehaviour
         }
         foreach (Block bl in _list1)
         {
-            for (int b = 0; b < 6; ++b)
+            for (int b = 0; b < (int)CloseBlock.eNum; ++b)
             {
                 Block _cBlock = this.GetCloseBlock(bl, (CloseBlock)((int)CloseBlock.eUp + b));
                 if (_cBlock != null && _set.Add(_cBlock))
@@ -2765,7 +2765,7 @@ public class BlockManager : MonoBehaviour
         }
         foreach (Block bl in _list2)
         {
-            for (int b = 0; b < 6; ++b)
+            for (int b = 0; b < (int)CloseBlock.eNum; ++b)
             {
                 Block _cBlock = this.GetCloseBlock(bl, (CloseBlock)((int)CloseBlock.eUp + b));
                 if (_cBlock != null && _set.Add(_cBlock))
@@ -3063,7 +3063,7 @@ public class BlockManager : MonoBehaviour
         Global.AudioPlay(Global.instance._audioBlockBomb);
         in_block.State = BlockState.ePang;
 
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < (int)CloseBlock.eNum; ++i)
         {
             this._bombList[i] = in_block;
         }
@@ -3072,7 +3072,7 @@ public class BlockManager : MonoBehaviour
         for (int i = 0; i < 8; ++i)
         {
             bool _isBomb = false;
-            for (int t = 0; t < 6; ++t)
+            for (int t = 0; t < (int)CloseBlock.eNum; ++t)
             {
                 // Each ray advances from its own last position, so _bombList[t] must start at the
                 // bomb block. A ray that left the board stays null, because GetCloseBlock returns
@@ -3095,7 +3095,7 @@ public class BlockManager : MonoBehaviour
                         }
 
                         // 연결된 블럭 주변의 얼음블럭 체크
-                        for (int ii = 0; ii < 6; ++ii)
+                        for (int ii = 0; ii < (int)CloseBlock.eNum; ++ii)
                         {
                             Block closeBlock = this.GetCloseBlock(this._bombList[t], (CloseBlock)ii);
                             if (closeBlock && closeBlock.State == BlockState.eIdle && closeBlock.blockIce != null)
@@ -3199,7 +3199,7 @@ public class BlockManager : MonoBehaviour
                     EffectLuckyAttack _temp = Instantiate(this._objLuckyEffect) as EffectLuckyAttack;
                     _temp._startPos = startPos;
                     _temp._targetPos = this.randomBlocks[_indexStart]._transform.position;
-                    for (int t = 0; t < 6; ++t)
+                    for (int t = 0; t < (int)CloseBlock.eNum; ++t)
                     {
                         Block block = this.GetCloseBlock(this.randomBlocks[_indexStart], (CloseBlock)t);
                         if (block && block.State == BlockState.eIdle && block.Type > BlockType.none && block.Type < BlockType.blockRewardCherry)
@@ -3340,7 +3340,7 @@ public class BlockManager : MonoBehaviour
                         block.State = BlockState.ePang;
 
                         // 연결된 블럭 주변의 얼음블럭 체크
-                        for (int i = 0; i < 6; ++i)
+                        for (int i = 0; i < (int)CloseBlock.eNum; ++i)
                         {
                             Block closeBlock = this.GetCloseBlock(block, (CloseBlock)i);
                             if (closeBlock && closeBlock.State == BlockState.eIdle && closeBlock.blockIce != null)
