@@ -406,7 +406,7 @@ public class CommandManager : MonoBehaviour
 	private Dictionary<string, object> AddMandatoryParameters(Dictionary<string, object> reqeustParams)
 	{
 		reqeustParams["appVer"] = Global.appVersion;
-		reqeustParams["marketType"] = 5;
+		reqeustParams["marketType"] = (int)Global.marketType;
 		reqeustParams["ts"] = Global.GetTime().ToString();
 		reqeustParams["authKey"] = DataManager.instance == null ? string.Empty : DataManager.instance.authKey;
 		reqeustParams["sno"] = DataManager.instance.userProfile == null ? string.Empty : DataManager.instance.userProfile.sno;

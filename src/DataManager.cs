@@ -682,7 +682,7 @@ public class DataManager : MonoBehaviour {
 		//_gemPrice
 		Global.instance.productList = new List<XML_GemPrice>();
 		foreach (var product in level._gemPrice) {
-			if (product._marketType == 5) {
+			if (product._marketType == (int)Global.marketType) {
 				Global.instance.productList.Add(product);
 			}
 		}
@@ -1435,7 +1435,7 @@ public class DataManager : MonoBehaviour {
 					dic = new Dictionary<string, object>();
 					dic.Add("cid", GetGuestId());
 					dic.Add("cidNew", PlatformManager.Instance.GetPlatformAccount());
-					dic.Add ("marketType", (int)5);
+					dic.Add ("marketType", (int)Global.marketType);
 					
 					CommandManager.instance.AddCommand("auth/changeNormalUser.privilix", dic, null, false, null, (_result, _responseBody) => {
 						if(_result == (int)ErrorCode.SUCCESS) {
@@ -1560,7 +1560,7 @@ public class DataManager : MonoBehaviour {
 		loginInfo.Add("agent", SystemInfo.deviceModel);
 		loginInfo.Add("loginType", (int)loginType);
 		loginInfo.Add("nickName", instance.userProfile.nickName);
-			loginInfo.Add("marketType", (int)5);
+			loginInfo.Add("marketType", (int)Global.marketType);
 		
 		CommandManager.instance.AddCommand("auth/login.privilix", requestParam, LoginResponseDelegate, false, null, null);
 		while (true) {
