@@ -459,8 +459,8 @@ public class Global : MonoBehaviour
 	static int _bossAtkTmp = -1;
 	public static bool _isBossStage = false;
 	
-	static int dmt = -1;
-	static int dmcf = -1;
+	static int mDailyMissionType = -1;
+	static int mDailyMissionClearFlag = -1;
 	
 	public static int[] bossKeyMake {
 		get { return _bossKeyMake; }
@@ -530,8 +530,8 @@ public class Global : MonoBehaviour
 	public static bool _dailyMissionOn { get; set; }
 	
 	public static int _dailyMissionType {
-		get { return dmt; }
-		set { dmt = value; }
+		get { return mDailyMissionType; }
+		set { mDailyMissionType = value; }
 	}
 	
 	public static int _dailyMissionTime { get; set; }
@@ -540,8 +540,8 @@ public class Global : MonoBehaviour
 	public static long _dailyMissionCountOld { get; set; }
 	
 	public static int _dailyMissionClearFlag {
-		get { return dmcf; }
-		set { dmcf = value; }
+		get { return mDailyMissionClearFlag; }
+		set { mDailyMissionClearFlag = value; }
 	}
 	
 	public static int _dailyMissionExtraValue { get; set; }
@@ -1488,7 +1488,7 @@ public class Global : MonoBehaviour
 		} 
 	}
 
-	public static int GetCloverTimeS() {
+	public static int GetCloverElapsedSeconds() {
 		return (int)((DateTime.Now.Ticks - _cloverTimerS) / TimeSpan.TicksPerSecond);
 	}
 	
@@ -1497,16 +1497,16 @@ public class Global : MonoBehaviour
 	/// empty slots (5 minus the clovers already counted, times 720), minus the timer still
 	/// remaining. Dividing by cloverReloadDelta gives the whole clovers due.
 	/// </summary>
-	public static int GetCloverTimeA() {
-		int remain = _cloverTimer - (GetTime() - GetCloverTimeS());
-		int cloverTimeSecond = (5 * cloverReloadDelta) - remain - (_cloverCount1 * cloverReloadDelta);
-		int cloverCountA = GetCloverTimeS() + cloverTimeSecond;
+	public static int GetCloverEarnedSeconds() {
+		int remain = _cloverTimer - (GetTime() - GetCloverElapsedSeconds());
+		int cloverTimeSecond = (5 * cloverReloadDelta) - remain - (_grantedCloverCount * cloverReloadDelta);
+		int earnedSeconds = GetCloverElapsedSeconds() + cloverTimeSecond;
 
-		return cloverCountA;
+		return earnedSeconds;
 	}
 	
-	public static void AddCloverTimeS(int count) {
-		_cloverCount1 += count;
+	public static void AddGrantedClovers(int count) {
+		_grantedCloverCount += count;
 	}
 	
 	/// <summary>
@@ -1771,12 +1771,12 @@ public class Global : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Resets the local tick baseline that GetCloverTimeS measures from, so elapsed time restarts
-	/// at this sync.
+	/// Resets the local tick baseline that GetCloverElapsedSeconds measures from, so elapsed time
+	/// restarts at this sync.
 	/// </summary>
 	public static void SetCloverInfo(int count, int timer) {
 		cloverCount = count;
-		_cloverCount1 = count;
+		_grantedCloverCount = count;
 		_cloverTimer = timer;
 		_cloverTimerS = DateTime.Now.Ticks;
 	}
@@ -1799,17 +1799,17 @@ public class Global : MonoBehaviour
 	}
 	
 	public static bool IsGiveCloverTime() {
-		int count = GetCloverTimeA() / cloverReloadDelta;
+		int count = GetCloverEarnedSeconds() / cloverReloadDelta;
 		return 0 < count;
 	}
 	
 	/// <summary>
-	/// Adds the granted clovers to _cloverCount1, so the next GetCloverTimeA no longer counts them
-	/// as due.
+	/// Adds the granted clovers to _grantedCloverCount, so the next GetCloverEarnedSeconds no longer
+	/// counts them as due.
 	/// </summary>
 	public static int GiveClover() {
-		int count = GetCloverTimeA() / cloverReloadDelta;
-		AddCloverTimeS(count);
+		int count = GetCloverEarnedSeconds() / cloverReloadDelta;
+		AddGrantedClovers(count);
 		return count;
 	}
 #endregion
@@ -1824,7 +1824,7 @@ public class Global : MonoBehaviour
 	
 	public static int _cloverTimer { get; set; }
 	public static long _cloverTimerS { get; set; }
-	public static int _cloverCount1 { get; set; }
+	public static int _grantedCloverCount { get; set; }
 	public static int _clover1day { get; set; }
 	public static int _djspin { get; set; }
 	public static int _slotCount { get; set; }
