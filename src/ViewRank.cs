@@ -141,7 +141,7 @@ public class ViewRank : MonoBehaviour
         {
             // This blocks until the friend info reply clears bWaitResponse. If the reply fails the
             // JSON check, the flag is never cleared and Start stays here.
-            SendRequestFrinedList();
+            SendRequestFriendList();
             while (bWaitResponse)
                 yield return null;
         }
@@ -947,7 +947,7 @@ public class ViewRank : MonoBehaviour
                     // appended with "|" so Update sends one request for the whole batch.
                     if (m_ctFriends == 0)
                     {
-                        m_tFrineds = Time.realtimeSinceStartup;
+                        m_tFriends = Time.realtimeSinceStartup;
                         m_strFriends = in_score.userProfile.sno;
                     }
                     else
@@ -1006,14 +1006,14 @@ public class ViewRank : MonoBehaviour
         yield return null;
     }
 
-    void SendRequestFrinedList2(string sno)
+    void SendRequestFriendRows(string sno)
     {
         Dictionary<string, object> dic = new Dictionary<string, object>();
         dic.Add("fsno", sno);
 
-        CommandManager.instance.AddCommand("friends/getFriendInfoList.privilix", dic, GetFriendInfoListResponseResult2);
+        CommandManager.instance.AddCommand("friends/getFriendInfoList.privilix", dic, GetFriendRowsResponseResult);
     }
-    IEnumerator GetFriendInfoListResponseResult2(int in_result, string in_data)
+    IEnumerator GetFriendRowsResponseResult(int in_result, string in_data)
     {
         // This reply fills in rows that were already created. It copies clover, comment and best
         // animal into each row's score, marks the profile as fetched and redraws the row.
@@ -1067,7 +1067,7 @@ public class ViewRank : MonoBehaviour
         }
     }
 
-    void SendRequestFrinedList()
+    void SendRequestFriendList()
     {
         UserProfile up = DataManager.instance.userProfile;
 
@@ -1227,7 +1227,7 @@ public class ViewRank : MonoBehaviour
         _makeItemInvite = false;
     }
 
-    private float m_tFrineds = 0f;
+    private float m_tFriends = 0f;
     private int m_ctFriends = 0;
     private string m_strFriends = string.Empty;
     void Update()
@@ -1236,9 +1236,9 @@ public class ViewRank : MonoBehaviour
         // the batch is reset. Rows created during those 2 seconds share that request.
         if (0 < m_ctFriends)
         {
-            if (m_tFrineds + 2.0f < Time.realtimeSinceStartup)
+            if (m_tFriends + 2.0f < Time.realtimeSinceStartup)
             {
-                SendRequestFrinedList2(m_strFriends);
+                SendRequestFriendRows(m_strFriends);
                 m_strFriends = string.Empty;
                 m_ctFriends = 0;
             }
