@@ -752,7 +752,6 @@ public class Boss : MonoBehaviour
 			yield return null;
 		}
 
-		// Not reached if the object is destroyed first, since the coroutine stops with it.
 		wait_cherry = false;
 	} 
 	
