@@ -70,17 +70,13 @@ public class PopupHelp : PopupBase
 		// Releases the texture loaded in Start.
 		Resources.UnloadAsset(_textureInfo);
 		
-		// Resumes play unless the game has ended. Overlays stay visible while a pause popup
-		// remains open.
+		// Resumes play unless the game has ended. Play stays stopped and overlays stay visible
+		// while a pause popup remains open.
 		if(GameManager.instance != null && GameManager.instance._state != GameState.eEnd)
 		{
-			GameManager.instance.GamePlay();
-			if(GameManager.instance._state != GameState.eStop)
-			{
-				GameManager.instance.GamePlay();
-			}
 			if(PopupPause._instance == null)
 			{
+				GameManager.instance.GamePlay();
 				TopUIManager.instance.HideAll();
 			}
 		}

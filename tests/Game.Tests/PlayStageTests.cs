@@ -347,6 +347,33 @@ public class PlayStageTests
 		}
 	}
 
+	// Ready from the pause opens the item shop over the stopped game (level 3 and up); a help read
+	// there, the animal shop's question, leaves the clock stopped when it closes.
+	[Fact]
+	public void AHelpClosedInThePauseShopLeavesTheGameStopped()
+	{
+		using (var play = new Play())
+		{
+			play.Server.State.lev = 3;
+			play.Server.State.highscore = 1000000;
+			play.BootToLobby();
+			play.Do("send " + Lobby + " BtnStart");
+			play.Until(() => GameManager.instance != null && GameManager.instance.State == GameState.ePlay);
+			play.Do("send " + PauseButton + " OnPause", "wait 1", "send " + Pause + " BtnReady");
+			play.Until(() => PopupItemShopN._instance != null && PopupItemShopN._instance.gameObject.activeSelf);
+			play.Do("wait 1", "send " + Shop + " BtnAnimal");
+			play.Until(() => GameObject.Find(Top + "PopupUpgradeShopN(Clone)") != null);
+			play.Do("wait 1", "send " + Top + "PopupUpgradeShopN(Clone) BtnAnimalUpgradeQuestion");
+			play.Until(() => PopupHelp.instance != null);
+			float left = Global._leftGameTime;
+			play.Do("wait 1", "send " + Top + "PopupHelp(Clone) BtnClose");
+			play.Until(() => PopupHelp.instance == null);
+			play.Do("wait 2");
+			Assert.Equal(GameState.eStop, GameManager.instance.State);
+			Assert.Equal(left, Global._leftGameTime);
+		}
+	}
+
 	const string Result = Top + "PopupResult(Clone)";
 
 	// A first score is a new best: the record popup shows it before the result. From the result:
