@@ -1350,6 +1350,7 @@ public class DataManager : MonoBehaviour {
 			deviceId = jo.Call<string>("getDeviceId").Trim();  
 		} catch (System.Exception e) {
 			Debug.Log("e = " + e);
+			deviceId = SystemInfo.deviceUniqueIdentifier;
 		}
 		
 		deviceId = AccountPlatform.UC.ToString() + "_" + deviceId ;

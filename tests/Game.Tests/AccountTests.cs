@@ -65,7 +65,7 @@ public class AccountTests
 		using (var play = new Play())
 		{
 			play.Server.State.exp = 10;
-			play.Server.State.accounts["UC_" + SystemInfo.deviceUniqueIdentifier] = "user7";
+			play.Server.State.accounts["UC_uc" + SystemInfo.deviceUniqueIdentifier] = "user7";
 			Application.persistentDataPath = play.Data;
 			Directory.CreateDirectory(play.Data);
 			PlayerPrefs.SetInt("AUTO_LOGIN", 0);
@@ -90,7 +90,7 @@ public class AccountTests
 			play.Server.State.exp = 10;
 			play.Server.State.lev = 6;
 			play.Server.State.nickName = "Poko-3";
-			play.Server.State.accounts["UC_"] = "user3";	// the guest id the game builds off Android
+			play.Server.State.accounts["UC_" + SystemInfo.deviceUniqueIdentifier] = "user3";	// the guest id off Android: the device id
 			Application.persistentDataPath = play.Data;
 			Directory.CreateDirectory(play.Data);
 			PlayerPrefs.SetInt("AUTO_LOGIN", 0);
@@ -102,7 +102,7 @@ public class AccountTests
 			Assert.StartsWith("Poko-3的游戏记录6存在", question);
 			play.Do("send " + Anchor + "/PopupQuestion(Clone) OnClickYes");
 			play.Until(() => Application.loadedLevelName == "Menu" && TopUI.instance != null);
-			Assert.Equal("user3", play.Server.State.accounts["UC_" + SystemInfo.deviceUniqueIdentifier]);
+			Assert.Equal("user3", play.Server.State.accounts["UC_uc" + SystemInfo.deviceUniqueIdentifier]);
 			Assert.Equal("user3", play.Server.State.userId);
 		}
 	}
@@ -190,7 +190,7 @@ public class AccountTests
 			play.Until(() => GameObject.Find(Top + "/PopupQuestion(Clone)") != null);
 			play.Do("send " + Top + "/PopupQuestion(Clone) OnClickYes");
 			play.Until(() => GameObject.Find(Top + "/PopupMessage(Clone)") != null);
-			Assert.Equal(guestUser, play.Server.State.accounts["UC_" + SystemInfo.deviceUniqueIdentifier]);
+			Assert.Equal(guestUser, play.Server.State.accounts["UC_uc" + SystemInfo.deviceUniqueIdentifier]);
 			play.Do("wait 1", "send " + Top + "/PopupMessage(Clone) BtnYes");
 
 			// the restart signs in with the platform, without the start button or a nickname

@@ -19,6 +19,8 @@ public class BootTests
 			Assert.Equal(1234, Global._allCherryCount);
 			// the account's sno is kept, so that another account on this device is told apart
 			Assert.Equal(DataManager.instance.userProfile.sno, SaveManager.GetString("sno"));
+			// the guest's account is this device's own: its client id is built from the device id
+			Assert.Equal(play.Server.State.userId, play.Server.State.accounts["UC_" + SystemInfo.deviceUniqueIdentifier]);
 		}
 	}
 }

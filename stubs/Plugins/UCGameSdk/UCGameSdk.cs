@@ -1,8 +1,8 @@
 // Stand-in for UCGameSdk, the UC channel SDK's bridge; its sign-in and billing are not rebuilt.
 // Written from the calls in src/ (showFloatButton, exitSDK) and the entry points UCBinder uses: init
 // answers at once, login answers with the user id of the UC_USER_ID setting (environment variable)
-// or else the device id, and every payment answers unpaid unless a test has called
-// SetPaymentAnswerForTest(true).
+// or else "uc" and the device id (a channel account, not the device's own id), and every payment
+// answers unpaid unless a test has called SetPaymentAnswerForTest(true).
 using System;
 using UnityEngine;
 
@@ -17,7 +17,7 @@ public static class UCGameSdk {
 	public static void login(Action<string> onLogin) {
 		string userId = Environment.GetEnvironmentVariable("UC_USER_ID");
 		if (string.IsNullOrEmpty(userId)) {
-			userId = SystemInfo.deviceUniqueIdentifier;
+			userId = "uc" + SystemInfo.deviceUniqueIdentifier;
 		}
 		Debug.Log("UCGameSdk.login " + userId);
 		onLogin(userId);
